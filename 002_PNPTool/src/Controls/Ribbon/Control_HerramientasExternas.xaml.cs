@@ -1,0 +1,85 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using ClasesGlobalesPNPTool;
+using ClasesGlobalesPNPTool.ConfiguracionesActuales;
+
+using PNPTool.Models;
+
+
+
+namespace PNPTool.Controls.Ribbon;
+
+public partial class Control_HerramientasExternas : UserControl
+{
+	/// <summary>
+	/// Constructor que inicia el control
+	/// </summary>
+	public Control_HerramientasExternas()
+	{
+
+		InitializeComponent();
+		LocalizaControles();
+	}
+
+
+	/// <summary>
+	/// Calculadora
+	/// </summary>
+	private void CalculadoraToolStripMenuItem_Click(object sender, RoutedEventArgs e)
+	{
+		// No path is given, so calc.exe is resolved by the system search rather than from the
+		// program folder.
+		_ = FuncionesGenerales.EjecutaPrograma("calc.exe");
+	}
+
+	/// <summary>
+	/// Programa nanDECK
+	/// </summary>
+	private void ShellMenuBarItem_Herramientas_Nandeck_Click(object sender, RoutedEventArgs e)
+	{
+		// Bundled tools are found under RutaPrograma by concatenation, so that path needs its
+		// trailing separator.
+		_ = FuncionesGenerales.EjecutaPrograma(ConfiguracionPrograma.RutaPrograma + "tools\\nandeck\\nanDECK.exe");
+	}
+
+	/// <summary>
+	/// Programa PosteRazor
+	/// </summary>
+	private void PosterazorToolStripMenuItem_Click(object sender, RoutedEventArgs e)
+	{
+		_ = FuncionesGenerales.EjecutaPrograma(ConfiguracionPrograma.RutaPrograma + "tools\\PosteRazor\\PosteRazor.exe");
+	}
+
+	/// <summary>
+	/// Programa TemplateMaker
+	/// </summary>
+	private void TemplatemakerToolStripMenuItem_Click(object sender, RoutedEventArgs e)
+	{
+		// Opened as a file, not run as a program, so the path set in ConfiguracionPrograma decides
+		// what launches it.
+		_ = FuncionesGenerales.EjecutaArchivo(ConfiguracionPrograma.Ruta_ProgramaPlantillas);
+	}
+
+	/// <summary>
+	/// Programa TemplateMakerBoard
+	/// </summary>
+	private void TemplatemakerBoardToolStripMenuItem_Click(object sender, RoutedEventArgs e)
+	{
+		_ = FuncionesGenerales.EjecutaArchivo(ConfiguracionPrograma.Ruta_ProgramaPlantillasTableros);
+	}
+
+	/// <summary>
+	/// <para>Localiza los controles Visuales del formulario en el idioma que
+	/// corresponda seleccionado en el programa.</para>
+	/// </summary>
+	public void LocalizaControles()
+	{
+		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_Calculadora);
+		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_Nandeck);
+		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_PosterRazor);
+		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_TemplateMaker);
+		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(TemplatemakerBoardToolStripMenuItem);
+
+	}
+}
