@@ -1,6 +1,6 @@
 using System;
 using static ClasesGlobalesPNPTool.FuncionesGenerales;
-using static MarcasDePerforacion;
+using static ClasesGlobalesPNPTool.MarcasDePerforacion;
 
 namespace ClasesGlobalesPNPTool
 {

@@ -5,7 +5,7 @@ using ClasesGlobalesPNPTool.EspacioProyecto;
 using ClasesGlobalesPNPTool.Imagenes;
 using ClasesGlobalesPNPTool.Tipos;
 using ClasesGlobalesPNPTool.Tipos.Personalizados;
-using ClasesGlobalesPNPTool.Tipos.TiposGenerales;
+using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
 using System;
 using System.IO;
 using System.Linq;
@@ -450,7 +450,7 @@ public static class FicherosXML
         /* Actualizamos las rutas */
         if (NuevaConfiguracion.CaraTraseraIgual.RutaOriginal != null && NuevaConfiguracion.CaraTraseraIgual.RutaOriginal != string.Empty)
         {
-            if (NuevaConfiguracion.OtrosParametrosProyecto.TipoRutaImagenes == ConfiguracionOtrosParametrosVActual.TiposRutasImagenes.Relativa)
+            if (NuevaConfiguracion.OtrosParametrosProyecto.TipoRutaImagenes == ConfiguracionOtrosParametrosVActual.TiposRutasImagenes.Relativas)
             {
                 NuevaConfiguracion.CaraTraseraIgual.RutaOriginal = FuncionesGenerales.DevuelveRelativePath(Path.GetDirectoryName(ruta), NuevaConfiguracion.CaraTraseraIgual.RutaOriginal);
             }
@@ -461,7 +461,7 @@ public static class FicherosXML
         /* Error al cargar el perfil de CMYK */
         if (NuevaConfiguracion.OtrosParametrosProyecto.sPefilDeColor != null && NuevaConfiguracion.OtrosParametrosProyecto.sPefilDeColor != string.Empty)
         {
-            if (NuevaConfiguracion.OtrosParametrosProyecto.TipoRutaImagenes == ConfiguracionOtrosParametrosVActual.TiposRutasImagenes.Relativa)
+            if (NuevaConfiguracion.OtrosParametrosProyecto.TipoRutaImagenes == ConfiguracionOtrosParametrosVActual.TiposRutasImagenes.Relativas)
             {
                 NuevaConfiguracion.OtrosParametrosProyecto.sPefilDeColor = FuncionesGenerales.DevuelveRelativePath(Path.GetDirectoryName(ruta), NuevaConfiguracion.OtrosParametrosProyecto.sPefilDeColor);
             }
@@ -709,7 +709,7 @@ public static class FicherosXML
         }
 
         /* Convertimos las Rutas */
-        if (TipoRutaImagenes == ConfiguracionOtrosParametrosVActual.TiposRutasImagenes.Relativa)
+        if (TipoRutaImagenes == ConfiguracionOtrosParametrosVActual.TiposRutasImagenes.Relativas)
         {
             string CarpetaFichero = Path.GetDirectoryName(ruta) ?? string.Empty;
             ElMazo.RegeneraRutasRelativas(CarpetaFichero);
@@ -730,13 +730,13 @@ public static class FicherosXML
 
             // Only manual CMYK images have their embedded profile reread; a null profile means the
             // image had none.
-            if (UnaCarta.CaraFrontal.TipoImagen == TiposTipoImagen.TipoImagenManual && UnaCarta.CaraFrontal.Es_CMYK == true)
+            if (UnaCarta.CaraFrontal.TipoImagen == ImagenesGeneral.TiposImagenes.normal && UnaCarta.CaraFrontal.Es_CMYK == true)
             {
                 DosCaras = ImagenesGeneral.ObtenerPropiedadesImagen(UnaCarta.CaraFrontal.RutaOriginal);
                 // Si es null es que no habia Perfil
                 UnaCarta.CaraFrontal.PerfilCMYK =  DosCaras.PerfilCMYK;
             }
-            if (UnaCarta.CaraTrasera.TipoImagen == TiposTipoImagen.TipoImagenManual && UnaCarta.CaraTrasera.Es_CMYK == true)
+            if (UnaCarta.CaraTrasera.TipoImagen == ImagenesGeneral.TiposImagenes.normal && UnaCarta.CaraTrasera.Es_CMYK == true)
             {
                 DosCaras = ImagenesGeneral.ObtenerPropiedadesImagen(UnaCarta.CaraTrasera.RutaOriginal);
                 UnaCarta.CaraTrasera.PerfilCMYK = DosCaras.PerfilCMYK;
@@ -845,7 +845,7 @@ public static class FicherosXML
         string sRutaPerfilCMYK = Elproyecto.Configuracion.OtrosParametrosProyecto.sPefilDeColor;
 
         /* Guardamos las rutas en temporal para poder deshacerla */
-        if (Elproyecto.Configuracion.OtrosParametrosProyecto.TipoRutaImagenes == ConfiguracionOtrosParametrosVActual.TiposRutasImagenes.Relativa)
+        if (Elproyecto.Configuracion.OtrosParametrosProyecto.TipoRutaImagenes == ConfiguracionOtrosParametrosVActual.TiposRutasImagenes.Relativas)
         {
             Elproyecto.Configuracion.OtrosParametrosProyecto.sPefilDeColor = FuncionesGenerales.GetRelativePath(ruta, Elproyecto.Configuracion.OtrosParametrosProyecto.sPefilDeColor);
             Elproyecto.ElMazo.ConvierteRelativasTodasLasRutas(ruta, ref MascaraOriginal, ref MascaraGrupo);
@@ -854,7 +854,7 @@ public static class FicherosXML
             if (Elproyecto.Configuracion.DisposicionImpresionProyecto.ImagenTrasera == ImagenesTraseras.TraseraIgual)
             {
                 sFicheroMemoria = Elproyecto.Configuracion.CaraTraseraIgual.Ruta;
-                if (Elproyecto.Configuracion.CaraTraseraIgual.TipoImagen == TiposTipoImagen.TipoImagenManual)
+                if (Elproyecto.Configuracion.CaraTraseraIgual.TipoImagen == ImagenesGeneral.TiposImagenes.normal)
                 {
                     Elproyecto.Configuracion.CaraTraseraIgual.Ruta = FuncionesGenerales.GetRelativePath(ruta, Elproyecto.Configuracion.CaraTraseraIgual.Ruta);
                     Elproyecto.Configuracion.CaraTraseraIgual.RutaOriginal = Elproyecto.Configuracion.CaraTraseraIgual.Ruta;
@@ -883,7 +883,7 @@ public static class FicherosXML
         FuncionesGenerales.MueveFichero(sFicheroTemporal, ruta, false);
 
         /* Deshacemos las rutas que habíamos guardado*/
-        if (Elproyecto.Configuracion.OtrosParametrosProyecto.TipoRutaImagenes == ConfiguracionOtrosParametrosVActual.TiposRutasImagenes.Relativa)
+        if (Elproyecto.Configuracion.OtrosParametrosProyecto.TipoRutaImagenes == ConfiguracionOtrosParametrosVActual.TiposRutasImagenes.Relativas)
         {
             Elproyecto.Configuracion.OtrosParametrosProyecto.sPefilDeColor = sRutaPerfilCMYK;
             Elproyecto.ElMazo.DeshacerRelativasTodasLasRutas(MascaraOriginal, MascaraGrupo);

@@ -1,9 +1,10 @@
 using ClasesGlobalesPNPTool.ConfiguracionesActuales;
-using ClasesGlobalesPNPTool.EspacioIdiomas;
+using ClasesGlobalesPNPTool.EspacioCarta;
 using ClasesGlobalesPNPTool.EspacioProyecto;
 using ClasesGlobalesPNPTool.Imagenes;
 using ClasesGlobalesPNPTool.Models;
 using ClasesGlobalesPNPTool.Tipos;
+using PuntosXY = ClasesGlobalesPNPTool.Tipos.PuntosXY;
 using iText.Kernel.Exceptions;
 using iText.Kernel.Pdf;
 using System;
@@ -373,7 +374,7 @@ namespace ClasesGlobalesPNPTool
                 // Null slots and images not marked Disponible are skipped, so gaps in the list
                 // never raise a mismatch.
                 if (Listado_Imagenes[i] != null)
-                    if (Listado_Imagenes[i].TipoImagen == ImagenesGeneral.TiposImagenes.Disponible)
+                    if (Listado_Imagenes[i].TipoImagen == ImagenesGeneral.TiposImagenes.normal)
                     {
                         if (ColorSpaceLocal == ConfiguracionOtrosParametrosVActual.ColorspaceProyecto.RGB && Listado_Imagenes[i].Es_CMYK == true)
                         {
@@ -1106,7 +1107,7 @@ namespace ClasesGlobalesPNPTool
                 // also changes the caller's LEntrada element.
                 VariableDeSalida[i] = LEntrada[i];
                 if (LEntrada[i] != null)
-                    if (LEntrada[i].TipoImagen == ImagenesGeneral.TiposImagenes.Disponible)
+                    if (LEntrada[i].TipoImagen == ImagenesGeneral.TiposImagenes.normal)
                         if (!File.Exists(LEntrada[i].Ruta))
                         {
                             InsertaLog(Environment.NewLine + i + " " + LEntrada[i].Ruta, false);

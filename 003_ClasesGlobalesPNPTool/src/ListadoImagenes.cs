@@ -60,7 +60,7 @@ namespace ClasesGlobalesPNPTool
             Ruta = Cara.Ruta;
             // Only Normal faces are checked. A missing file is swapped for the white colour
             // setting, so Ruta then holds a colour code, not a path.
-            if(Cara.TipoImagen==TiposImagenes.Normal && !System.IO.File.Exists(Cara.Ruta))
+            if(Cara.TipoImagen==TiposImagenes.normal && !System.IO.File.Exists(Cara.Ruta))
             {
                 TipoImagen=TiposImagenes.blanca;
                 Ruta=ConfiguracionesActuales.ConfiguracionPrograma.Color_Blanco;

@@ -1,4 +1,3 @@
-using ClasesGlobalesPNPTool.TextosGenericos;
 using ClasesGlobalesPNPTool.Tipos;
 using System.Linq.Expressions;
 using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;

@@ -1,7 +1,6 @@
 using ClasesGlobalesPNPTool.EspacioProyecto;
 using ClasesGlobalesPNPTool.Imagenes;
 using ClasesGlobalesPNPTool.LineasCorte;
-using ClasesGlobalesPNPTool.TextosGenericos;
 using ClasesGlobalesPNPTool.Tipos;
 using ClasesGlobalesPNPTool.Tipos.Idiomas;
 using ClasesGlobalesPNPTool.Tipos.PuntosXY;

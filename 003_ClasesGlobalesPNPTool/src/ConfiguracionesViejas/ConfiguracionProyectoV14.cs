@@ -2,7 +2,6 @@ using ClasesGlobalesPNPTool.ConfiguracionesActuales;
 using ClasesGlobalesPNPTool.EspacioCarta;
 using ClasesGlobalesPNPTool.EspacioProyecto;
 using ClasesGlobalesPNPTool.Imagenes;
-using ClasesGlobalesPNPTool.ListadosInternos;
 using ClasesGlobalesPNPTool.Tipos;
 using ClasesGlobalesPNPTool.Tipos.PuntosXY;
 using System.IO;

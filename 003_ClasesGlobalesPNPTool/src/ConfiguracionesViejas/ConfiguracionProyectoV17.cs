@@ -1,6 +1,5 @@
 using ClasesGlobalesPNPTool.EspacioCarta;
 using ClasesGlobalesPNPTool.EspacioProyecto;
-using ClasesGlobalesPNPTool.ThemeManager.CTSCustomMessageBox;
 using iText.Kernel.Geom;
 using System.IO;
 using System.Xml;

@@ -1,9 +1,9 @@
 using ClasesGlobalesPNPTool.ConfiguracionesActuales;
 using ClasesGlobalesPNPTool.Imagenes;
-using ClasesGlobalesPNPTool.LineasCorte.LineasDeCorte;
+using static ClasesGlobalesPNPTool.LineasCorte.LineasDeCorte;
 using ClasesGlobalesPNPTool.Tipos;
 using ClasesGlobalesPNPTool.Tipos.PuntosXY;
-using ClasesGlobalesPNPTool.Tipos.TiposGenerales;
+using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
 
 namespace ClasesGlobalesPNPTool.EspacioProyecto
 {

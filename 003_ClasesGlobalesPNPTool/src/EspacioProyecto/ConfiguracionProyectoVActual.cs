@@ -3,7 +3,7 @@ using ClasesGlobalesPNPTool.EspacioCarta;
 using ClasesGlobalesPNPTool.Imagenes;
 using ClasesGlobalesPNPTool.Tipos;
 using ClasesGlobalesPNPTool.Tipos.PuntosXY;
-using ClasesGlobalesPNPTool.Tipos.TiposGenerales;
+using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
 
 namespace ClasesGlobalesPNPTool.EspacioProyecto
 {

@@ -1,6 +1,6 @@
 using ClasesGlobalesPNPTool.EspacioPapel;
 using ClasesGlobalesPNPTool.Tipos.PuntosXY;
-using ClasesGlobalesPNPTool.Tipos.TiposGenerales;
+using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
 
 namespace ClasesGlobalesPNPTool.EspacioProyecto
 {

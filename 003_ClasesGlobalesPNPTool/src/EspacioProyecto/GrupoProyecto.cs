@@ -1,4 +1,4 @@
-using ClasesGlobalesPNPTool.Tipos.TiposGenerales;
+using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
 
 namespace ClasesGlobalesPNPTool.EspacioProyecto
 {

@@ -2,7 +2,7 @@ using ClasesGlobalesPNPTool.ConfiguracionesActuales;
 using ClasesGlobalesPNPTool.EspacioCarta;
 using ClasesGlobalesPNPTool.Imagenes;
 using ClasesGlobalesPNPTool.Models;
-using ClasesGlobalesPNPTool.Tipos.TiposGenerales;
+using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
 
 namespace ClasesGlobalesPNPTool.GenerarListadoImagenes
 {
@@ -229,7 +229,7 @@ namespace ClasesGlobalesPNPTool.GenerarListadoImagenes
                 if (ProyectoEntrada.Configuracion.GrupoProyectoGeneral.IndiceComboGrupo != GruposConfiguracion.Dados)
                 {
                     Listado_Normal_SinTrasera(ref L_Imagenes, ProyectoEntrada);
-                    if (ProyectoEntrada.Configuracion.Configuracionlibro.LomoLibro == ColocacionLomo.ColocarArriba)
+                    if (ProyectoEntrada.Configuracion.Configuracionlibro.LomoLibro == ConfiguracionesActuales.ConfiguracionPortadaLibro.TiposLomoLibro.Derecha)
                     {
                         // With the spine at the top, the whole sheet order is reversed.
                         Array.Reverse(L_Imagenes);

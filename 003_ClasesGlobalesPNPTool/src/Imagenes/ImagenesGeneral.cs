@@ -115,20 +115,20 @@ namespace ClasesGlobalesPNPTool.Imagenes
 			return Propiedades;
 		}
 
-		public static PropiedadesRotacion ComprobarRotacionExif_V3(OrientationType RotacionEntrada)
+		public static PropiedadesRotacion ComprobarRotacionExif_V3(Orientation RotacionEntrada)
 		{
 			// EXIF orientation maps to (angle, horizontal flip, vertical flip). Any value not
 			// listed, including undefined, gives no change.
 			PropiedadesRotacion Propiedades = RotacionEntrada switch
 			{
-				OrientationType.TopLeft => new(0, false, false),
-				OrientationType.TopRight => new(0, true, false),
-				OrientationType.BottomRight => new(180, false, false),
-				OrientationType.BottomLeft => new(180, true, false),
-				OrientationType.LeftTop => new(270, false, true),
-				OrientationType.RightTop => new(90, false, false),
-				OrientationType.RightBottom => new(90, true, true),
-				OrientationType.LeftBottom => new(270, false, false),
+				Orientation.TopLeft => new(0, false, false),
+				Orientation.TopRight => new(0, true, false),
+				Orientation.BottomRight => new(180, false, false),
+				Orientation.BottomLeft => new(180, true, false),
+				Orientation.LeftTop => new(270, false, true),
+				Orientation.RightTop => new(90, false, false),
+				Orientation.RightBottom => new(90, true, true),
+				Orientation.LeftBottom => new(270, false, false),
 				_ => new(0, false, false),
 			};
 			return Propiedades;
@@ -1926,7 +1926,7 @@ namespace ClasesGlobalesPNPTool.Imagenes
 				// The loop stops at the first CMYK image whose profile name does not match. The
 				// do-while reads index 0 before testing the length, so the array must not be
 				// empty.
-				if (ListadoImagenes[contador].TipoImagen == ListadoImagenes_TipoImagen.CMYK & NombrePerfil != ConfiguracionPrograma.NombrePerfilCMYKFenlarix)
+				if (ListadoImagenes[contador].Es_CMYK & NombrePerfil != ConfiguracionPrograma.NombrePerfilCMYKFenlarix)
 				{
 					Errordevoler.HayError = true;
 					Errordevoler.Message = FuncionesGenerales.DevuelveCadenaRecurso("CMYK_Fenlarix");

@@ -1,5 +1,6 @@
 using ClasesGlobalesPNPTool.Maquetacion;
 using ClasesGlobalesPNPTool.Tipos;
+using PuntosXY = ClasesGlobalesPNPTool.Tipos.PuntosXY;
 
 namespace ClasesGlobalesPNPTool.LineasCorte;
 

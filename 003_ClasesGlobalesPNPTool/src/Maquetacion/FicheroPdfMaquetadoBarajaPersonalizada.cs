@@ -1,6 +1,4 @@
 using ClasesGlobalesPNPTool.Imagenes;
-using ClasesGlobalesPNPTool.ListasGenerales;
-using ClasesGlobalesPNPTool.Ruta;
 using ClasesGlobalesPNPTool.Tipos;
 using ImageMagick;
 using iText.IO.Font.Constants;
@@ -19,7 +17,6 @@ using System.Runtime.ConstrainedExecution;
 using System.Windows;
 using System.Windows.Media;
 using ClasesGlobalesPNPTool.Tipos.PuntosXY;
-using ClasesGlobalesPNPTool.Tipos.Areas;
 using ClasesGlobalesPNPTool.Tipos.Personalizados;
 
 

@@ -768,7 +768,7 @@ namespace ClasesGlobalesPNPTool.Maquetacion
                 TipoLinea = ConfTrasera.LineaDeCorte.Tipolinea;
             }
 
-            if (TipoLinea == LineasDeCorte.TiposLineaCorte.Ninguna) return;
+            if (TipoLinea == LineasDeCorte.TiposLineaCorte.Sin_linea) return;
 
             iText.Kernel.Colors.Color color;
             float grosor;
@@ -1224,7 +1224,7 @@ namespace ClasesGlobalesPNPTool.Maquetacion
 
             // With no effect, the face colour is used. With an effect, each image carries its own
             // background colour.
-            if (ConfFrontal.Efecto_FondoCarta == EspacioProyecto.Cuadricula.Efectos.Ninguno)
+            if (ConfFrontal.Efecto_FondoCarta == Tipos.TiposGenerales.TiposFondoCarta.ColorSolido)
             {
                 ColorConvertido = GestionDelColor.DevuelveItextColor(ConfFrontal.ColorRellenoFondo);
                 if (CaraHoja != CaraDeCarta.EnumTipoCara.Frontal)
@@ -1985,8 +1985,7 @@ namespace ClasesGlobalesPNPTool.Maquetacion
                 case Tipos.TiposGenerales.ImagenesTraseras.Patron:
                     RellenaXFormTraseraigualStandar();
                     break;
-                case Tipos.TiposGenerales.ImagenesTraseras.TraseraIgualYDiferente:
-                case Tipos.TiposGenerales.ImagenesTraseras.ModeloIgualDiferente:
+                case Tipos.TiposGenerales.ImagenesTraseras.SoloUna:
                     RellenaXFormTraseraigualSoloUna();
                     break;
             }

@@ -722,7 +722,7 @@ namespace ClasesGlobalesPNPTool.Maquetacion
                 }
                 else
                 {                            // es la numeración si no hay doble cara (hoja a hoja)
-                    if (configuracion.GrupoProyectoGeneral.IndiceComboGrupo == GruposConfiguracion.Libros && configuracion.Configuracionlibro.LomoLibro == ConfiguracionProyecto.TiposLomoLibro.Izquierdo)
+                    if (configuracion.GrupoProyectoGeneral.IndiceComboGrupo == GruposConfiguracion.Libros && configuracion.Configuracionlibro.LomoLibro == ConfiguracionPortadaLibro.TiposLomoLibro.Izquierda)
                     {
                         // A book with the spine on the left numbers its pages in reverse. With 10
                         // images, sheet 0 and a start of 1, the number is 10.

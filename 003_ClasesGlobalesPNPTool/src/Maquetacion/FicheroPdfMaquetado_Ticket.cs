@@ -1,6 +1,5 @@
 using ClasesGlobalesPNPTool.ConfiguracionesActuales;
 using ClasesGlobalesPNPTool.EspacioCarta;
-using ClasesGlobalesPNPTool.EspacioMedidas;
 using ClasesGlobalesPNPTool.Imagenes;
 using ClasesGlobalesPNPTool.Tipos;
 using ClasesGlobalesPNPTool.Tipos.PuntosXY;

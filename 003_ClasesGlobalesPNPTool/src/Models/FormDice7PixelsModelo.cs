@@ -5,10 +5,8 @@ using ClasesGlobalesPNPTool;
 using ClasesGlobalesPNPTool.EspacioCarta;
 using ClasesGlobalesPNPTool.EspacioProyecto;
 using ClasesGlobalesPNPTool.Imagenes;
-using ClasesGlobalesPNPTool.OtrosFormularios;
 using ClasesGlobalesPNPTool.Tipos;
 using ClasesGlobalesPNPTool.Tipos.PuntosXY;
-using GestorCadenasLibrary;
 
 namespace ClasesGlobalesPNPTool.Models
 {

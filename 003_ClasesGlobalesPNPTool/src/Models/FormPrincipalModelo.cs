@@ -2,7 +2,7 @@ using System.IO;
 using ClasesGlobalesPNPTool.ConfiguracionesActuales;
 using ClasesGlobalesPNPTool.EspacioCarta;
 using ClasesGlobalesPNPTool.Tipos;
-using ClasesGlobalesPNPTool.Tipos.TiposGenerales;
+using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
 using static ClasesGlobalesPNPTool.Imagenes.ImagenesGeneral;
 
 namespace ClasesGlobalesPNPTool.Models

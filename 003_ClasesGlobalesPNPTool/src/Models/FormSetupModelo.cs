@@ -4,7 +4,7 @@ using ClasesGlobalesPNPTool.Imagenes;
 using ClasesGlobalesPNPTool.Maquetacion;
 using ClasesGlobalesPNPTool.Tipos;
 using ClasesGlobalesPNPTool.Tipos.PuntosXY;
-using ClasesGlobalesPNPTool.Tipos.TiposGenerales;
+using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
 
 namespace ClasesGlobalesPNPTool.Models;
 
@@ -128,7 +128,7 @@ public static class FormSetupModelo
             }
 
 
-            if (ConfiguracionEntrada.DisposicionImpresionProyecto.ImagenTrasera == TiposGenerales.ImagenesTraseras.NoExisten)
+            if (ConfiguracionEntrada.DisposicionImpresionProyecto.ImagenTrasera == TiposGenerales.ImagenesTraseras.SinTrasera)
             {
                 // Each message is prefixed with a newline, so the joined report starts with an
                 // empty line whenever the first message comes from here.
@@ -142,7 +142,7 @@ public static class FormSetupModelo
         }
 
 
-        if (ConfiguracionEntrada.ConfiguracionCaraFrontal.LineaDeCorte.Tipolinea != LineaDeCorte.TipoLinea.Inexistente
+        if (ConfiguracionEntrada.ConfiguracionCaraFrontal.LineaDeCorte.Tipolinea != LineasCorte.LineasDeCorte.TiposLineaCorte.Sin_linea
             && ConfiguracionEntrada.ConfiguracionCaraFrontal.LineaDeCorte.Grosor <= 0
             )
         {
@@ -150,7 +150,7 @@ public static class FormSetupModelo
             NuevoError.HayError = true;
         }
 
-        if (ConfiguracionEntrada.ConfiguracionCaraTrasera.LineaDeCorte.Tipolinea != LineaDeCorte.TipoLinea.Inexistente
+        if (ConfiguracionEntrada.ConfiguracionCaraTrasera.LineaDeCorte.Tipolinea != LineasCorte.LineasDeCorte.TiposLineaCorte.Sin_linea
             && ConfiguracionEntrada.ConfiguracionCaraTrasera.LineaDeCorte.Grosor <= 0
             )
         {
@@ -376,7 +376,7 @@ public static class FormSetupModelo
     /// </summary>
     private static void CompruebaConfiguracion_MarcaDeAgua(MarcaDeAgua MarcaDeAguaProyecto, ref Error ErrorOrigen)
     {
-        if (MarcaDeAguaProyecto.Tipo == TiposGenerales.MarcaDeAgua.NoExiste)
+        if (MarcaDeAguaProyecto.Tipo == MarcaDeAgua.TiposMarcaAgua.SinMarcaAgua)
             return;
 
 

@@ -198,11 +198,10 @@ namespace ClasesGlobalesPNPTool.Models
             switch (TipoImagen)
             {
                 //Grafico imagen normal
-                case ImagenesGeneral.TiposImagenes.Normal:
+                case ImagenesGeneral.TiposImagenes.normal:
                     InsertaImagenNormal(gaux, Donde, CuadriculaProyecto.TamanoCarta, ImagenActual);
                     break;
-                case ImagenesGeneral.TiposImagenes.LadoTrasero:
-                case ImagenesGeneral.TiposImagenes.Personalizada:
+                case ImagenesGeneral.TiposImagenes.blanca:
                     InsertaImagenBlanca(gaux, Donde, TamanoImagen, ImagenActual.Ruta);
                     break;
 
@@ -495,7 +494,7 @@ namespace ClasesGlobalesPNPTool.Models
                     int indice = x + (y * FilasColumnas.X);
                     if (Listado_Imagenes[indice] != null)
                     {
-                        if (Listado_Imagenes[indice].TipoImagen == ImagenesGeneral.TiposImagenes.Normal)
+                        if (Listado_Imagenes[indice].TipoImagen == ImagenesGeneral.TiposImagenes.normal)
                         {
                             Point StartReplacePoint = new Point(x * TamanoImagen.X + TamanoMarcoPx.X, y * TamanoImagen.Y + TamanoMarcoPx.Y);
                             InsertaImagenBlanca(gaux, StartReplacePoint, TamanoRectanguloBorrar, ConfiguracionPrograma.Color_Blanco);

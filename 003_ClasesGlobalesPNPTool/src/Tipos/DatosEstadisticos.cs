@@ -1,6 +1,6 @@
 using ClasesGlobalesPNPTool.EspacioCarta;
 using System.Text;
-using static ClasesGlobalesPNPTool.TiposGenerales;
+using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
 
 namespace ClasesGlobalesPNPTool.Tipos
 {

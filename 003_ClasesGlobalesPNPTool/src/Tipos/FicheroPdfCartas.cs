@@ -172,10 +172,10 @@ namespace ClasesGlobalesPNPTool.Tipos
                 switch (LoLeido.Corte)
                 {
                     case 1:
-                        Estilo.Tipolinea = ClasesGlobalesPNPTool.LineasCorte.LineasDeCorte.TiposLineaCorte.Doblediscontinua;
+                        Estilo.Tipolinea = ClasesGlobalesPNPTool.LineasCorte.LineasDeCorte.TiposLineaCorte.Normal;
                         break;
                     default:
-                        Estilo.Tipolinea = ClasesGlobalesPNPTool.LineasCorte.LineasDeCorte.TiposLineaCorte.Continua;
+                        Estilo.Tipolinea = ClasesGlobalesPNPTool.LineasCorte.LineasDeCorte.TiposLineaCorte.Completa;
                         break;
                 }
                 Estilo.Grosor = XUnit.FromPoint(LoLeido.CorLinAncho);
