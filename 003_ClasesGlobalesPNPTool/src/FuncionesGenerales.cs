@@ -421,7 +421,7 @@ namespace ClasesGlobalesPNPTool
         }
 
 
-        public static bool TransformaboolIsChecked(bool? IsChecked)
+        public static bool TransformaboolIsChecked(this bool? IsChecked)
         {
             if (IsChecked == false || IsChecked == null) { return false; }
             return true;
@@ -847,12 +847,12 @@ namespace ClasesGlobalesPNPTool
 
 
 
-        public static int Convertir_TagAInt(object TagEntrada, int ReturnDefecto)
+        public static int Convertir_TagAInt(object TagEntrada, int ReturnDefecto = 0)
         {
             return Convertir_StringAInt(TagEntrada.ToString() ?? string.Empty, ReturnDefecto);
         }
 
-        public static int Convertir_StringAInt(string Cadena, int ReturnDefecto)
+        public static int Convertir_StringAInt(this string Cadena, int ReturnDefecto = 0)
         {
             try
             {
@@ -1298,7 +1298,7 @@ namespace ClasesGlobalesPNPTool
         /// Generar las variables que entran en comprobación
         /// </summary>
         /// <remarks>Si el SaltaCreaLog es true, nunca escribe en log</remarks>
-        public static void LogEnter(string? ValorVariable, bool SaltaCreaLog)
+        public static void LogEnter(string? ValorVariable = null, bool SaltaCreaLog = false)
         {
             StackTrace st = new StackTrace();
             // Frame 1 is the caller of LogEnter, whose namespace, class and method name the tag is
@@ -1338,7 +1338,7 @@ namespace ClasesGlobalesPNPTool
         /// <summary>
         /// Generar las variables que entran en comprobación
         /// </summary>
-        public static void LogExit(string? ValorVariable, bool SaltaCreaLog)
+        public static void LogExit(string? ValorVariable = null, bool SaltaCreaLog = false)
         {
             StackTrace st = new StackTrace();
             if (st.FrameCount > 1) //comprobar si hay log
@@ -1365,7 +1365,7 @@ namespace ClasesGlobalesPNPTool
         }
 
 
-        public static void InsertaLog(string Frase, bool SaltaCreaLog)
+        public static void InsertaLog(string Frase, bool SaltaCreaLog = false)
         {
             // The file is opened and closed on every call even when nothing is written. Logging
             // happens when SaltaCreaLog is true or the global CreaLogs setting is on.

@@ -7,11 +7,8 @@ using Color = System.Drawing.Color;
 
 namespace ClasesGlobalesPNPTool
 {
-    public class GestionDelColor
+    public static class GestionDelColor
     {
-        public GestionDelColor()
-        {
-        }
 
         /// <summary>
         /// Codes are "A_R_G_B" text, but the alpha part is ignored. An empty code or one without
@@ -29,7 +26,7 @@ namespace ClasesGlobalesPNPTool
         /// Each RGB channel drops by one and 0 becomes 2, so 255_0_10_255 gives R=2, G=9, B=254.
         /// Alpha is always forced to 255.
         /// </summary>
-        public static Color DevuelveColor_Mascara(Color ColorEntrada)
+        public static Color DevuelveColor_Mascara(this Color ColorEntrada)
         {
             string[] ColorSeparado = DevuelveStringColor(ColorEntrada).Split('_');
             if (ColorSeparado.Length != 4) return Color.FromArgb(255, 255, 255, 255);
@@ -94,7 +91,7 @@ namespace ClasesGlobalesPNPTool
             return new ColorProfile(ConfiguracionesActuales.ConfiguracionPrograma.RutaIcc + "sRGB2014.icc");
         }
 
-        public static Color DevuelveColor_WinForm(string ColorEntrada)
+        public static Color DevuelveColor_WinForm(this string ColorEntrada)
         {
             if (ColorEntrada == string.Empty) return Color.FromArgb(255, 255, 255, 255);
             string[] ColorSeparado = ColorEntrada.Split('_');

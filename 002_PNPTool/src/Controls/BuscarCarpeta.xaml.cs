@@ -2,7 +2,7 @@ using ClasesGlobalesPNPTool;
 using PNPTool.Models;
 using System.Windows;
 using System.Windows.Controls;
-using static ClasesGlobalesPNPTool.ConfiguracionesActuales;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
 
 namespace PNPTool.Controls
 {

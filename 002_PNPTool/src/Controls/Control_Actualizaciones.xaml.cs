@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
 
 namespace PNPTool.Controls
 {
@@ -25,7 +26,7 @@ namespace PNPTool.Controls
 		{
 			InitializeComponent();
 			_versionprograma = string.Empty;
-			Actualizacion = TiposActualizaciones.PreRelease;
+			Actualizacion = TiposActualizaciones.Tester;
 			InicializaComboBoxUpdates();
 			// The handler is attached after the first fill so filling the list does not overwrite
 			// Actualizacion.

@@ -8,6 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
 
 
 namespace PNPTool.Controls
@@ -201,7 +202,7 @@ namespace PNPTool.Controls
             PuntoXY SeparacionEnPx = new PuntoXY(0, 0);
 
             // calcula la XImagenSeparacion en Pixeles
-            if (ConfiguracionesActuales.ConfiguracionPrograma.SistemaMetrico == TiposUnidades.milimetros)
+            if (ConfiguracionesActuales.ConfiguracionPrograma.SistemaMetrico == TiposUnidades.mm)
             {
                 // The separation value in the chosen unit is used directly as a pixel count,
                 // rounded to an integer.

@@ -40,7 +40,7 @@ namespace PNPTool.Controls
             Visibility Visibilidad = System.Windows.Visibility.Visible;
             // The size row is shown only for the UnificadoPorSeparados mode; it is hidden, not
             // collapsed, so the grid keeps its layout.
-            if (Parametros.PdfPorSeparados != ConfiguracionOtrosParametrosVActual.TipoSalidaPdf.UnificadoPorSeparados)
+            if (Parametros.PdfPorSeparados != ConfiguracionOtrosParametrosVActual.TipoSalidaPdf.TamanoMaximo)
             {
                 Visibilidad = System.Windows.Visibility.Hidden;
             }

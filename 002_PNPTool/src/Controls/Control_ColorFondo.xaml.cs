@@ -3,7 +3,6 @@ using ClasesGlobalesPNPTool.ComboboxItems;
 using ClasesGlobalesPNPTool.EspacioProyecto;
 using ClasesGlobalesPNPTool.Tipos;
 using PNPTool.Models;
-using PNPTool.ModelsUI;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -51,7 +50,7 @@ namespace PNPTool.Controls
             // sets Efecto_FondoCarta and the colour button.
             ComboBox_TiposFondoCarta.SelectionChanged += ComboBox_ComboBox_TiposFondoCarta_SelectionChanged;
             // Only NoTransforma maps to index 0; every other effect maps to index 1.
-            ComboBox_TiposFondoCarta.SelectedIndex = Efecto_FondoCarta == TiposGenerales.TiposFondoCarta.NoTransforma ? 0 : 1;
+            ComboBox_TiposFondoCarta.SelectedIndex = Efecto_FondoCarta == TiposGenerales.TiposFondoCarta.ColorSolido ? 0 : 1;
             CheckBox_PintarFondo.IsChecked = PintarColorFondo;
             // Run by hand because setting IsChecked raises no event when the value is unchanged,
             // and the visibility must still be applied.
@@ -63,7 +62,7 @@ namespace PNPTool.Controls
         {
             // The colour button is shown only when the fill is on and the effect is NoTransforma;
             // any other effect hides it.
-            if (((ComboboxItemTiposFondoCarta)ComboBox_TiposFondoCarta.SelectedItem).Value == TiposGenerales.TiposFondoCarta.NoTransforma && Visibilidad == Visibility.Visible)
+            if (((ComboboxItemTiposFondoCarta)ComboBox_TiposFondoCarta.SelectedItem).Value == TiposGenerales.TiposFondoCarta.ColorSolido && Visibilidad == Visibility.Visible)
             {
                 Boton_ColorPintarMarco.Visibility = Visibility.Visible;
             }
@@ -101,7 +100,7 @@ namespace PNPTool.Controls
             Visibility Visibilidad = System.Windows.Visibility.Hidden;
             Efecto_FondoCarta = ((ComboboxItemTiposFondoCarta)ComboBox_TiposFondoCarta.SelectedItem).Value;
 
-            if (Efecto_FondoCarta == TiposGenerales.TiposFondoCarta.NoTransforma)
+            if (Efecto_FondoCarta == TiposGenerales.TiposFondoCarta.ColorSolido)
             {
                 Visibilidad = System.Windows.Visibility.Visible;
             }

@@ -1,7 +1,6 @@
 using ClasesGlobalesPNPTool;
 using ClasesGlobalesPNPTool.Tipos.PuntosXY;
 using PNPTool.Models;
-using PNPTool.ModelsUI;
 using System;
 using System.Windows;
 using System.Windows.Controls;

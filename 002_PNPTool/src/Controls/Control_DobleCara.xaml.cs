@@ -224,7 +224,7 @@ namespace PNPTool.Controls
             TipoImagenTrasera = ((ComboboxItemImagenTrasera)Form_Setup_ComboBox_ImagenTrasera.SelectedItem).Value;
 
             // Evalua si pinta panel doble.
-            PanelDoble = (TipoImagenTrasera == ImagenesTraseras.SI);
+            PanelDoble = (TipoImagenTrasera == ImagenesTraseras.TraseraDiferente);
 
             ReportaCambioCaraTrasera();
         }
@@ -276,7 +276,7 @@ namespace PNPTool.Controls
             // index 0.
             if (Form_Setup_ComboBox_DobleCara.SelectedIndex > 0)
             {
-                Form_Setup_ComboBox_ImagenTrasera.SelectedIndex = (comboboxItemImagen!.Value == ImagenesTraseras.SI) ? 1 : 0;
+                Form_Setup_ComboBox_ImagenTrasera.SelectedIndex = (comboboxItemImagen!.Value == ImagenesTraseras.TraseraDiferente) ? 1 : 0;
             }
 
             ReportaCambioCaraTrasera();

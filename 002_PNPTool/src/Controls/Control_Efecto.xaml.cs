@@ -19,7 +19,7 @@ namespace PNPTool.Controls
         {
             InitializeComponent();
 
-            EfectoSeleccionado = ImagenesGeneral.TiposEfectos.SIN_EFECTO;
+            EfectoSeleccionado = ImagenesGeneral.TiposEfectos.Sin_Efecto;
 
             TamanoEfecto = 0;
             // Until a size is loaded, the text holds the effect name, not a number. The box stays
@@ -99,7 +99,7 @@ namespace PNPTool.Controls
             // projects get every effect except TROQUE.
             if (TipoProyecto == GruposConfiguracion.PUNTO_ACUMULATIVO)
             {
-                List<ComboboxItemEfectosImagenes> lstTiposEfectos = ComboboxItemEfectosImagenes.CargarEfectosSeleccionados([ImagenesGeneral.TiposEfectos.TROQUE]);
+                List<ComboboxItemEfectosImagenes> lstTiposEfectos = ComboboxItemEfectosImagenes.CargarEfectosSeleccionados([ImagenesGeneral.TiposEfectos.Esquinas_Redondeadas]);
                 foreach (ComboboxItemEfectosImagenes tipoEfecto in lstTiposEfectos)
                 {
                     Combobox_Efectos.Items.Add(tipoEfecto);
@@ -113,7 +113,7 @@ namespace PNPTool.Controls
             {
                 bool Incorpora = true;
 
-                if ((TipoProyecto == GruposConfiguracion.OPENPNP) && (tipoEfecto.Value == ImagenesGeneral.TiposEfectos.TROQUE))
+                if ((TipoProyecto == GruposConfiguracion.OPENPNP) && (tipoEfecto.Value == ImagenesGeneral.TiposEfectos.Esquinas_Redondeadas))
                 {
                     Incorpora = false;
                 }

@@ -2,6 +2,7 @@ using ClasesGlobalesPNPTool;
 using ClasesGlobalesPNPTool.EspacioProyecto;
 using ClasesGlobalesPNPTool.Tipos;
 using System.Windows.Controls;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
 
 namespace PNPTool.Controls
 {
@@ -54,7 +55,7 @@ namespace PNPTool.Controls
         {
             // Text is read in millimetres and converted to XUnit; how empty or non-numeric text is
             // handled is up to XUnit.DevuelveValorStringAXUnit.
-            EncabezadoPieLocal.TamanoImagenCalibracion.X = XUnit.DevuelveValorStringAXUnit(((TextBox)e.OriginalSource).Text, TiposGenerales.TiposUnidades.milimetros);
+            EncabezadoPieLocal.TamanoImagenCalibracion.X = XUnit.DevuelveValorStringAXUnit(((TextBox)e.OriginalSource).Text, TiposGenerales.TiposUnidades.mm);
         }
 
         /// <summary>
@@ -64,7 +65,7 @@ namespace PNPTool.Controls
         /// <param name="e"> Parámetros del mensaje </param>
         private void Tamano_Y_TextChanged(object sender, TextChangedEventArgs e)
         {
-            EncabezadoPieLocal.TamanoImagenCalibracion.Y = XUnit.DevuelveValorStringAXUnit(((TextBox)e.OriginalSource).Text, TiposGenerales.TiposUnidades.milimetros);
+            EncabezadoPieLocal.TamanoImagenCalibracion.Y = XUnit.DevuelveValorStringAXUnit(((TextBox)e.OriginalSource).Text, TiposGenerales.TiposUnidades.mm);
         }
 
         /// <summary>
@@ -83,8 +84,8 @@ namespace PNPTool.Controls
             Form_Setup_Encabezado_CheckImagenCalibracion_Checked(new object(), new System.Windows.RoutedEventArgs());
             // Writing the text fires Tamano_X_TextChanged, which parses it back into
             // EncabezadoPieLocal; the value goes through a millimetre round trip.
-            Form_Setup_Encabezado_TextBox_tamano_imagen_calibracion_X.Text = EncabezadoPieLocal.TamanoImagenCalibracion.X.DevuelveValorXUnitAString(TiposGenerales.TiposUnidades.milimetros, false, false);
-            Form_Setup_Encabezado_TextBox_tamano_imagen_calibracion_Y.Text = EncabezadoPieLocal.TamanoImagenCalibracion.Y.DevuelveValorXUnitAString(TiposGenerales.TiposUnidades.milimetros, false, false);
+            Form_Setup_Encabezado_TextBox_tamano_imagen_calibracion_X.Text = EncabezadoPieLocal.TamanoImagenCalibracion.X.DevuelveValorXUnitAString(TiposGenerales.TiposUnidades.mm, false, false);
+            Form_Setup_Encabezado_TextBox_tamano_imagen_calibracion_Y.Text = EncabezadoPieLocal.TamanoImagenCalibracion.Y.DevuelveValorXUnitAString(TiposGenerales.TiposUnidades.mm, false, false);
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using PNPTool.Models;
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
 
 namespace PNPTool.Controls
 {

@@ -1,7 +1,7 @@
 using ClasesGlobalesPNPTool;
 using ClasesGlobalesPNPTool.LineasCorte;
 using ClasesGlobalesPNPTool.ConfiguracionesActuales;
-using ClasesGlobalesPNPTool.LineasCorte.LineasDeCorte;
+using static ClasesGlobalesPNPTool.LineasCorte.LineasDeCorte;
 using ClasesGlobalesPNPTool.Tipos;
 using System;
 using System.Linq;
@@ -126,7 +126,7 @@ namespace PNPTool.Controls
 
             // Thickness is always shown and read back in points, so this text matches
             // GrosorLinea_TextChanged.
-            GrosorLinea.Text = LineaEntrada.Grosor.DevuelveValorXUnitAString(TiposUnidades.Puntos, false, false);
+            GrosorLinea.Text = LineaEntrada.Grosor.DevuelveValorXUnitAString(TiposUnidades.pt, false, false);
             Separacion.Text = LineaEntrada.Separacion.ToString();
 
 
@@ -139,7 +139,7 @@ namespace PNPTool.Controls
 
         private void GrosorLinea_TextChanged(object sender, TextChangedEventArgs e)
         {
-            ConfiguracionLineaCorte.Grosor = XUnit.DevuelveValorStringAXUnit(((TextBox)sender).Text, TiposUnidades.Puntos);
+            ConfiguracionLineaCorte.Grosor = XUnit.DevuelveValorStringAXUnit(((TextBox)sender).Text, TiposUnidades.pt);
         }
 
         private void Boton_ColorPintarLineaCorte_Click(object sender, RoutedEventArgs e)
@@ -205,7 +205,7 @@ namespace PNPTool.Controls
             ConfiguracionLineaCorte.Tipolinea = EntradaAux;
             switch (EntradaAux)
             {
-                case TiposLineaCorte.Linea:
+                case TiposLineaCorte.Normal:
                     CambiaVisibilidad_Normal();
                     break;
 
@@ -217,7 +217,7 @@ namespace PNPTool.Controls
                     CambiaVisibilidad_Completa();
                     break;
 
-                case TiposLineaCorte.Nohaycorte:
+                case TiposLineaCorte.Sin_linea:
                     CambiaVisibilidad_Sin_linea();
                     break;
             }

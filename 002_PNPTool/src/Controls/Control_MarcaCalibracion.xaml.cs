@@ -50,7 +50,7 @@ namespace PNPTool.Controls
 
         private void Tamano_TextChanged(object sender, TextChangedEventArgs e)
         {
-            EncabezadoPieLocal.TamanoMarcaCalibracion = XUnit.DevuelveValorStringAXUnit(Form_Setup_Encabezado_TamanoMarcaCalibracion.Text, ClasesGlobalesPNPTool.Tipos.TiposGenerales.TiposUnidades.Puntos);
+            EncabezadoPieLocal.TamanoMarcaCalibracion = XUnit.DevuelveValorStringAXUnit(Form_Setup_Encabezado_TamanoMarcaCalibracion.Text, ClasesGlobalesPNPTool.Tipos.TiposGenerales.TiposUnidades.pt);
         }
 
 
@@ -69,7 +69,7 @@ namespace PNPTool.Controls
 
             // The size box shows the Y size of the calibration image in points. Edits to it go to
             // TamanoMarcaCalibracion.
-            Form_Setup_Encabezado_TamanoMarcaCalibracion.Text = EncabezadoPieLocal.TamanoImagenCalibracion.Y.DevuelveValorXUnitAString(ClasesGlobalesPNPTool.Tipos.TiposGenerales.TiposUnidades.Puntos, false, false);
+            Form_Setup_Encabezado_TamanoMarcaCalibracion.Text = EncabezadoPieLocal.TamanoImagenCalibracion.Y.DevuelveValorXUnitAString(ClasesGlobalesPNPTool.Tipos.TiposGenerales.TiposUnidades.pt, false, false);
             // Position is shown and parsed in the program's default unit, which is the unit named
             // in the X/Y tooltips, while size always uses points.
             Form_Setup_Encabezado_TextBox_tamano_MarcaCalibracion_X.Text = EncabezadoPieLocal.PosicionMarcaCalibracion.X.DevuelveValorXUnitAString(false, false);

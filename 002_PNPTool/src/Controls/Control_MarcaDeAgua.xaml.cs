@@ -38,7 +38,7 @@ namespace PNPTool.Controls
 
         private void CompruebaVisibilidad()
         {
-            if (MarcaDeAguaLocal.Tipo == ClasesGlobalesPNPTool.EspacioProyecto.MarcaDeAgua.TiposMarcaAgua.Sin)
+            if (MarcaDeAguaLocal.Tipo == ClasesGlobalesPNPTool.EspacioProyecto.MarcaDeAgua.TiposMarcaAgua.SinMarcaAgua)
             {
                 BuscarCarpeta_Local.Visibility = Visibility.Hidden;
             }

@@ -70,7 +70,7 @@ public partial class Control_MarcasPerforacion : UserControl
 
         // NoPerforar hides the margin, number and size fields. Hidden rather than Collapsed keeps
         // the rows' space, so the layout does not shift.
-        if (MarcasDePerforacionLocal.Tipo == TiposMarcasperforacion.NoPerforar)
+        if (MarcasDePerforacionLocal.Tipo == TiposMarcasperforacion.Ninguna)
             visibilidad = Visibility.Hidden;
 
         Form_Setup_libro_Label_MarcasPerforacionMargen.Visibility = visibilidad;

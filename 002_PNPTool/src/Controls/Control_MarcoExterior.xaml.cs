@@ -4,6 +4,7 @@ using ClasesGlobalesPNPTool.Tipos;
 using System.Windows;
 using System.Windows.Controls;
 using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
+using EspacioProyecto = ClasesGlobalesPNPTool.EspacioProyecto;
 
 namespace PNPTool.Controls;
 
@@ -74,12 +75,12 @@ public partial class Control_MarcoExterior : UserControl
         {
             // Versus projects allow only the colour effect, so the effect is forced to Color and
             // the item at index 1 is removed.
-            Efecto_MarcoExterior = EfectosMarcoExterior.Color;
+            Efecto_MarcoExterior = EfectosMarcoExterior.ColorSolido;
             ComboBox_EfectoMarcoExterior.Items.RemoveAt(1);
         }
 
         //Selecciona segun la configuración de partida
-        ComboBox_EfectoMarcoExterior.SelectedIndex = (Efecto_MarcoExterior == EfectosMarcoExterior.Color) ? 0 : 1;
+        ComboBox_EfectoMarcoExterior.SelectedIndex = (Efecto_MarcoExterior == EfectosMarcoExterior.ColorSolido) ? 0 : 1;
         // The handler is attached after the initial selection, so loading does not clear or
         // overwrite the remembered colour.
         ComboBox_EfectoMarcoExterior.SelectionChanged += ComboBox_EfectoMarcoExterior_SelectionChanged;
@@ -172,7 +173,7 @@ public partial class Control_MarcoExterior : UserControl
         Efecto_MarcoExterior = comboBoxItem_.Value;
 
         //Color de la configuración
-        if (comboBoxItem_.Value == EfectosMarcoExterior.Color)
+        if (comboBoxItem_.Value == EfectosMarcoExterior.ColorSolido)
         {
             Boton_ColorPintarMarco.Visibility = Visibility.Visible;
             ColorMostrarMarcoExterior = ColorMostrarMartoExteriorAnterior;

@@ -6,6 +6,7 @@ using ClasesGlobalesPNPTool.ComboboxItems;
 using ClasesGlobalesPNPTool.EspacioProyecto;
 
 using PNPTool.Models;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
 
 namespace PNPTool.Controls;
 
@@ -46,7 +47,7 @@ public partial class Control_SelectorEspacioColor : UserControl
 
     private void ActivaBotonCMYK()
     {
-        if (OtrosParametros.Colorspace == ConfiguracionOtrosParametrosVActual.ColorspaceProyecto.PerfilCMYK)
+        if (OtrosParametros.Colorspace == ConfiguracionOtrosParametrosVActual.ColorspaceProyecto.CMYK)
         {
             Boton_PerfilIcc.Visibility = Visibility.Visible;
         }
@@ -68,13 +69,13 @@ public partial class Control_SelectorEspacioColor : UserControl
     private void Form_Setup_Otros_ComboBox_ColorSpace_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
         // Any colour space other than CMYK is stored as RGB.
-        if (((ComboboxItemColorSpacePdf)(Form_Setup_Otros_ComboBox_ColorSpace.SelectedItem)).Value == ConfiguracionOtrosParametrosVActual.ColorspaceProyecto.PerfilCMYK)
+        if (((ComboboxItemColorSpacePdf)(Form_Setup_Otros_ComboBox_ColorSpace.SelectedItem)).Value == ConfiguracionOtrosParametrosVActual.ColorspaceProyecto.CMYK)
         {
-            OtrosParametros.Colorspace = ConfiguracionOtrosParametrosVActual.ColorspaceProyecto.PerfilCMYK;
+            OtrosParametros.Colorspace = ConfiguracionOtrosParametrosVActual.ColorspaceProyecto.CMYK;
         }
         else
         {
-            OtrosParametros.Colorspace = ConfiguracionOtrosParametrosVActual.ColorspaceProyecto.PerfilRGB;
+            OtrosParametros.Colorspace = ConfiguracionOtrosParametrosVActual.ColorspaceProyecto.RGB;
         }
 
         ActivaBotonCMYK();

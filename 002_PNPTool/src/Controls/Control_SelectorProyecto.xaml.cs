@@ -115,11 +115,11 @@ public partial class Control_SelectorProyecto : UserControl
         Form_Setup_ComboBox_Subgrupo.SelectionChanged -= Form_Setup_ComboBox_Subgrupo_SelectionChanged;
 
         //Cambio Grupo a personalizado
-        Form_Setup_ComboBox_Grupo.SelectedIndex = EncuentraIndiceGrupo(TiposGenerales.GruposConfiguracion.SALIDAPERSONALIZADAS);
+        Form_Setup_ComboBox_Grupo.SelectedIndex = EncuentraIndiceGrupo(TiposGenerales.GruposConfiguracion.Personalizado);
         //Limpio Subgrupo
         Form_Setup_ComboBox_Subgrupo.Items.Clear();
 
-        GrupoProyectoLocal.IndiceComboGrupo = TiposGenerales.GruposConfiguracion.SALIDAPERSONALIZADAS;
+        GrupoProyectoLocal.IndiceComboGrupo = TiposGenerales.GruposConfiguracion.Personalizado;
         // Custom output has no subgroups, so the index is reset to 0 after the list is cleared.
         GrupoProyectoLocal.IndiceComboSubgrupo = 0;
 
@@ -152,12 +152,12 @@ public partial class Control_SelectorProyecto : UserControl
                 bCargaSubgrupos = false;
                 break;
 
-            case TiposGenerales.GruposConfiguracion.SALIDAPERSONALIZADAS:
+            case TiposGenerales.GruposConfiguracion.Personalizado:
                 Form_Setup_ComboBox_Subgrupo.IsEnabled = false;
                 bCargaSubgrupos = false;
                 break;
 
-            case TiposGenerales.GruposConfiguracion.LIBROS:
+            case TiposGenerales.GruposConfiguracion.Libros:
                 GrupoProyectoLocal.TipoProyecto = TiposGenerales.TiposProyectos.Libro;
 
                 bCargaSubgrupos = true;
@@ -241,7 +241,7 @@ public partial class Control_SelectorProyecto : UserControl
             RutaFicheroXML = FuncionesGenerales.RutasEstilosDefecto(GrupoProyectoLocal.IndiceComboGrupo, ((ComboboxItemSubGrupoConfiguracion)(Form_Setup_ComboBox_Subgrupo.SelectedItem)).Value);
         }
 
-        if (GrupoProyectoLocal.IndiceComboGrupo == TiposGenerales.GruposConfiguracion.PLANTILLAS)
+        if (GrupoProyectoLocal.IndiceComboGrupo == TiposGenerales.GruposConfiguracion.EstilosAvanzados)
         {
             // Template files only mark the project type as invalid here; the loaded template is
             // not kept.

@@ -20,7 +20,7 @@ namespace PNPTool.Controls
         public void EstableceValor(TiposGenerales.TiposUnidades UnidadEntrada)
         {
             UnidadSeleccionada = UnidadEntrada;
-            if (UnidadEntrada == TiposGenerales.TiposUnidades.MM)
+            if (UnidadEntrada == TiposGenerales.TiposUnidades.mm)
                 Form_Setup_PnpTool_RadioButton_Smetrico.IsChecked = true;
             else
                 Form_Setup_PnpTool_RadioButton_Simperial.IsChecked = true;
@@ -32,8 +32,8 @@ namespace PNPTool.Controls
             Form_Setup_PnpTool_RadioButton_Simperial.Content = FuncionesGenerales.DevuelveCadenaRecurso(Form_Setup_PnpTool_RadioButton_Simperial.Name);
         }
 
-        private void Form_Setup_PnpTool_RadioButton_Smetrico_Click(object sender, RoutedEventArgs e) { UnidadSeleccionada = TiposGenerales.TiposUnidades.MM; }
-        private void Form_Setup_PnpTool_RadioButton_Simperial_Click(object sender, RoutedEventArgs e) { UnidadSeleccionada = TiposGenerales.TiposUnidades.Pulgadas; }
+        private void Form_Setup_PnpTool_RadioButton_Smetrico_Click(object sender, RoutedEventArgs e) { UnidadSeleccionada = TiposGenerales.TiposUnidades.mm; }
+        private void Form_Setup_PnpTool_RadioButton_Simperial_Click(object sender, RoutedEventArgs e) { UnidadSeleccionada = TiposGenerales.TiposUnidades.inch; }
     }
 
     public partial class Control_SeparacionCarta : UserControl
@@ -136,7 +136,7 @@ namespace PNPTool.Controls
             ColorRojo        = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Red);
             ColorVerde       = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.DarkGreen);
             DobleCara         = false;
-            ImagenTrasera     = ClasesGlobalesPNPTool.Tipos.TiposGenerales.ImagenesTraseras.SinImagen;
+            ImagenTrasera     = ClasesGlobalesPNPTool.Tipos.TiposGenerales.ImagenesTraseras.SinTrasera;
         }
 
         private void NotificaCambio() { NotificaNuevasFilasColumnas?.Invoke(FilasColumnas); }

@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using ClasesGlobalesPNPTool;
 using Dsafa.WpfColorPicker;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
 
 namespace PNPTool.Controls;
 

@@ -7,6 +7,7 @@ using ClasesGlobalesPNPTool.Imagenes;
 using ClasesGlobalesPNPTool.Tipos;
 using PNPTool.Models;
 using static ClasesGlobalesPNPTool.Imagenes.ImagenesGeneral;
+using PuntosXY = ClasesGlobalesPNPTool.Tipos.PuntosXY;
 
 namespace PNPTool.Controls;
 
@@ -62,7 +63,7 @@ public partial class PanelCartaZoom_WPF : UserControl
             new System.Windows.Media.Imaging.TransformedBitmap();
 
         CaraDeCarta Cara = new CaraDeCarta(Ruta, CaraDeCarta.EnumTipoCara.Frontal,
-            ImagenesGeneral.TiposImagenes.Frontal);
+            ImagenesGeneral.TiposImagenes.normal);
         Cara.CambiaDatosRotacion(Rotacion);
 
         (VistaPrevia, Error ErrorEntrada, TamañoCarta) = ImagenesWPF.BitmapDesdeCara(Cara, true);

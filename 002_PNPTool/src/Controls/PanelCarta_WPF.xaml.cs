@@ -2,7 +2,7 @@ using ClasesGlobalesPNPTool;
 using ClasesGlobalesPNPTool.ConfiguracionesActuales;
 using ClasesGlobalesPNPTool.EspacioCarta;
 using ClasesGlobalesPNPTool.Imagenes;
-using ClasesGlobalesPNPTool.PilaOperaciones;
+using static ClasesGlobalesPNPTool.PilaOperaciones;
 using ClasesGlobalesPNPTool.Tipos;
 using ClasesGlobalesPNPTool.Tipos.PuntosXY;
 using Dsafa.WpfColorPicker;
@@ -144,7 +144,7 @@ namespace PNPTool.Controls
             Carta cartaaux = new Carta();
             switch (TipoEntrada)
             {
-                case ImagenesGeneral.TiposImagenes.Blanca:
+                case ImagenesGeneral.TiposImagenes.blanca:
                     Init_Blanca(ref cartaaux);
                     break;
                 case ImagenesGeneral.TiposImagenes.Vacia:
@@ -181,7 +181,7 @@ namespace PNPTool.Controls
             // ActualizaControlImagen later reads Ruta back as a colour.
             CartaLocal.CaraTrasera.Ruta = CartaLocal.CaraTrasera.RutaOriginal = CartaLocal.CaraFrontal.RutaOriginal = CartaLocal.CaraFrontal.Ruta = ColorString;
 
-            CartaAPintar.CaraTrasera.TipoImagen = CartaAPintar.CaraFrontal.TipoImagen = CartaLocal.CaraTrasera.TipoImagen = CartaLocal.CaraFrontal.TipoImagen = ImagenesGeneral.TiposImagenes.Blanca;
+            CartaAPintar.CaraTrasera.TipoImagen = CartaAPintar.CaraFrontal.TipoImagen = CartaLocal.CaraTrasera.TipoImagen = CartaLocal.CaraFrontal.TipoImagen = ImagenesGeneral.TiposImagenes.blanca;
         }
 
         private void Init_Vacia(ref Carta CartaAPintar)
@@ -493,7 +493,7 @@ namespace PNPTool.Controls
         {
             // Types other than Imagen, including Vacia and ImagenMalCargada, are restored as blank
             // faces.
-            if (CaraEntrada.TipoImagen == ImagenesGeneral.TiposImagenes.Imagen)
+            if (CaraEntrada.TipoImagen == ImagenesGeneral.TiposImagenes.normal)
             {
                 CambiarImagen(Ruta, CaraEntrada.TipoCara);
             }
@@ -520,7 +520,7 @@ namespace PNPTool.Controls
             }
 
             // Cargamos en la carta temporal la ruta que acabamos de pasar, indicando que es imagen y cargando la imagen.
-            CartaNueva.CartaDesdeArchivos(Ruta, ImagenesGeneral.TiposImagenes.Imagen, string.Empty, ImagenesGeneral.TiposImagenes.Imagen);
+            CartaNueva.CartaDesdeArchivos(Ruta, ImagenesGeneral.TiposImagenes.normal, string.Empty, ImagenesGeneral.TiposImagenes.normal);
             
             // En la carta actual, pasamos a CaraARotar la informacion nueva, ya que el único dato que se actualiza es la resolucion
             bool Seleccionada = CaraARotar.Seleccionada;
@@ -568,7 +568,7 @@ namespace PNPTool.Controls
             string ColorString = GestionDelColor.DevuelveStringColor(ConfiguracionPrograma.ColorBlancoSeleccionado);
             // The size is reset so the title shows an empty size for a blank face.
             CaraSeleccionada.Tamano = new PuntoXUnit();
-            CaraSeleccionada.TipoImagen = ImagenesGeneral.TiposImagenes.Blanca;
+            CaraSeleccionada.TipoImagen = ImagenesGeneral.TiposImagenes.blanca;
             CaraSeleccionada.RutaOriginal = CaraSeleccionada.Ruta = ColorString;
             if (CaraSeleccionada.TipoCara == CaraDeCarta.EnumTipoCara.Trasera)
             {
@@ -636,18 +636,18 @@ namespace PNPTool.Controls
             ImagenesGeneral.TiposImagenes TipoImagenARefrescar =  CaraEntrada.TipoImagen;
             switch (TipoImagenARefrescar)
             {
-                case ImagenesGeneral.TiposImagenes.Imagen:
+                case ImagenesGeneral.TiposImagenes.normal:
                     (TransformedBitmap ImagenRecortada, Error Error, _) = ImagenesWPF.BitmapDesdeCara(CaraEntrada);
                     if (Error.HayError)
                     {
                         // The face is marked ImagenMalCargada, so later refreshes skip it and
                         // CambiarImagen_Undo restores it as blank. The bitmap returned with the
                         // error is still assigned.
-                        CaraEntrada.TipoImagen = ImagenesGeneral.TiposImagenes.ImagenMalCargada;
+                        CaraEntrada.TipoImagen = ImagenesGeneral.TiposImagenes.Error;
                     }
                     ControlImagenEntrada.Source = ImagenRecortada;
                     break;
-                case ImagenesGeneral.TiposImagenes.Blanca:
+                case ImagenesGeneral.TiposImagenes.blanca:
                     ControlImagenEntrada.Source = ImagenesWPF.CreaImagenBlanca(GestionDelColor.DevuelveColor(CaraEntrada.Ruta));
                     break;
                 // ImagenMalCargada and other types fall through and keep the current source.
@@ -790,7 +790,7 @@ namespace PNPTool.Controls
 
         private void MarcarSeleccion(CaraDeCarta.EnumTipoCara CaraSeleccionada, CaraDeCarta.EnumTipoCara TipoCaraCaraAfectada, CaraDeCarta CaraAfectada, Image ImageAfectada, bool accion)
         {
-            if (CaraSeleccionada == CaraDeCarta.EnumTipoCara.Todas || CaraSeleccionada == TipoCaraCaraAfectada)
+            if (CaraSeleccionada == CaraDeCarta.EnumTipoCara.Ambas || CaraSeleccionada == TipoCaraCaraAfectada)
             {
                 if (CaraAfectada.Seleccionada != accion)
                 {

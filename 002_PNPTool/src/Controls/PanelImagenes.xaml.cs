@@ -108,7 +108,7 @@ namespace PNPTool.Controls
             PanelCarta_WPF_UltimoSeleccionado = -1;
             CarasSeleccionadasPantalla = new ClaseCarasSeleccionadas();
             ModeloVistaLocal = new Models.Form_Principal_Modelo_Local();
-            ColorspaceProyectoLocal = ConfiguracionOtrosParametrosVActual.ColorspaceProyecto.Indistinto;
+            ColorspaceProyectoLocal = ConfiguracionOtrosParametrosVActual.ColorspaceProyecto.RGB;
             BloquearActualizarPilaOperacionesLocal = false;
         }
 
@@ -263,7 +263,7 @@ namespace PNPTool.Controls
                 BloquearActualizarPilaOperacionesLocal = true;
             }
 
-            Subir_imagenes(ImagenesGeneral.TiposImagenes.Normal, ArchivosSoportados, ArchivosSoportados.Length, -1);
+            Subir_imagenes(ImagenesGeneral.TiposImagenes.normal, ArchivosSoportados, ArchivosSoportados.Length, -1);
             NotificaProyectoCambia(true);
 
             if (EsCarta)
@@ -411,7 +411,7 @@ namespace PNPTool.Controls
 
         public void AnadirImagenNormal(int Posicion)
         {
-            Subir_imagenes(ImagenesGeneral.TiposImagenes.Normal, [], 0, Posicion);
+            Subir_imagenes(ImagenesGeneral.TiposImagenes.normal, [], 0, Posicion);
         }
         
         private void AnadePanel(PanelCarta_WPF PanelEntrada)
@@ -436,12 +436,12 @@ namespace PNPTool.Controls
 
         public void Subir_Imagen_Vacia(int Posicion)
         {
-            Subir_ImagenesNoNormal(ImagenesGeneral.TiposImagenes.Vacio, Posicion);
+            Subir_ImagenesNoNormal(ImagenesGeneral.TiposImagenes.Vacia, Posicion);
         }
 
         public void Subir_Imagenes_Blanca(int Posicion)
         {
-            Subir_ImagenesNoNormal(ImagenesGeneral.TiposImagenes.Blanco, Posicion);
+            Subir_ImagenesNoNormal(ImagenesGeneral.TiposImagenes.blanca, Posicion);
         }
 
         private int TotalElementos()
@@ -456,7 +456,7 @@ namespace PNPTool.Controls
             {
                 Timer_PanelZoom.Stop();
                 if (PanelCarta_WPF_MouseOn != null)
-                if (PanelCarta_WPF_MouseOn.CartaLocal.CaraFrontal.TipoImagen != ImagenesGeneral.TiposImagenes.Vacio)
+                if (PanelCarta_WPF_MouseOn.CartaLocal.CaraFrontal.TipoImagen != ImagenesGeneral.TiposImagenes.Vacia)
                 {
                     PanelCarta_WPF_MouseOn.PopUpCarta.IsOpen = true;
                 }
@@ -472,7 +472,7 @@ namespace PNPTool.Controls
 
             for (var i = 0; i < TotalElementos(); i++)
             {
-               DevuelvePanelEnPosicion(i).MarcarSeleccion(true, false, CaraDeCarta.EnumTipoCara.None, false, PanelDoble);
+               DevuelvePanelEnPosicion(i).MarcarSeleccion(true, false, CaraDeCarta.EnumTipoCara.Ninguna, false, PanelDoble);
             }
 
             CarasSeleccionadasPantalla.ContadorPanelesSeleccionados = 0;
@@ -482,7 +482,7 @@ namespace PNPTool.Controls
         {
             for (var i = 0; i < TotalElementos(); i++)
             {
-                DevuelvePanelEnPosicion(i).MarcarSeleccion(true, true, CaraDeCarta.EnumTipoCara.None, false, PanelDoble);
+                DevuelvePanelEnPosicion(i).MarcarSeleccion(true, true, CaraDeCarta.EnumTipoCara.Ninguna, false, PanelDoble);
             }
 
                 CarasSeleccionadasPantalla.ContadorCarasSeleccionadas = 0;
@@ -514,7 +514,7 @@ namespace PNPTool.Controls
             // renumbers the panels after an insert in the middle.
             var PanelEntrada = new PanelCarta_WPF(ElementosTotales, PanelDoble, CartaACrear);
 
-            if (PanelEntrada.CartaLocal.CaraFrontal.TipoImagen == ImagenesGeneral.TiposImagenes.Sin_encontrar)
+            if (PanelEntrada.CartaLocal.CaraFrontal.TipoImagen == ImagenesGeneral.TiposImagenes.Error)
             {
                 ErrorQueDevolver.HayError = true;
                 // Message is assigned here and appended to for the back face, so a card with both
@@ -522,7 +522,7 @@ namespace PNPTool.Controls
                 ErrorQueDevolver.Message = " F: " + CartaACrear.CaraFrontal.RutaOriginal;
             }
 
-            if (PanelDoble && (PanelEntrada.CartaLocal.CaraTrasera.TipoImagen == ImagenesGeneral.TiposImagenes.Sin_encontrar))
+            if (PanelDoble && (PanelEntrada.CartaLocal.CaraTrasera.TipoImagen == ImagenesGeneral.TiposImagenes.Error))
             {
                 ErrorQueDevolver.HayError = true;
                 ErrorQueDevolver.Message += " B: " + CartaACrear.CaraTrasera.RutaOriginal;
@@ -626,7 +626,7 @@ namespace PNPTool.Controls
             // of 2 and a click on 6 marks panels 3, 4 and 5.
             for (var i = aux + 1; i < aux2; i++)
             {
-                DevuelvePanelEnPosicion(i).MarcarSeleccion(true, false, CaraDeCarta.EnumTipoCara.None, true, PanelDoble);
+                DevuelvePanelEnPosicion(i).MarcarSeleccion(true, false, CaraDeCarta.EnumTipoCara.Ninguna, true, PanelDoble);
             }
         }
 
@@ -820,7 +820,7 @@ namespace PNPTool.Controls
             PanelEntrada.Drop += PanelCarta_Drop;
 
             // Empty cards never get the zoom preview.
-            if (PanelEntrada.CartaLocal.CaraFrontal.TipoImagen != ImagenesGeneral.TiposImagenes.Vacio)
+            if (PanelEntrada.CartaLocal.CaraFrontal.TipoImagen != ImagenesGeneral.TiposImagenes.Vacia)
             {
                 PanelEntrada.PopUpCarta.Opened += PanelEntrada_PopUpCarta_Opened;
             }

@@ -16,7 +16,7 @@ public static class Actualizaciones
         ConfiguracionPrograma.UltimaVersionPrograma = e;
         if (analitica)
         {
-            AnaliticaFenlarix.EnviaDatosAnaliticos(AnaliticaFenlarix.TiposAcciones.CheckUpdate);
+            AnaliticaFenlarix.EnviaDatosAnaliticos(AnaliticaFenlarix.TiposAcciones.AbrirPrograma);
         }
 
         if (e.HayError)

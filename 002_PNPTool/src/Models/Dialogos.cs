@@ -20,6 +20,7 @@ public static class Dialogos
         PNPS,
         PNPT,
         RAR,
+        Imagenes,
     }
 
 
@@ -53,7 +54,7 @@ public static class Dialogos
         MessageBox.Show(TextoError, sError, MessageBoxButton.OK, MessageBoxImage.Error);
     }
 
-    public static void DialogoProcesoCompletado(string Texto)
+    public static void DialogoProcesoCompletado(string Texto = "")
     {
         MessageBox.Show(sProcesoCompletado + " " + Texto, sProcesoCompletado, MessageBoxButton.OK, MessageBoxImage.Information);
     }
@@ -119,7 +120,7 @@ public static class Dialogos
         return new(false, null);
     }
 
-    public static bool DialogoSeleccionarFicherosImagenes(ref string[] Ficheros, bool Multiseleccion)
+    public static bool DialogoSeleccionarFicherosImagenes(ref string[] Ficheros, bool Multiseleccion = false)
     {
         bool hay = false;
         OpenFileDialog openFileDialog = new OpenFileDialog()
@@ -144,7 +145,7 @@ public static class Dialogos
         return (hay);
     }
 
-    public static bool DialogoSeleccionarFicherosPDF(ref string[] FicheroSalida, bool MultiselectEntrada)
+    public static bool DialogoSeleccionarFicherosPDF(ref string[] FicheroSalida, bool MultiselectEntrada = false)
     {
         bool hay = false;
 
@@ -168,7 +169,7 @@ public static class Dialogos
         return hay;
     }
 
-    public static bool DialogoSeleccionarFicherosGenerales(string Titulo, string ExtensionDefecto, string Filtro, ref string[] FicheroSalida, bool MultiselectEntrada)
+    public static bool DialogoSeleccionarFicherosGenerales(string Titulo, string ExtensionDefecto, string Filtro, ref string[] FicheroSalida, bool MultiselectEntrada = false)
     {
         bool hay = false;
 
@@ -196,6 +197,7 @@ public static class Dialogos
     static (string, string, string, bool) DialogoSalvar_TipoSalvar(TiposFicherosSalvar TipoSalvar) => TipoSalvar switch
         {
             TiposFicherosSalvar.PDF => ("pdf", "PDF files (*.pdf)|*.pdf", ConfiguracionPrograma.UltimaCarpeta, false),
+            TiposFicherosSalvar.Imagenes => ("png", ImagenesSoportadas.Todos_tipos_imagenes, ConfiguracionPrograma.UltimaCarpeta, false),
             TiposFicherosSalvar.PNPS => ("pnps", "pnps" + "files (*.pnps)|*.pnps", ConfiguracionPrograma.RutaArchivosEstilosPersonalizados, true),
             _ => ("pnp", "pnp" + " files (*.pnp)|*.pnp", ConfiguracionPrograma.UltimaCarpeta, false),
         };

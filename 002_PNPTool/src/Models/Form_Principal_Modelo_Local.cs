@@ -7,11 +7,13 @@ using ClasesGlobalesPNPTool.EspacioCarta;
 using ClasesGlobalesPNPTool.EspacioProyecto;
 using ClasesGlobalesPNPTool.Imagenes;
 using ClasesGlobalesPNPTool.Models;
-using ClasesGlobalesPNPTool.PilaOperaciones.Comandos;
+using static ClasesGlobalesPNPTool.PilaOperaciones.Comandos;
 using ClasesGlobalesPNPTool.Tipos;
-using PNPTool.Controls.PanelCarta_WPF;
+using static PNPTool.Controls.PanelCarta_WPF;
 using PNPTool.Ventanas_WPF;
 using PNPTool.Ventanas_WPF.Herramientas;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
+using EspacioProyecto = ClasesGlobalesPNPTool.EspacioProyecto;
 
 namespace PNPTool.Models;
 public class Form_Principal_Modelo_Local
@@ -167,8 +169,8 @@ public class Form_Principal_Modelo_Local
 		Error WarningsInicial = ErrorEntrada;
 		L_Imagenes = L_ImagenesModificado;
 
-		if (ProyectoActual.Configuracion.DisposicionImpresionProyecto.ImagenTrasera == TiposGenerales.ImagenesTraseras.Carta_especifica_para_todas
-			|| ProyectoActual.Configuracion.DisposicionImpresionProyecto.ImagenTrasera == TiposGenerales.ImagenesTraseras.imagen_trasera_por_seleccion)
+		if (ProyectoActual.Configuracion.DisposicionImpresionProyecto.ImagenTrasera == TiposGenerales.ImagenesTraseras.TraseraIgual
+			|| ProyectoActual.Configuracion.DisposicionImpresionProyecto.ImagenTrasera == TiposGenerales.ImagenesTraseras.SoloUna)
 		{
 			// These two back modes use a single shared back image, so its file is checked in
 			// addition to the per-card files.
@@ -261,7 +263,7 @@ public class Form_Principal_Modelo_Local
 		if (!preview)
 		{
 			RutaGenerada = Dialogos.DialogoSalvar(Nombre, Dialogos.TiposFicherosSalvar.PDF);
-			AnaliticaFenlarix.EnviaDatosAnaliticos(ProyectoActual.Configuracion.GrupoProyectoGeneral.IndiceComboGrupo == TiposGenerales.GruposConfiguracion.RPGOficial ? AnaliticaFenlarix.TiposAcciones.RPGOficialFinalizada : AnaliticaFenlarix.TiposAcciones.ExportaPDF);
+			AnaliticaFenlarix.EnviaDatosAnaliticos(ProyectoActual.Configuracion.GrupoProyectoGeneral.IndiceComboGrupo == TiposGenerales.GruposConfiguracion.Fenlarix ? AnaliticaFenlarix.TiposAcciones.CrearPDFFenlarix : AnaliticaFenlarix.TiposAcciones.CrearPDFNoFenlarix);
 		}
 		else
 		{
@@ -295,13 +297,8 @@ public class Form_Principal_Modelo_Local
 	}
 	public static ListadoComandos ConvierteAccionPanelCarta_Undo(TiposAccionesPanelCara? TipoAccionEntrada)
 	{
-		// A null action is treated the same as adding a card.
-		if (TipoAccionEntrada == null)
-		{
-			return ListadoComandos.SoltadoCarta;
-		}
-
-		return TipoAccionEntrada == TiposAccionesPanelCara.AnadirCarta ? ListadoComandos.SoltadoCarta : ListadoComandos.RetiradoCarta;
+		// Changing the image or setting it blank is undone as a face change; a rotation or flip as a rotation.
+		return TipoAccionEntrada is TiposAccionesPanelCara.CambiarImagen or TiposAccionesPanelCara.ImagenBlanco ? ListadoComandos.CambiarCara : ListadoComandos.RotarCara;
 	}
 	private static Error CompruebaAlarmaImagenes(int ContadorImagenes, string RutaInicial)
 	{
@@ -337,9 +334,9 @@ public class Form_Principal_Modelo_Local
 			{
 				// Only faces that loaded as ok are checked; faces of any other type never trigger
 				// the warning.
-				if ((NuevaCarta.CaraFrontal.TipoImagen == ImagenesGeneral.TiposImagenes.ok && NuevaCarta.CaraFrontal.Es_CMYK)
+				if ((NuevaCarta.CaraFrontal.TipoImagen == ImagenesGeneral.TiposImagenes.normal && NuevaCarta.CaraFrontal.Es_CMYK)
 				||
-				(NuevaCarta.CaraTrasera.TipoImagen == ImagenesGeneral.TiposImagenes.ok && NuevaCarta.CaraTrasera.Es_CMYK))
+				(NuevaCarta.CaraTrasera.TipoImagen == ImagenesGeneral.TiposImagenes.normal && NuevaCarta.CaraTrasera.Es_CMYK))
 				{
 					ErrorDevuelve.HayError = true;
 					ErrorDevuelve.Message = FuncionesGenerales.DevuelveCadenaRecurso("CMYK_Not_supported");
@@ -347,9 +344,9 @@ public class Form_Principal_Modelo_Local
 			}
 			if (ColorspaceProyectoEntrada == ConfiguracionOtrosParametrosVActual.ColorspaceProyecto.CMYK)
 			{
-				if ((NuevaCarta.CaraFrontal.TipoImagen == ImagenesGeneral.TiposImagenes.ok && !NuevaCarta.CaraFrontal.Es_CMYK)
+				if ((NuevaCarta.CaraFrontal.TipoImagen == ImagenesGeneral.TiposImagenes.normal && !NuevaCarta.CaraFrontal.Es_CMYK)
 				||
-				(NuevaCarta.CaraTrasera.TipoImagen == ImagenesGeneral.TiposImagenes.ok && !NuevaCarta.CaraTrasera.Es_CMYK))
+				(NuevaCarta.CaraTrasera.TipoImagen == ImagenesGeneral.TiposImagenes.normal && !NuevaCarta.CaraTrasera.Es_CMYK))
 				{
 					ErrorDevuelve.HayError = true;
 					ErrorDevuelve.Message = FuncionesGenerales.DevuelveCadenaRecurso("RGB_Not_supported");
@@ -425,7 +422,7 @@ public class Form_Principal_Modelo_Local
 			}
 			else
 			{
-				CartaLocal.CartaDesdeArchivos(LocalRutaFrontal[i], formato, string.Empty, ImagenesGeneral.TiposImagenes.generica);
+				CartaLocal.CartaDesdeArchivos(LocalRutaFrontal[i], formato, string.Empty, ImagenesGeneral.TiposImagenes.blanca);
 			}
 
 
@@ -594,7 +591,7 @@ public class Form_Principal_Modelo_Local
 			FuncionesGenerales.LogExit(Errores.Message);
 			return Errores;
 		}
-		if (ModeloVista.ProyectoActual.Configuracion.GrupoProyectoGeneral.TipoProyecto == TiposGenerales.TiposProyectos.TransKarta)
+		if (ModeloVista.ProyectoActual.Configuracion.GrupoProyectoGeneral.TipoProyecto == TiposGenerales.TiposProyectos.EstilosAvanzados)
 		{
 			//Tambien abro los componentes de la plantilla avanzada, ya estan retocados para lo que necesita el plugin
 			FicherosXML.AbrirPlantillaAvanzada(Ruta, ref ModeloVista.ProyectoActual.PlantillAvanzada);

@@ -8,9 +8,9 @@ using ClasesGlobalesPNPTool;
 using ClasesGlobalesPNPTool.EspacioProyecto;
 using ClasesGlobalesPNPTool.GenerarListadoImagenes;
 using ClasesGlobalesPNPTool.Tipos;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
 
 
-using Dialogos = PNPTool.Ventanas_WPF.Dialogos.ExtraDialog;
 
 namespace PNPTool.Models
 {

@@ -210,7 +210,7 @@ namespace PNPTool.Models {
             if (!SaltarSheell) {
                 // At the smallest panel resolution the shell thumbnail is skipped and the full
                 // file is decoded.
-                if (ConfiguracionesActuales.ConfiguracionPrograma.ResolucionPaneles != TiposGenerales.TiposResolucionImagen.Ultrapequeno) {
+                if (ConfiguracionesActuales.ConfiguracionPrograma.ResolucionPaneles != TiposGenerales.TiposResolucionImagen.Original) {
                     var shellFile = ShellFile.FromFilePath(RutaImagen);
                     var shellObjectThumbnail = shellFile.Thumbnail;
                     // Despite its name, true here means the thumbnail failed or was null, which
@@ -227,9 +227,9 @@ namespace PNPTool.Models {
                         // Any resolution not matched, including the small setting, takes the small
                         // thumbnail.
                         Bitmap salida = ConfiguracionesActuales.ConfiguracionPrograma.ResolucionPaneles switch {
-                            TiposGenerales.TiposResolucionImagen.media => shellObjectThumbnail.MediumBitmap,
-                            TiposGenerales.TiposResolucionImagen.grande => shellObjectThumbnail.LargeBitmap,
-                            TiposGenerales.TiposResolucionImagen.ultragrande => shellObjectThumbnail.ExtraLargeBitmap,
+                            TiposGenerales.TiposResolucionImagen.MediumBitmap => shellObjectThumbnail.MediumBitmap,
+                            TiposGenerales.TiposResolucionImagen.LargeBitmap => shellObjectThumbnail.LargeBitmap,
+                            TiposGenerales.TiposResolucionImagen.ExtraLargeBitmap => shellObjectThumbnail.ExtraLargeBitmap,
                             _ => shellObjectThumbnail.SmallBitmap
                         };
                         return salida;

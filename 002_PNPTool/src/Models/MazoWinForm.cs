@@ -118,7 +118,7 @@ namespace PNPTool.Models {
             var NodoDeUnidades = new TreeViewItem();
             var Temporal = ": (";
             var Temporal2 = "/";
-            if (ConfiguracionesActuales.ConfiguracionPrograma.SistemaMetrico == TiposGenerales.TiposUnidades.Metrico) {
+            if (ConfiguracionesActuales.ConfiguracionPrograma.SistemaMetrico == TiposGenerales.TiposUnidades.mm) {
                 Temporal += Unidad.X.RedondeaMM();
                 Temporal2 += Unidad.Y.RedondeaMM();
             } else {

@@ -125,7 +125,7 @@ namespace PNPTool.Models {
         /// </summary>
         private bool ComprobarImagenesGrandes() {
             // Only PDF book projects are checked for double-page images.
-            if (ProyectoLocal.Configuracion.GrupoProyectoGeneral.TipoProyecto != TiposGenerales.TiposProyectos.LibroPDF) {
+            if (ProyectoLocal.Configuracion.GrupoProyectoGeneral.TipoProyecto != TiposGenerales.TiposProyectos.Libro) {
                 return false;
             }
 

@@ -26,7 +26,7 @@ namespace PNPTool.Ventanas_WPF
 
             // Matches the Frontales radio button checked in XAML; its Checked event fires during
             // InitializeComponent, before this default is set.
-            OpcionSalida = TiposGenerales.OpcionesSalidaCambioCara.Frontales;
+            OpcionSalida = TiposGenerales.OpcionesSalidaCambioCara.frontales;
 
             BienCerrada = false;
 
@@ -51,19 +51,19 @@ namespace PNPTool.Ventanas_WPF
 
         private void RadioButton_Frontales_Checked(object sender, RoutedEventArgs e)
         {
-            OpcionSalida = TiposGenerales.OpcionesSalidaCambioCara.Frontales;
+            OpcionSalida = TiposGenerales.OpcionesSalidaCambioCara.frontales;
         }
         private void RadioButton_Trasera_Checked(object sender, RoutedEventArgs e)
         {
-            OpcionSalida = TiposGenerales.OpcionesSalidaCambioCara.Trasera;
+            OpcionSalida = TiposGenerales.OpcionesSalidaCambioCara.traseras;
         }
         private void RadioButton_Ambas_Checked(object sender, RoutedEventArgs e)
         {
-            OpcionSalida = TiposGenerales.OpcionesSalidaCambioCara.Ambas;
+            OpcionSalida = TiposGenerales.OpcionesSalidaCambioCara.agrupar;
         }
         private void RadioButton_FrontalesIgualTrasera_Checked(object sender, RoutedEventArgs e)
         {
-            OpcionSalida = TiposGenerales.OpcionesSalidaCambioCara.Frontales_Iguales_Trasera;
+            OpcionSalida = TiposGenerales.OpcionesSalidaCambioCara.igualar;
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace PNPTool.Ventanas_WPF
         /// </summary>
         private void Boton_Cancelar_Click(object sender, RoutedEventArgs e)
         {
-            OpcionSalida = TiposGenerales.OpcionesSalidaCambioCara.Cancelar;
+            OpcionSalida = TiposGenerales.OpcionesSalidaCambioCara.cancelar;
             BienCerrada = false;
             Close();
         }

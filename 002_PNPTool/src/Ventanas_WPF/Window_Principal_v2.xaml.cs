@@ -23,11 +23,11 @@ using PNPTool.Ventanas_WPF.Configuracion;
 using PNPTool.Ventanas_WPF.Herramientas;
 using ClasesGlobalesPNPTool.ComboboxItems;
 using ClasesGlobalesPNPTool.ConfiguracionesActuales;
-using ClasesGlobalesPNPTool.Efectos;
-using ClasesGlobalesPNPTool.EficienciaCarta;
 using PNPTool.Ventanas_WPF;
-using static PNPTool.Ventanas_WPF.VentanaPrincipal;
+using PNPTool.Ventanas_WPF.VentanaPrincipal;
 using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
+using EspacioProyecto = ClasesGlobalesPNPTool.EspacioProyecto;
 
 namespace PNPTool.Ventanas_WPF;
 
@@ -277,7 +277,7 @@ public partial class Window_Principal_v2 : RibbonWindow
 
     private void AbrirFicheroEstiloPersonalizado()
     {
-        string Ruta = FuncionesGenerales.RutasEstilosDefecto(GruposConfiguracion.General, ComboboxItemSubGrupoConfiguracion.DevuelveFicheroConfiguracion(0));
+        string Ruta = FuncionesGenerales.RutasEstilosDefecto(GruposConfiguracion.Personalizado, ComboboxItemSubGrupoConfiguracion.DevuelveFicheroConfiguracion(0));
         AbrirFicheroEstilo(Ruta);
         ModeloVista.ProyectoActual.Configuracion.GrupoProyectoGeneral.IndiceComboGrupo = GruposConfiguracion.Personalizado;
         Control_ConfiguracionProyecto_Local.CargaProyecto(ModeloVista.ProyectoActual, this);
@@ -694,7 +694,7 @@ public partial class Window_Principal_v2 : RibbonWindow
         Mostrar_TraseraIgual();
 
         bool CambioCorrecto = false;
-        var sel = OpcionesSalidaCambioCara.MantenerCaraFrontal;
+        var sel = OpcionesSalidaCambioCara.frontales;
         // The deck is regenerated from the panels first, so the dialog only appears when cards
         // exist. With an empty deck CambioCorrecto stays false and no conversion or undo entry
         // happens.
@@ -777,8 +777,8 @@ public partial class Window_Principal_v2 : RibbonWindow
         TiposFondoCarta Tra = NuevaConfiguracion.ConfiguracionCaraTrasera.Efecto_FondoCarta;
         // The border-colour option is enabled per face only when background painting is on and the
         // generic border colour is chosen.
-        bool ponerFrontal = ((NuevaConfiguracion.ConfiguracionCaraFrontal.PintarFondo && Fondo == TiposFondoCarta.ColorBordeGenerico));
-        bool ponerTra = ((NuevaConfiguracion.ConfiguracionCaraTrasera.PintarFondo && Tra == TiposFondoCarta.ColorBordeGenerico));
+        bool ponerFrontal = ((NuevaConfiguracion.ConfiguracionCaraFrontal.PintarFondo && Fondo == TiposFondoCarta.ColorSolido));
+        bool ponerTra = ((NuevaConfiguracion.ConfiguracionCaraTrasera.PintarFondo && Tra == TiposFondoCarta.ColorSolido));
 
         ModeloVista.ProyectoActual.Configuracion.Copiar(NuevaConfiguracion);
 
@@ -895,7 +895,7 @@ public partial class Window_Principal_v2 : RibbonWindow
 
         for (int i = 0; i < Ficheros.Length; i++)
         {
-            ModeloVista.ProyectoActual.ElMazo.AnadirCartaAMazo(Ficheros[i], ImagenesGeneral.TiposImagenes.Normal);
+            ModeloVista.ProyectoActual.ElMazo.AnadirCartaAMazo(Ficheros[i], ImagenesGeneral.TiposImagenes.normal);
             // This assumes the imported cards take indices 0 to n-1 in the deck. Cards already in
             // the deck would shift those positions.
             PanelImagenesPrincipal.CrearPanelImagen_WPF(ModeloVista.ProyectoActual.ElMazo.Cartas[i]);
@@ -969,7 +969,7 @@ public partial class Window_Principal_v2 : RibbonWindow
     {
         // The back-image control and swap actions appear only when the back image is set to
         // Personalizada.
-        bool A = ModeloVista.ProyectoActual.Configuracion.DisposicionImpresionProyecto.ImagenTrasera == ImagenesTraseras.Personalizada;
+        bool A = ModeloVista.ProyectoActual.Configuracion.DisposicionImpresionProyecto.ImagenTrasera == ImagenesTraseras.TraseraIgual;
         Control_ImagenTrasera_Local.MuestraControl(A);
         Ribbon_Control_AccionesSobreImagenes.ActivaIntercambia_CambiarImagenes(null, A);
     }
@@ -1123,10 +1123,10 @@ public partial class Window_Principal_v2 : RibbonWindow
         {
             { ClasesGlobalesPNPTool.PilaOperaciones.Comandos.ListadoComandos.Subir_imagenes_WPF, Subir_imagenes_WPF_Undo },
             { ClasesGlobalesPNPTool.PilaOperaciones.Comandos.ListadoComandos.PanelCarta_Drop_arrastrar, PanelCarta_Drop_Undo },
-            { ClasesGlobalesPNPTool.PilaOperaciones.Comandos.ListadoComandos.EliminaPanel, EliminaPanel_Undo },
-            { ClasesGlobalesPNPTool.PilaOperaciones.Comandos.ListadoComandos.CambiarCopia, ContextMenuCambiarCopia_Undo },
-            { ClasesGlobalesPNPTool.PilaOperaciones.Comandos.ListadoComandos.PanelCarta_WPF, PanelCarta_WPF_Undo },
-            { ClasesGlobalesPNPTool.PilaOperaciones.Comandos.ListadoComandos.PanelCarta_WPF_ROT, PanelCarta_WPF_Rotacion_Undo },
+            { ClasesGlobalesPNPTool.PilaOperaciones.Comandos.ListadoComandos.Del_Panel, EliminaPanel_Undo },
+            { ClasesGlobalesPNPTool.PilaOperaciones.Comandos.ListadoComandos.CambiarCopias, ContextMenuCambiarCopia_Undo },
+            { ClasesGlobalesPNPTool.PilaOperaciones.Comandos.ListadoComandos.CambiarCara, PanelCarta_WPF_Undo },
+            { ClasesGlobalesPNPTool.PilaOperaciones.Comandos.ListadoComandos.RotarCara, PanelCarta_WPF_Rotacion_Undo },
             { ClasesGlobalesPNPTool.PilaOperaciones.Comandos.ListadoComandos.CambioTipoPanel, CambioTipoPanel_Undo }
         };
 
@@ -1207,7 +1207,7 @@ public partial class Window_Principal_v2 : RibbonWindow
         
         PanelImagenesPrincipal.CambioTipoPanel_Undo(ComandoEntrada);
         //Recuperamos la trasera original
-        bool VieneTraseraIgual = Argumentos.Configuracion.DisposicionImpresionProyecto.ImagenTrasera == ImagenesTraseras.Personalizada; 
+        bool VieneTraseraIgual = Argumentos.Configuracion.DisposicionImpresionProyecto.ImagenTrasera == ImagenesTraseras.TraseraIgual; 
         
         // Vueve a la configuración antes del cambio
         ModeloVista.ProyectoActual.Configuracion.Copiar(DisposicionVieja);

@@ -5,7 +5,6 @@ using System.Windows.Media.Animation;
 using PNPTool.Properties;
 using ClasesGlobalesPNPTool;
 using static ClasesGlobalesPNPTool.FuncionesGenerales;
-using static ClasesGlobalesPNPTool.VariablesGlobales;
 using static ClasesGlobalesPNPTool.EspacioCarta.CaraDeCarta;
 
 namespace PNPTool.Ventanas_WPF

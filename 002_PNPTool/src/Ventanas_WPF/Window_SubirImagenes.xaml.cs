@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using ClasesGlobalesPNPTool;
-using ClasesGlobalesPNPTool.ObjetosDialogo;
 using PNPTool.Models;
 using System.Windows.Media.Animation;
 using ClasesGlobalesPNPTool.Models;
@@ -9,6 +8,7 @@ using static ClasesGlobalesPNPTool.FuncionesGenerales;
 using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
 using ClasesGlobalesPNPTool.ConfiguracionesActuales;
 using ClasesGlobalesPNPTool.Tipos;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
 
 namespace PNPTool.Ventanas_WPF
 {
@@ -28,7 +28,7 @@ namespace PNPTool.Ventanas_WPF
             RutrasTraseras = [];
             DialogoCompletado = false;
             ContadorParcialImagenes = 0;
-            ModeloVista.OpcionSeleccionada = TiposSalidasAnadirImagenes.T1;
+            ModeloVista.OpcionSeleccionada = TiposSalidasAnadirImagenes.F1T1;
             // The OK and Cancel buttons live inside a user control, so their handlers are attached
             // here and not in XAML.
             Control_Botones_OkCancelar_Local.Boton_Ok.Click += Boton_Ok_Click;
@@ -45,19 +45,19 @@ namespace PNPTool.Ventanas_WPF
         #region Eventos
         private void RadioButton_11_CheckedChanged(object sender, RoutedEventArgs e)
         {
-            ModeloVista.OpcionSeleccionada = TiposGenerales.TiposSalidasAnadirImagenes.T1;
+            ModeloVista.OpcionSeleccionada = TiposGenerales.TiposSalidasAnadirImagenes.F1T1;
         }
         private void RadioButton_N1_CheckedChanged(object sender, RoutedEventArgs e)
         {
-            ModeloVista.OpcionSeleccionada = TiposGenerales.TiposSalidasAnadirImagenes.T0NMultiples;
+            ModeloVista.OpcionSeleccionada = TiposGenerales.TiposSalidasAnadirImagenes.FNT1;
         }
         private void RadioButton_1N_CheckedChanged(object sender, RoutedEventArgs e)
         {
-            ModeloVista.OpcionSeleccionada = TiposGenerales.TiposSalidasAnadirImagenes.T2MultiplesNo1Trasera;
+            ModeloVista.OpcionSeleccionada = TiposGenerales.TiposSalidasAnadirImagenes.F1TN;
         }
         private void RadioButton_NN_CheckedChanged(object sender, RoutedEventArgs e)
         {
-            ModeloVista.OpcionSeleccionada = TiposGenerales.TiposSalidasAnadirImagenes.T1NMultiples;
+            ModeloVista.OpcionSeleccionada = TiposGenerales.TiposSalidasAnadirImagenes.FNTN;
         }
         private void Boton_Cancelar_Click(object sender, RoutedEventArgs e)
         {
@@ -88,10 +88,10 @@ namespace PNPTool.Ventanas_WPF
             // Paths are sorted alphabetically so front and back files pair by position in a
             // predictable order.
             VariablesRutaFrontal = [.. FuncionesGenerales.OrdenaAlfabeticamente(VariablesRutaFrontal)];
-            // In the many-fronts, one-shared-back mode no second dialog is shown;
-            // ResultadoSelectImagenesOk keeps the front dialog's true value, and the back array
-            // stays empty.
-            if (ModeloVista.OpcionSeleccionada != TiposGenerales.TiposSalidasAnadirImagenes.T2MultiplesNo1Trasera)
+            // In the one-to-one mode no second dialog is shown: the fronts and backs come
+            // alternated in the first selection. ResultadoSelectImagenesOk keeps the front
+            // dialog's true value, and the back array stays empty.
+            if (ModeloVista.OpcionSeleccionada != TiposGenerales.TiposSalidasAnadirImagenes.F1T1)
             {
                 ResultadoSelectImagenesOk = FuncionesGenerales.DialogoSeleccionarFicherosImagenes(out VariablesRutaSegunda, MultiSelectSegunda);
                 if (ResultadoSelectImagenesOk)
@@ -135,7 +135,7 @@ namespace PNPTool.Ventanas_WPF
             LocalizaControles();
             // When a default mode is stored, the window does not wait for the user: it applies the
             // stored mode and goes straight to the file dialogs from Loaded.
-            if (ConfiguracionPrograma.OpcionDefectoAnadirImagenes != TiposGenerales.TiposSalidasAnadirImagenes.Preguntar)
+            if (ConfiguracionPrograma.OpcionDefectoAnadirImagenes != TiposGenerales.TiposSalidasAnadirImagenes.Ask)
             {
                 ModeloVista.OpcionSeleccionada = ConfiguracionPrograma.OpcionDefectoAnadirImagenes;
                 Salir();

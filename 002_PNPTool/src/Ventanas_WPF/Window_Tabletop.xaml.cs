@@ -1,6 +1,5 @@
 using ClasesGlobalesPNPTool;
 using ClasesGlobalesPNPTool.EspacioProyecto;
-using ClasesGlobalesPNPTool.Funciones_WPF;
 using ClasesGlobalesPNPTool.Models;
 using ClasesGlobalesPNPTool.Tipos.PuntosXY;
 using PNPTool.Controls;

@@ -3,7 +3,6 @@ using System;
 using System.Windows;
 using ClasesGlobalesPNPTool;
 using ClasesGlobalesPNPTool.EspacioProyecto;
-using ClasesGlobalesPNPTool.Funciones_WPF;
 
 namespace PNPTool.Ventanas_WPF
 {

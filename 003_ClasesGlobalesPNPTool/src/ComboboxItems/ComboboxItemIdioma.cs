@@ -76,7 +76,7 @@ public class ComboboxItemIdioma
     /// <returns></returns>
     public static ComboboxItemIdioma[] CargarIdiomas()
     {
-        _ = FuncionesGenerales.LogEnter(null);
+        FuncionesGenerales.LogEnter(null);
         // The supported-language list is rebuilt on every call.
         var TemporalListadoidiomas = new IdiomasSoportados();
 

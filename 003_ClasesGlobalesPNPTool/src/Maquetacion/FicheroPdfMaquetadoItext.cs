@@ -2137,9 +2137,9 @@ namespace ClasesGlobalesPNPTool.Maquetacion
 
             iText.Kernel.Pdf.PdfDocumentInfo Metadatos = DocumentoPDF.GetDocumentInfo();
 
-            Metadatos.SetAuthor(ClasesGlobalesPNPTool.Maquetacion.FicherosXML.AtributoPDF_Autor);
+            Metadatos.SetAuthor(ClasesGlobalesPNPTool.FicherosXML.AtributoPDF_Autor);
             Metadatos.SetTitle(Titulo);
-            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.Maquetacion.FicherosXML.AtributoPDF_IDPDF, ClaseGeneralPDF.IDDocumento);
+            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.FicherosXML.AtributoPDF_IDPDF, ClaseGeneralPDF.IDDocumento);
 
             EspacioProyecto.DisposicionImpresion DisposicionHoja = ClaseGeneralPDF.configuracion.DisposicionImpresionProyecto;
             EspacioProyecto.Cuadricula ConfiguracionCuadricula = ClaseGeneralPDF.configuracion.CuadriculaProyecto;
@@ -2149,24 +2149,24 @@ namespace ClasesGlobalesPNPTool.Maquetacion
             // On double-sided sheets each card occupies two pages, so the count is halved. With
             // 3x3 and 4 sheets the result is 18.
             if (DisposicionHoja.DobleCara)
-                Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.Maquetacion.FicherosXML.AtributoPDF_NumeroCartas, (NumeroCartas / 2).ToString());
+                Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.FicherosXML.AtributoPDF_NumeroCartas, (NumeroCartas / 2).ToString());
             else
-                Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.Maquetacion.FicherosXML.AtributoPDF_NumeroCartas, NumeroCartas.ToString());
+                Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.FicherosXML.AtributoPDF_NumeroCartas, NumeroCartas.ToString());
 
-            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.Maquetacion.FicherosXML.AtributoPDF_IndiceGrupo, ClaseGeneralPDF.configuracion.GrupoProyectoGeneral.IndiceComboGrupo.ToString());
-            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.Maquetacion.FicherosXML.AtributoPDF_NumeroHojas, NumeroHojas.ToString());
-            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.Maquetacion.FicherosXML.AtributoPDF_TamanoHojaX, ClasesGlobalesPNPTool.FuncionesGenerales.DevuelveValorDobleAString(DisposicionHoja.Papel.Tamano.X.Millimeter));
-            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.Maquetacion.FicherosXML.AtributoPDF_TamanoHojaY, ClasesGlobalesPNPTool.FuncionesGenerales.DevuelveValorDobleAString(DisposicionHoja.Papel.Tamano.Y.Millimeter));
-            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.Maquetacion.FicherosXML.AtributoPDF_TamanoCartaX, ClasesGlobalesPNPTool.FuncionesGenerales.DevuelveValorDobleAString(ConfiguracionCuadricula.TamanoCarta.X.Millimeter));
-            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.Maquetacion.FicherosXML.AtributoPDF_TamanoCartaY, ClasesGlobalesPNPTool.FuncionesGenerales.DevuelveValorDobleAString(ConfiguracionCuadricula.TamanoCarta.Y.Millimeter));
-            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.Maquetacion.FicherosXML.AtributoPDF_SeparacionX, ClasesGlobalesPNPTool.FuncionesGenerales.DevuelveValorDobleAString(ConfiguracionCuadricula.Separacion.X.Millimeter));
-            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.Maquetacion.FicherosXML.AtributoPDF_SeparacionY, ClasesGlobalesPNPTool.FuncionesGenerales.DevuelveValorDobleAString(ConfiguracionCuadricula.Separacion.Y.Millimeter));
-            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.Maquetacion.FicherosXML.AtributoPDF_Sangrado, ClasesGlobalesPNPTool.FuncionesGenerales.DevuelveValorDobleAString(ConfiguracionCuadricula.Sangrado.Millimeter));
-            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.Maquetacion.FicherosXML.AtributoPDF_DobleCara, DisposicionHoja.DobleCara.ToString());
-            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.Maquetacion.FicherosXML.AtributoPDF_Version_Programa, ConfiguracionesActuales.ConfiguracionPrograma.VersionPrograma);
+            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.FicherosXML.AtributoPDF_IndiceGrupo, ClaseGeneralPDF.configuracion.GrupoProyectoGeneral.IndiceComboGrupo.ToString());
+            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.FicherosXML.AtributoPDF_NumeroHojas, NumeroHojas.ToString());
+            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.FicherosXML.AtributoPDF_TamanoHojaX, ClasesGlobalesPNPTool.FuncionesGenerales.DevuelveValorDobleAString(DisposicionHoja.Papel.Tamano.X.Millimeter));
+            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.FicherosXML.AtributoPDF_TamanoHojaY, ClasesGlobalesPNPTool.FuncionesGenerales.DevuelveValorDobleAString(DisposicionHoja.Papel.Tamano.Y.Millimeter));
+            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.FicherosXML.AtributoPDF_TamanoCartaX, ClasesGlobalesPNPTool.FuncionesGenerales.DevuelveValorDobleAString(ConfiguracionCuadricula.TamanoCarta.X.Millimeter));
+            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.FicherosXML.AtributoPDF_TamanoCartaY, ClasesGlobalesPNPTool.FuncionesGenerales.DevuelveValorDobleAString(ConfiguracionCuadricula.TamanoCarta.Y.Millimeter));
+            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.FicherosXML.AtributoPDF_SeparacionX, ClasesGlobalesPNPTool.FuncionesGenerales.DevuelveValorDobleAString(ConfiguracionCuadricula.Separacion.X.Millimeter));
+            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.FicherosXML.AtributoPDF_SeparacionY, ClasesGlobalesPNPTool.FuncionesGenerales.DevuelveValorDobleAString(ConfiguracionCuadricula.Separacion.Y.Millimeter));
+            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.FicherosXML.AtributoPDF_Sangrado, ClasesGlobalesPNPTool.FuncionesGenerales.DevuelveValorDobleAString(ConfiguracionCuadricula.Sangrado.Millimeter));
+            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.FicherosXML.AtributoPDF_DobleCara, DisposicionHoja.DobleCara.ToString());
+            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.FicherosXML.AtributoPDF_Version_Programa, ConfiguracionesActuales.ConfiguracionPrograma.VersionPrograma);
             // The hash takes the sheet count, so it must be computed from the same count as the
             // other fields.
-            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.Maquetacion.FicherosXML.AtributoPDF_Hash, ClaseGeneralPDF.DevuelveHashFenlarix(NumeroHojas));
+            Metadatos.SetMoreInfo(ClasesGlobalesPNPTool.FicherosXML.AtributoPDF_Hash, ClaseGeneralPDF.DevuelveHashFenlarix(NumeroHojas));
         }
         #endregion
     }

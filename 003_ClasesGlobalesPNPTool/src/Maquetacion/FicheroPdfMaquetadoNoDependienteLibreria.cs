@@ -449,7 +449,7 @@ namespace ClasesGlobalesPNPTool.Maquetacion
         /// grid column, grid row. Item1 is true when a grid row has been completed. Item2 is true
         /// when the whole sheet has been completed, and in that case every cursor is reset to zero.
         /// </summary>
-        public (bool, bool) ActualizaFilaColumna_V2()
+        public (bool FilaCompleta, bool FicheroCompleto) ActualizaFilaColumna_V2()
         {
             if (ColumnaFila_ActualDentroObjeto.X < ColumnasFilasEnObjeto.X - 1)
             {

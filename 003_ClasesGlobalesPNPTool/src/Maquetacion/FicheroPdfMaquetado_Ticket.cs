@@ -12,6 +12,7 @@ using iText.Kernel.Pdf.Xobject;
 using iText.Layout;
 using iText.Layout.Element;
 using iText.Layout.Properties;
+using TextAlignment = iText.Layout.Properties.TextAlignment;
 using ImageMagick;
 using System;
 using System.IO;
@@ -371,7 +372,7 @@ namespace ClasesGlobalesPNPTool.Maquetacion
 
             //Ahora copia la página para que le pinte el resto de tickets que hay en el proyecto
             CreaRestoDePaginas();
-            PonTextosCupones();
+            PonTextoMatriz();
 
             TerminaFicheroPDF();
 

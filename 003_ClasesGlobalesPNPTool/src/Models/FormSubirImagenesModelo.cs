@@ -1,3 +1,4 @@
+using ClasesGlobalesPNPTool.EspacioProyecto;
 using ClasesGlobalesPNPTool.Tipos;
 using System;
 using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;

@@ -30,7 +30,27 @@ namespace ClasesGlobalesPNPTool.Tipos
             Tickets= 8,
             Dice7Pixel = 9,
             EstilosAvanzados = 10,
-            BarajaEspanola =11
+            BarajaEspanola =11,
+            IMPOSICIONES = 12,
+            REGRUPACIONES = 13,
+            SIMPLE = 14,
+            PUNTO_ACUMULATIVO = 15,
+            OPENPNP = 16,
+            Versus = 17,
+            Miniatura = 18,
+            Nativo = 19,
+            PDF = 20,
+            ImagenLibre = 21,
+            MarcasCorte = 22,
+            Gutter = 23,
+            Cajas = 24,
+            TarotVertical = 25,
+            Deck = 26,
+            Dorsos = 27,
+            ListadoImagenes = 28,
+            Grid = 29,
+            Configuracion8 = 30,
+            Avanzado_Local = 31
         }
 
         /// <summary>
@@ -99,7 +119,12 @@ namespace ClasesGlobalesPNPTool.Tipos
             Dice7Pixel,
             EstilosAvanzados, 
             BarajaEspanola,
-            Libreto
+            Libreto,
+            Imposicion,
+            Regrupacion,
+            Invalido,
+            rising_sun,
+            board_size_inch
         }
 
         public enum TiposResolucionImagen

@@ -3,6 +3,8 @@ using ClasesGlobalesPNPTool.ComboboxItems;
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
+using Tipos = ClasesGlobalesPNPTool.Tipos;
 
 namespace PNPTool.Controls.ComboBoxes
 {

@@ -4,6 +4,8 @@ using PNPTool.Models;
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
+using Tipos = ClasesGlobalesPNPTool.Tipos;
 
 namespace PNPTool.Controls.ComboBoxes
 {
@@ -20,7 +22,7 @@ namespace PNPTool.Controls.ComboBoxes
 
             this.Cargacomponentes();
 
-            this.ResolucionSeleccionada = Tipos.TiposGenerales.TiposResolucionImagen.Resolucion_300x300;
+            this.ResolucionSeleccionada = Tipos.TiposGenerales.TiposResolucionImagen.MediumBitmap;
             // Attached after loading and after the default is set, so populating the list raises
             // no warning.
             this.ComboBoxResolucion.SelectionChanged += this.ComboBoxResolucion_SelectedIndexChanged;

@@ -3,6 +3,7 @@ using PNPTool.Models;
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using Tipos = ClasesGlobalesPNPTool.Tipos;
 
 namespace PNPTool.Controls.ComboBoxes
 {
@@ -19,7 +20,7 @@ namespace PNPTool.Controls.ComboBoxes
 
             this.Cargacomponentes();
 
-            this.OpcionSeleccionada = Tipos.TiposGenerales.TiposSalidasAnadirImagenes.PuedeIrAComprar_CartaNueva;
+            this.OpcionSeleccionada = Tipos.TiposGenerales.TiposSalidasAnadirImagenes.Ask;
             // Attached after loading, so populating does not overwrite the default.
             this.ComboBoxOpciones.SelectionChanged += this.ComboBoxOpciones_SelectedIndexChanged;
             

@@ -1,6 +1,5 @@
 using ClasesGlobalesPNPTool;
 
-using PNPTool.GestionEventos;
 using PNPTool.Models;
 
 using System;
@@ -11,6 +10,7 @@ using System.Windows.Controls.Ribbon;
 using static ClasesGlobalesPNPTool.FuncionesGenerales;
 using static PNPTool.Models.FuncionesGenerales_Programa;
 using static PNPTool.Models.Form_Principal_Modelo_Local;
+using EspacioProyecto = ClasesGlobalesPNPTool.EspacioProyecto;
 
 namespace PNPTool.Controls.Ribbon
 {

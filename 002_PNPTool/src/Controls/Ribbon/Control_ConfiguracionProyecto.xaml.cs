@@ -14,6 +14,7 @@ using ImagenesTraseras = ClasesGlobalesPNPTool.Tipos.TiposGenerales.ImagenesTras
 
 using PNPTool.Models;
 using PNPTool.Ventanas_WPF.Configuracion;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
 
 namespace PNPTool.Controls.Ribbon
 {
@@ -119,7 +120,7 @@ namespace PNPTool.Controls.Ribbon
             bool TraseraIgual = false;
             // The inverted-back state is captured before the group is copied, because the copy may
             // replace the layout that holds it.
-            if (Proyecto_Control_Configuracion.Configuracion.DisposicionImpresionProyecto.ImagenTrasera == ImagenesTraseras.Invertida)
+            if (Proyecto_Control_Configuracion.Configuracion.DisposicionImpresionProyecto.ImagenTrasera == ImagenesTraseras.TraseraIgual)
                 TraseraIgual = true;
 
             //Hay cambio
@@ -144,7 +145,7 @@ namespace PNPTool.Controls.Ribbon
             ClasesGlobalesPNPTool.Tipos.Error Err = new ClasesGlobalesPNPTool.Tipos.Error();
             // Advanced groups load a template into the whole local project, while the others read
             // a style file into its configuration only. Err is filled only on the style path.
-            if (TipoProyectoEntrada.IndiceComboGrupo != ClasesGlobalesPNPTool.Tipos.TiposGenerales.GruposConfiguracion.Avanzado)
+            if (TipoProyectoEntrada.IndiceComboGrupo != ClasesGlobalesPNPTool.Tipos.TiposGenerales.GruposConfiguracion.EstilosAvanzados)
                 (Err, _) = FicherosXML.AbrirXMLEstilo(RutaFicheroXML, ref ProyectoLocal.Configuracion);
             else
                 ClasesGlobalesPNPTool.Tipos.PlantillaAvanzada.AbrirPlantillaAvanzada(RutaFicheroXML, ref ProyectoLocal);
@@ -215,7 +216,7 @@ namespace PNPTool.Controls.Ribbon
                 return;
 
             //Configuraciones de Plantilla Avanzada
-            if (Proyecto_Control_Configuracion.Configuracion.GrupoProyectoGeneral.TipoProyecto != TiposGenerales.TiposProyectos.Polyvalente)
+            if (Proyecto_Control_Configuracion.Configuracion.GrupoProyectoGeneral.TipoProyecto != TiposGenerales.TiposProyectos.EstilosAvanzados)
                 Boton_Configurar_Disposicion_Click_Normal();
             else
                 Boton_Configurar_Disposicion_Click_PlantillaAvanzada();
@@ -353,7 +354,7 @@ namespace PNPTool.Controls.Ribbon
             if (vieja_panel_doble != Proyecto_Control_Configuracion.Configuracion.PanelDoble)
             {
                 //Si hay panel doble y hay trasera Invertida es Ciego
-                bool Ciego = !vieja_panel_doble && vieja_imagen_trasera == ImagenesTraseras.Invertida;
+                bool Ciego = !vieja_panel_doble && vieja_imagen_trasera == ImagenesTraseras.TraseraIgual;
                 // Ciego is true only when moving from single to double panel while the old back
                 // was inverted.
                 HayCambioTipoPanel(true, Ciego);
@@ -421,7 +422,7 @@ namespace PNPTool.Controls.Ribbon
             Boton_Configurar_Disposicion_Click_CompruebaSangradoEspejo();
 
             //Aprobado
-            bool HayCambioPersonalidData = HayCambio && Proyecto_Control_Configuracion.Configuracion.GrupoProyectoGeneral.IndiceComboGrupo != TiposGenerales.GruposConfiguracion.Personalizado_Local;
+            bool HayCambioPersonalidData = HayCambio && Proyecto_Control_Configuracion.Configuracion.GrupoProyectoGeneral.IndiceComboGrupo != TiposGenerales.GruposConfiguracion.Personalizado;
             CompruebaCambioAPersonalizado(HayCambioPersonalidData);
 
             //Cambios en Panel

@@ -13,8 +13,9 @@ using Error = ClasesGlobalesPNPTool.Tipos.Error;
 
 using static ClasesGlobalesPNPTool.EspacioCarta.CaraDeCarta;
 using static ClasesGlobalesPNPTool.FuncionesGenerales;
-using static ClasesGlobalesPNPTool.Tipos.PuntosXY;
+using ClasesGlobalesPNPTool.Tipos.PuntosXY;
 using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
+using EspacioProyecto = ClasesGlobalesPNPTool.EspacioProyecto;
 
 
 namespace PNPTool.Ventanas_WPF.Configuracion
@@ -145,7 +146,7 @@ namespace PNPTool.Ventanas_WPF.Configuracion
 			if (Separacion.X.Millimeter == 0 && Separacion.Y.Millimeter == 0) { return; }
 
 			// Filled corners conflict with a non-zero spacing, so the user is warned.
-			if (((ComboboxItem_EfectoMarcoExterior)Control_MarcoExterior_Local.ComboBox_EfectoMarcoExterior.SelectedValue).Value == EfectosMarcoExterior.EsquinasRellenas)
+			if (((ComboboxItem_EfectoMarcoExterior)Control_MarcoExterior_Local.ComboBox_EfectoMarcoExterior.SelectedValue).Value == EfectosMarcoExterior.Espejo)
 			{
 				Dialogos.DialogoError(DevuelveCadenaRecurso("Error_Efecto_Marco_Con_Separacion"));
 			}

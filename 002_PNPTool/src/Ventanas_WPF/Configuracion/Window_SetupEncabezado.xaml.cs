@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Input;
 
 using static ClasesGlobalesPNPTool.FuncionesGenerales;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
 
 namespace PNPTool.Ventanas_WPF.Configuracion
 {

@@ -6,8 +6,9 @@ using ClasesGlobalesPNPTool.EspacioPapel;
 using ClasesGlobalesPNPTool.EspacioProyecto;
 using ClasesGlobalesPNPTool.Tipos;
 using ClasesGlobalesPNPTool.Tipos.PuntosXY;
-using ClasesGlobalesPNPTool.Tipos.TiposGenerales;
+using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
 using PNPTool.Models;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
 
 namespace PNPTool.Ventanas_WPF.Configuracion;
 

@@ -6,7 +6,7 @@ using ClasesGlobalesPNPTool;
 using ClasesGlobalesPNPTool.ComboboxItems;
 using ClasesGlobalesPNPTool.EspacioProyecto;
 using ClasesGlobalesPNPTool.Tipos;
-using ClasesGlobalesPNPTool.Tipos.TiposGenerales;
+using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
 using PNPTool.Models;
 
 namespace PNPTool.Ventanas_WPF.Configuracion;

@@ -62,7 +62,7 @@ namespace PNPTool.Ventanas_WPF.Configuracion
 			// object, not only the local copy.
 			if (TipoProyectoEntrada== TiposGenerales.GruposConfiguracion.Deck)
 			{
-				ParametrosEntrada.Colorspace = ColorspaceProyecto.Original;
+				ParametrosEntrada.Colorspace = ColorspaceProyecto.RGB;
 			}
 
 				OtrosParametros.Copiar(ParametrosEntrada);

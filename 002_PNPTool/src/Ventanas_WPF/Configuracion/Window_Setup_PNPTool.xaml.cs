@@ -11,6 +11,7 @@ using ClasesGlobalesPNPTool.Tipos;
 using ClasesGlobalesPNPTool.Tipos.Idiomas;
 using PNPTool.Controls;
 using PNPTool.Models;
+using Tipos = ClasesGlobalesPNPTool.Tipos;
 
 namespace PNPTool.Ventanas_WPF.Configuracion;
 

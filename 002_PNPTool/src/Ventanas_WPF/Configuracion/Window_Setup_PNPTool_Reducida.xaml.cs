@@ -2,6 +2,7 @@ using ClasesGlobalesPNPTool;
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
 
 namespace PNPTool.Ventanas_WPF.Configuracion
 {
@@ -20,7 +21,7 @@ namespace PNPTool.Ventanas_WPF.Configuracion
             ComboBox_Idiomas_Local.ComboBox_Local.SelectionChanged += ComboBox_Idiomas_SelectedIndexChanged;
 
             // Millimetres are preselected until the user picks another unit.
-            Control_Selector_UnidadesMedida_Local.EstableceValor(ClasesGlobalesPNPTool.Tipos.TiposGenerales.TiposUnidades.Milimetros);
+            Control_Selector_UnidadesMedida_Local.EstableceValor(ClasesGlobalesPNPTool.Tipos.TiposGenerales.TiposUnidades.mm);
 
             Check_Terminos_Link.Text = FuncionesGenerales.DevuelveCadenaRecurso("Acepto_Terminos_Uso");
 

@@ -115,7 +115,7 @@ namespace PNPTool.Ventanas_WPF.Configuracion
 			Form_Setup_LabelSangrado.Content = FuncionesGenerales.DevuelveCadenaRecurso(Form_Setup_LabelSangrado.Name);
 			// Loaded here, after the labels are set, with the Plantillas group so the control
 			// behaves as it should for templates.
-			Control_DobleCara_Local.CargaConfiguracion(DisposicionImpresionProyecto, PanelDoble, TiposGenerales.GruposConfiguracion.Plantillas);
+			Control_DobleCara_Local.CargaConfiguracion(DisposicionImpresionProyecto, PanelDoble, TiposGenerales.GruposConfiguracion.EstilosAvanzados);
 		}
 
 	}

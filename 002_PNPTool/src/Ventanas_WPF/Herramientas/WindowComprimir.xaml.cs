@@ -7,6 +7,7 @@ using System.Windows;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
 
 namespace PNPTool.Ventanas_WPF.Herramientas
 {

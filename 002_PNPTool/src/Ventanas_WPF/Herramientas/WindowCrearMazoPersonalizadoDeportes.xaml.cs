@@ -485,7 +485,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
             this.ModeloVista.ElMazo.DatosJugador.Posicion.Y = (JugadorPos.Y - Inicio.Y) / this.CanvaCarta.ActualHeight;
 
             this.BarraProgreso.Value = 0;
-            EnviaDatosAnaliticos(TiposAcciones.PDFMazoPersonalizado);
+            EnviaDatosAnaliticos(TiposAcciones.CreaMazoPersonalizadoDeportes);
 
             string local = string.Empty;
             Models.Dialogos.DialogoSeleccionarCarpeta(ref local);

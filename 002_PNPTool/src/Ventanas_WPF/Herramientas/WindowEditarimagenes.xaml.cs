@@ -9,6 +9,7 @@ using ClasesGlobalesPNPTool.Tipos;
 using ClasesGlobalesPNPTool.Tipos.PuntosXY;
 using ImageMagick;
 using PNPTool.Models;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
 
 namespace PNPTool.Ventanas_WPF.Herramientas
 {
@@ -63,7 +64,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
             //Cargamos el efecto básico de la imagen
             ComboBox_Formato.SelectedIndex = 0;
             Control_Efecto_Local.CargaConfiguracion(
-                ImagenesGeneral.TiposEfectos.NoEfecto,
+                ImagenesGeneral.TiposEfectos.Sin_Efecto,
                 20,
                 TiposGenerales.GruposConfiguracion.Configuracion8);
         }

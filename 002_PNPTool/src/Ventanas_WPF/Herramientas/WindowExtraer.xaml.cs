@@ -9,6 +9,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Tipos = ClasesGlobalesPNPTool.Tipos;
 
 namespace PNPTool.Ventanas_WPF.Herramientas
 {

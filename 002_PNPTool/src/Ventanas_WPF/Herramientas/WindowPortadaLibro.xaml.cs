@@ -12,6 +12,7 @@ using static ClasesGlobalesPNPTool.Imagenes.ImagenesGeneral;
 using static ClasesGlobalesPNPTool.Models.FormPortadaLibroModelo;
 using static PNPTool.Models.Dialogos;
 using static PNPTool.Models.ImagenesWPF;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
 
 namespace PNPTool.Ventanas_WPF.Herramientas
 {
@@ -69,7 +70,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
 
       // When the spine is at the top, the back and front labels swap sides, so the captions match
       // the side each image takes in the finished cover.
-      if (ModeloVista.Configuracion.LomoLibro == ConfiguracionesActuales.ConfiguracionPortadaLibro.TiposLomoLibro.LomoSuperior)
+      if (ModeloVista.Configuracion.LomoLibro == ConfiguracionesActuales.ConfiguracionPortadaLibro.TiposLomoLibro.Derecha)
       {
         string Temporal = Derecha; Derecha = Izquierda; Izquierda = Temporal;
       }
@@ -173,7 +174,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
       Form_Setup_libro_Combobox_Lomo.SelectionChanged += Form_Setup_libro_Combobox_Lomo_SelectedIndexChanged;
       Form_Setup_libro_Combobox_Lomo.SelectedIndex = 0;
 
-      TiposEfectos[] EfectosAportados = [TiposEfectos.EfectoBlancoNegro, TiposEfectos.EfectoColorSepia];
+      TiposEfectos[] EfectosAportados = [TiposEfectos.Sin_Efecto, TiposEfectos.Espejo];
 
       foreach (var Efectos in ComboboxItemEfectosImagenes.CargarEfectosSeleccionados(EfectosAportados))
       {
@@ -346,11 +347,11 @@ namespace PNPTool.Ventanas_WPF.Herramientas
 
       // Any name other than the back or spine box is treated as the front cover.
       if (Nombre == nameof(this.PictureBox_ContraPortada))
-        TipoCubierta = RutasImagenes.ImagenContraPortada;
+        TipoCubierta = RutasImagenes.Izquierda;
       else if (Nombre == nameof(this.PictureBox_Lomo))
-        TipoCubierta = RutasImagenes.ImagenLomo;
+        TipoCubierta = RutasImagenes.Lomo;
       else
-        TipoCubierta = RutasImagenes.ImagenPortada;
+        TipoCubierta = RutasImagenes.Derecha;
 
       ModeloVista.AsignaRuta(TipoCubierta, Ruta);
     }

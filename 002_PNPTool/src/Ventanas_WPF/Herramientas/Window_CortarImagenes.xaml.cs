@@ -8,7 +8,6 @@ using System.Windows.Media;
 
 using ClasesGlobalesPNPTool;
 using ClasesGlobalesPNPTool.ConfiguracionesActuales;
-using ClasesGlobalesPNPTool.FuncionesControles;
 using ClasesGlobalesPNPTool.Imagenes;
 using ClasesGlobalesPNPTool.Models;
 using ClasesGlobalesPNPTool.Tipos;

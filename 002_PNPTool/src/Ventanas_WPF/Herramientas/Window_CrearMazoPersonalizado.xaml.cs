@@ -12,6 +12,7 @@ using ClasesGlobalesPNPTool.Tipos;
 using ClasesGlobalesPNPTool.Tipos.Personalizados;
 using PNPTool.Models;
 using Microsoft.Win32;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
 
 namespace PNPTool.Ventanas_WPF.Herramientas
 {
@@ -201,7 +202,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
 
             BarraProgreso.Value = 0;
 
-            AnaliticaFenlarix.EnviaDatosAnaliticos(AnaliticaFenlarix.TiposAcciones.CrearMazoEspecial);
+            AnaliticaFenlarix.EnviaDatosAnaliticos(AnaliticaFenlarix.TiposAcciones.CreaMazoPersonalizado);
 
             string RutaCompletaArchivo = string.Empty;
             Dialogos.DialogoSeleccionarCarpeta(ref RutaCompletaArchivo);

@@ -11,10 +11,10 @@ using PNPTool.Models;
 using static ClasesGlobalesPNPTool.EspacioProyecto.Proyecto;
 using static ClasesGlobalesPNPTool.FuncionesGenerales;
 using static ClasesGlobalesPNPTool.Tipos.TiposGenerales;
-using static ClasesGlobalesPNPTool.Tipos.TiposMensajesDialogos;
 using static PNPTool.Models.Dialogos;
-using static PNPTool.Models.Recursos;
 using Button = System.Windows.Controls.Button;
+using ConfiguracionesActuales = ClasesGlobalesPNPTool.ConfiguracionesActuales;
+using EspacioProyecto = ClasesGlobalesPNPTool.EspacioProyecto;
 
 namespace PNPTool.Ventanas_WPF.Herramientas
 {
@@ -218,7 +218,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
 
         private void LocalizaControles()
         {
-            Title = DevuelveCadenaRecurso(nameof(Textos.ShellMenuBarItem_Herramientas_ProcesarCarpeta));
+            Title = DevuelveCadenaRecurso("ShellMenuBarItem_Herramientas_ProcesarCarpeta");
 
             // traducimos los controles
             var y = Parrilla.Children.Count;
@@ -244,7 +244,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
             // The process button's tooltip is set after the loop, so it uses the menu text instead
             // of a resource named after the button.
             Form_ProcesarCarpetas_Boton_Procesar.ToolTip =
-                DevuelveCadenaRecurso(nameof(Textos.ShellMenuBarItem_Herramientas_ProcesarCarpeta));
+                DevuelveCadenaRecurso("ShellMenuBarItem_Herramientas_ProcesarCarpeta");
         }
 
         private void Form_ProcesarCarpetas_CheckBox_UnPDF_Checked(object sender, RoutedEventArgs e)

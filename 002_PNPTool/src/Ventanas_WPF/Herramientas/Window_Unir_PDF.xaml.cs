@@ -7,6 +7,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Path = System.IO.Path;
 using PNPTool.Models;
+using Tipos = ClasesGlobalesPNPTool.Tipos;
 
 namespace PNPTool.Ventanas_WPF.Herramientas
 {

@@ -6,6 +6,7 @@ using ClasesGlobalesPNPTool;
 using ClasesGlobalesPNPTool.Tipos;
 using PNPTool.Controls;
 using PNPTool.Models;
+using Tipos = ClasesGlobalesPNPTool.Tipos;
 
 namespace PNPTool.Ventanas_WPF.Herramientas;
 

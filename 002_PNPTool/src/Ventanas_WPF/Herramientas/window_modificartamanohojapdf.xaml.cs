@@ -4,6 +4,8 @@ using System.Windows;
 using ClasesGlobalesPNPTool;
 using PNPTool.Controls;
 using PNPTool.Models;
+using Tipos = ClasesGlobalesPNPTool.Tipos;
+using EspacioPapel = ClasesGlobalesPNPTool.EspacioPapel;
 
 namespace PNPTool.Ventanas_WPF.Herramientas;
 
