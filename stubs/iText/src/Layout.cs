@@ -2,6 +2,7 @@
 // imágenes y párrafos de una línea en posición fija, dibujados al momento en el flujo abierto de la
 // página, como hace PdfCanvas. Métricas de Helvetica de PdfPig.
 
+using System.Text;
 using iText.IO.Image;
 using iText.Kernel.Geom;
 using iText.Kernel.Pdf;
@@ -9,6 +10,10 @@ using iText.Kernel.Pdf.Canvas;
 using iText.Kernel.Pdf.Xobject;
 using iText.Layout.Element;
 using iText.Layout.Properties;
+using UglyToad.PdfPig.Fonts.AdobeFontMetrics;
+using WinAnsiEncoding = UglyToad.PdfPig.Fonts.Encodings.WinAnsiEncoding;
+using UglyToad.PdfPig.Fonts.Standard14Fonts;
+using PS = PdfSharp.Pdf;
 
 namespace iText.Layout
 {
@@ -108,7 +113,24 @@ namespace iText.Layout.Element
         /// <summary>Una línea en Helvetica, sin color propio (toma el de relleno vigente).</summary>
         internal void Dibuja(PdfPage pagina)
         {
-            throw new NotImplementedException();
+            AdobeFontMetrics metricas = Standard14.GetAdobeFontMetrics(Standard14Font.Helvetica);
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            byte[] codigos = Encoding.GetEncoding(1252).GetBytes(Texto);
+            double anchoTexto = codigos.Sum(c => metricas.CharacterMetrics.TryGetValue(WinAnsiEncoding.Instance.GetName(c), out var m) ? m.Width.X : 0) * Tamano / 1000;
+            double x = (Alineacion == TextAlignment.CENTER ? 0.5 : Alineacion == TextAlignment.RIGHT ? 1 : 0) * (Ancho - anchoTexto);
+            double y = 4 + (-metricas.Descender + (metricas.Ascender - metricas.Descender) * 0.175) * Tamano / 1000;
+            string texto = Encoding.Latin1.GetString(codigos).Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)");
+            if (!pagina.Documento.Recursos.TryGetValue(typeof(Paragraph), out PS.PdfDictionary fuente))
+            {
+                pagina.Documento.Recursos[typeof(Paragraph)] = fuente = new PS.PdfDictionary(pagina.Documento.Doc);
+                fuente.Elements.SetName("/Type", "/Font");
+                fuente.Elements.SetName("/Subtype", "/Type1");
+                fuente.Elements.SetName("/BaseFont", "/Helvetica");
+                fuente.Elements.SetName("/Encoding", "/WinAnsiEncoding");
+            }
+            string nombre = pagina.Recurso("/Font", fuente);
+            double cos = Math.Cos(Angulo), sin = Math.Sin(Angulo);
+            pagina.Escribe($"q {cos} {sin} {-sin} {cos} {Izquierda} {Abajo} cm BT {nombre} {Tamano} Tf {x} {y} Td ({texto}) Tj ET Q");
         }
     }
 }

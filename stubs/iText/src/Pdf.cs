@@ -8,6 +8,7 @@ using iText.Kernel.Exceptions;
 using iText.Kernel.Geom;
 using iText.Kernel.Pdf.Xobject;
 using PdfSharp.Drawing;
+using UglyToad.PdfPig.Tokens;
 using PS = PdfSharp.Pdf;
 
 namespace iText.Kernel.Pdf
@@ -24,7 +25,20 @@ namespace iText.Kernel.Pdf
         /// <summary>-1 sin cifrar; si no, el modo según /R, /CFM y /EncryptMetadata del diccionario /Encrypt.</summary>
         public int GetCryptoMode()
         {
-            throw new NotImplementedException();
+            using UglyToad.PdfPig.PdfDocument documento = UglyToad.PdfPig.PdfDocument.Open(Bytes);
+            IToken token = documento.Structure.Trailer.EncryptionToken;
+            if (token is IndirectReferenceToken referencia) token = documento.Structure.TokenScanner.Get(referencia.Data).Data;
+            if (token is not DictionaryToken cifrado) return -1;
+            int modo = ((NumericToken)cifrado.Data["R"]).Int switch
+            {
+                2 => 0,
+                3 => 1,
+                4 => cifrado.TryGet(NameToken.Create("CF"), out DictionaryToken filtros) && filtros.ToString().Contains("AESV2") ? 2 : 1,
+                7 => 4,
+                _ => 3
+            };
+            if (cifrado.TryGet(NameToken.Create("EncryptMetadata"), out BooleanToken metadatos) && !metadatos.Data) modo |= 8;
+            return modo;
         }
 
         public void Close() { }
@@ -186,11 +200,12 @@ namespace iText.Kernel.Pdf
 
         private static PS.PdfRectangle ACaja(Rectangle r) => new(new XPoint(r.GetLeft(), r.GetBottom()), new XPoint(r.GetRight(), r.GetTop()));
 
-        /// <summary>Escribe operadores en el flujo abierto de la página; los números en cultura invariante.</summary>
+        /// <summary>Escribe operadores en el flujo abierto de la página; números en cultura invariante y sin exponente.</summary>
         internal void Escribe(FormattableString operadores)
         {
+            object[] valores = operadores.GetArguments().Select(v => v is double or float ? Convert.ToDouble(v).ToString("0.#####", CultureInfo.InvariantCulture) : v).ToArray();
             Flujo ??= new StringBuilder();
-            Flujo.Append(operadores.ToString(CultureInfo.InvariantCulture)).Append('\n');
+            Flujo.Append(string.Format(CultureInfo.InvariantCulture, operadores.Format, valores)).Append('\n');
         }
 
         internal void VuelcaFlujo()

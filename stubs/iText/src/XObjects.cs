@@ -35,6 +35,7 @@ namespace iText.Kernel.Pdf.Xobject
             Formulario.Elements["/BBox"] = caja;
             Formulario.Elements["/Resources"] = pagina.Resources.Clone();
             Formulario.CreateStream(page.Contenido());
+            Formulario.Stream.Zip();
         }
 
         internal override Rectangle Caja => BBox;
