@@ -65,7 +65,8 @@ public class ComboboxItemImagenTrasera
         int elementos = Enum.GetNames(typeof(ImagenesTraseras)).Length;
         if (DobleCara)
         {
-            elementos--;
+            // Double-sided accepts every value except Ninguna and SinTrasera.
+            elementos -= 2;
         }
         else if(gutterfold)
         {

@@ -145,6 +145,14 @@ namespace PNPTool.Controls
             NotificaCambiosCaraTrasera?.Invoke(TipoImagenTrasera, DobleCara);
         }
 
+        /// <summary>
+        /// Los proyectos SIMPLE siempre llevan la primera trasera de su lista, así que no se elige.
+        /// </summary>
+        private void BloqueaControles()
+        {
+            Form_Setup_ComboBox_ImagenTrasera.IsEnabled = TipoProyecto != GruposConfiguracion.SIMPLE;
+        }
+
         public void BloqueaUnaCara(bool bEntrada)
         {
             Form_Setup_ComboBox_DobleCara.IsEnabled = bEntrada;

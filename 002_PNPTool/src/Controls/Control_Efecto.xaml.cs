@@ -99,7 +99,7 @@ namespace PNPTool.Controls
             // projects get every effect except TROQUE.
             if (TipoProyecto == GruposConfiguracion.PUNTO_ACUMULATIVO)
             {
-                List<ComboboxItemEfectosImagenes> lstTiposEfectos = ComboboxItemEfectosImagenes.CargarEfectosSeleccionados([ImagenesGeneral.TiposEfectos.Esquinas_Redondeadas]);
+                List<ComboboxItemEfectosImagenes> lstTiposEfectos = ComboboxItemEfectosImagenes.CargarEfectosSeleccionados([ImagenesGeneral.TiposEfectos.Esquinas_Redondeadas]).ToList();
                 foreach (ComboboxItemEfectosImagenes tipoEfecto in lstTiposEfectos)
                 {
                     Combobox_Efectos.Items.Add(tipoEfecto);
@@ -108,7 +108,7 @@ namespace PNPTool.Controls
                 return;
             }
 
-            List<ComboboxItemEfectosImagenes> lstEfectos = ComboboxItemEfectosImagenes.CargarEfectos();
+            List<ComboboxItemEfectosImagenes> lstEfectos = ComboboxItemEfectosImagenes.CargarEfectos().ToList();
             foreach (ComboboxItemEfectosImagenes tipoEfecto in lstEfectos)
             {
                 bool Incorpora = true;

@@ -36,7 +36,7 @@ public partial class Control_MarcasPerforacion : UserControl
 
     private void CargaComoboBox()
     {
-        List<ComboboxItemMarcasPerforacion> ComboBoxContenido = ComboboxItemMarcasPerforacion.CargarMarcasPerforacion();
+        List<ComboboxItemMarcasPerforacion> ComboBoxContenido = ComboboxItemMarcasPerforacion.CargarMarcasPerforacion().ToList();
         foreach (ComboboxItemMarcasPerforacion item in ComboBoxContenido)
         {
             Form_Setup_libro_Combobox_MarcasPerforacion.Items.Add(item);

@@ -60,7 +60,7 @@ public partial class Control_MarcoExterior : UserControl
         #region Carga del combobox de la configuración de borde
 
         //Crea item con la carga de elementos
-        List<ComboboxItem_EfectoMarcoExterior> ComboboxElementosMarcoExterior = ComboboxItem_EfectoMarcoExterior.CargarTiposEfectos();
+        List<ComboboxItem_EfectoMarcoExterior> ComboboxElementosMarcoExterior = ComboboxItem_EfectoMarcoExterior.CargarTiposEfectos().ToList();
 
         //Carga del combobox
         foreach (ComboboxItem_EfectoMarcoExterior Efectomarco in ComboboxElementosMarcoExterior)

@@ -506,7 +506,7 @@ namespace PNPTool.Controls
             
         }
         
-        public Error CrearPanelImagen_WPF(Carta CartaACrear, int Posicion)
+        public Error CrearPanelImagen_WPF(Carta CartaACrear, int Posicion = -1)
         {
             Error ErrorQueDevolver = new();
 

@@ -402,7 +402,7 @@ public class Form_Principal_Modelo_Local
 		Error ErrorCopiasMasMenos = FormPrincipalModelo.RevisaNumeroCopiasImagenesASubir(LocalRutaFrontal, LocalRutaTrasera);
 		if (ErrorCopiasMasMenos.HayError)
 		{
-			_ = Dialogos.DialogoAviso(FuncionesGenerales.DevuelveCadenaRecurso(Nombre_MenuContextualPanelImagen_CambiarCopias), ErrorCopiasMasMenos.Message, Ventana);
+			Dialogos.DialogoAviso(FuncionesGenerales.DevuelveCadenaRecurso(Nombre_MenuContextualPanelImagen_CambiarCopias), ErrorCopiasMasMenos.Message, Ventana);
 		}
 
 		// The deck grows by one element per card, so an upload of n images means n reallocations.
@@ -429,7 +429,7 @@ public class Form_Principal_Modelo_Local
 			Error ErrorCMYK = IncongruenciaEspacioColorCartaProyecto(CartaLocal, ColorspaceProyectoEntrada);
 			if (ErrorCMYK.HayError)
 			{
-				_ = Dialogos.DialogoAviso(ErrorCMYK.Message);
+				Dialogos.DialogoAviso(ErrorCMYK.Message);
 			}
 
 			// The progress value ranges from above 0 to 100. For example, with 4 images it reports
@@ -505,7 +505,7 @@ public class Form_Principal_Modelo_Local
 
 		if (ErrorDevolver.HayError)
 		{
-			_ = Dialogos.DialogoAviso(ErrorDevolver.Message);
+			Dialogos.DialogoAviso(ErrorDevolver.Message);
 		}
 		// The third value is true when the split succeeded. Subir_imagenes_WPF reads it as the
 		// alarm flag, so the performance check runs only when the paths were split without error.

@@ -88,7 +88,7 @@ namespace PNPTool.Models {
         /// </summary>
         /// <param name="bitmap"></param>
         /// <returns></returns>
-        public static BitmapImage Bitmap2BitmapImage(Bitmap bitmap) {
+        public static BitmapImage Bitmap2BitmapImage(System.Drawing.Image bitmap) {
             var memory = new MemoryStream();
             // Saved as PNG so the round trip through the stream keeps the pixels without lossy
             // recompression.
@@ -122,7 +122,7 @@ namespace PNPTool.Models {
         /// <param name="CaradeEntrada"></param>
         /// <param name="SaltarSheell">Salta el calculo de sheell, empieza por el chequeo de Icon</param>
         /// <returns></returns>
-        public static (TransformedBitmap, Error, PuntoXUnit) BitmapDesdeCara(EspacioCarta.CaraDeCarta CaradeEntrada, bool SaltarSheell) {
+        public static (TransformedBitmap, Error, PuntoXUnit) BitmapDesdeCara(EspacioCarta.CaraDeCarta CaradeEntrada, bool SaltarSheell = false) {
             // The path may be replaced when the file is missing; the error from that swap is
             // returned to the caller rather than thrown.
             var (RutaCambiada, Error) = ImagenesGeneral.CambiaRutaSiNoExiste(CaradeEntrada.Ruta);
@@ -195,7 +195,7 @@ namespace PNPTool.Models {
             var Formato = ImagenesGeneral.DevuelveMagickFormatImagen(ExtensionVeni);
             // WebP and AVIF go through Magick.NET and are converted before becoming a GDI image,
             // instead of taking the shell or stream path.
-            if (Formato == MagickFormat.Webp || Formato == MagickFormat.Avif) {
+            if (Formato == MagickFormat.WebP || Formato == MagickFormat.Avif) {
                 imagensalida = ImagenesGeneral.ConvertirMagickImageAImagen(ImagenesGeneral.ConvertirWebp_Jpg(new MagickImage(RutaImagen)));
             } else {
                 imagensalida = DevuelveIconoSistema(RutaImagen, SaltarSheell);

@@ -58,7 +58,7 @@ namespace PNPTool.Ventanas_WPF
         private async void Descarga()
         {
             FuncionesGenerales.LogEnter();
-            HttpClientDownloadWithProgress Cliente = new HttpClientDownloadWithProgress(ClasesGlobalesPNPTool.ConfiguracionesActuales.ConfiguracionPrograma.RutaTelveLorDescarga, NombreFicheroSalvar);
+            HttpClientDownloadWithProgress Cliente = new HttpClientDownloadWithProgress(ClasesGlobalesPNPTool.ConfiguracionesActuales.ConfiguracionPrograma.RutaCopisteriaFenlarixDescarga, NombreFicheroSalvar);
             Cliente.ProgressChanged += ActualizaProgreso;
             await Cliente.StartDownload();
 

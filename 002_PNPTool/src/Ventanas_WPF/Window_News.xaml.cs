@@ -17,7 +17,7 @@ namespace PNPTool.Ventanas_WPF
         /// </summary>
         private void Renderizado(object sender, EventArgs e)
         {
-            WebBrowser_Local.Navigate(ConfiguracionPrograma.RutaTelveLorNews);
+            WebBrowser_Local.Navigate(ConfiguracionPrograma.RutaCopisteriaFenlarixNews);
         }
 
     }

@@ -77,7 +77,7 @@ namespace PNPTool.Ventanas_WPF
             string[] VariablesRutaSegunda = [];
             int AuxContadorParcialImagenes = 0;
             (MultiSelectFrontal, MultiSelectSegunda) = FormSubirImagenesModelo.DevolverMultiSelect(ModeloVista.OpcionSeleccionada);
-            var ResultadoSelectImagenesOk = FuncionesGenerales.DialogoSeleccionarFicherosImagenes(out VariablesRutaFrontal, MultiSelectFrontal);
+            var ResultadoSelectImagenesOk = Dialogos.DialogoSeleccionarFicherosImagenes(ref VariablesRutaFrontal, MultiSelectFrontal);
             // If the front selection is cancelled, the window closes with DialogoCompletado still
             // false and the path arrays still empty.
             if (!ResultadoSelectImagenesOk)
@@ -93,7 +93,7 @@ namespace PNPTool.Ventanas_WPF
             // dialog's true value, and the back array stays empty.
             if (ModeloVista.OpcionSeleccionada != TiposGenerales.TiposSalidasAnadirImagenes.F1T1)
             {
-                ResultadoSelectImagenesOk = FuncionesGenerales.DialogoSeleccionarFicherosImagenes(out VariablesRutaSegunda, MultiSelectSegunda);
+                ResultadoSelectImagenesOk = Dialogos.DialogoSeleccionarFicherosImagenes(ref VariablesRutaSegunda, MultiSelectSegunda);
                 if (ResultadoSelectImagenesOk)
                 {
                     VariablesRutaSegunda = [.. FuncionesGenerales.OrdenaAlfabeticamente(VariablesRutaSegunda)];

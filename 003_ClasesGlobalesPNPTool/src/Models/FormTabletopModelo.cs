@@ -214,7 +214,7 @@ namespace ClasesGlobalesPNPTool.Models
         /// <param name="RellenaImagenVacia"></param>
         /// <param name="TamanoMarcoExterior"></param>
         public void CrearTabletop(bool RellenaImagenVacia,
-            XUnit? TamanoMarcoExterior)
+            XUnit? TamanoMarcoExterior = null)
         {
             // abrimos el log y ponemos al día la cola
             FuncionesGenerales.LogEnter();

@@ -26,22 +26,22 @@ namespace PNPTool.Controls.Ribbon
 		/// </summary>
 		private void ForoLaBskToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			_ = ClasesGlobalesPNPTool.FuncionesGenerales.EjecutaArchivo(ClasesGlobalesPNPTool.FuncionesGenerales.DevuelveCadenaRecurso("url_foro"));
+			ClasesGlobalesPNPTool.FuncionesGenerales.EjecutaArchivo(ClasesGlobalesPNPTool.FuncionesGenerales.DevuelveCadenaRecurso("url_foro"));
 		}
 
 		private void GuiaMaydayAyudaTamañosCartasToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			_ = ClasesGlobalesPNPTool.FuncionesGenerales.EjecutaArchivo(ClasesGlobalesPNPTool.ConfiguracionesActuales.ConfiguracionPrograma.Ruta_Sleeves);
+			ClasesGlobalesPNPTool.FuncionesGenerales.EjecutaArchivo(ClasesGlobalesPNPTool.ConfiguracionesActuales.ConfiguracionPrograma.Ruta_Sleeves);
 		}
 
 		private void BGGGuiaTamañoCartasToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			_ = ClasesGlobalesPNPTool.FuncionesGenerales.EjecutaArchivo(ClasesGlobalesPNPTool.ConfiguracionesActuales.ConfiguracionPrograma.Ruta_BGGuia);
+			ClasesGlobalesPNPTool.FuncionesGenerales.EjecutaArchivo(ClasesGlobalesPNPTool.ConfiguracionesActuales.ConfiguracionPrograma.Ruta_BGGuia);
 		}
 
 		private void CanalYoutubeToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			_ = ClasesGlobalesPNPTool.FuncionesGenerales.EjecutaArchivo(ClasesGlobalesPNPTool.ConfiguracionesActuales.ConfiguracionPrograma.RutaYoutube);
+			ClasesGlobalesPNPTool.FuncionesGenerales.EjecutaArchivo(ClasesGlobalesPNPTool.ConfiguracionesActuales.ConfiguracionPrograma.RutaYoutube);
 		}
 		#endregion
 		public void LocalizaControles()

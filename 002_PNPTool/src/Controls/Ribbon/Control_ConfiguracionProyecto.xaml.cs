@@ -436,6 +436,15 @@ namespace PNPTool.Controls.Ribbon
         }
         #endregion
 
+        /// <summary>
+        /// Un cambio a mano en la configuración pasa el proyecto al grupo personalizado.
+        /// </summary>
+        private void CompruebaCambioAPersonalizado(bool HayCambio)
+        {
+            if (HayCambio)
+                Control_SelectorProyecto_local.CambiaPersonalizado();
+        }
+
         #region Comprobación de Visibilidad
         //Con Visilidad
         private void BloqueaControles()
@@ -473,6 +482,17 @@ namespace PNPTool.Controls.Ribbon
             if (Proyecto_Control_Configuracion.Configuracion.GrupoProyectoGeneral.IndiceComboGrupo == ClasesGlobalesPNPTool.Tipos.TiposGenerales.GruposConfiguracion.Avanzado_Local)
                 return false;
 
+            return true;
+        }
+
+        private bool EsVisible_BotonTrasera()
+        {
+            // Sin trasera no hay cara trasera que configurar.
+            return Proyecto_Control_Configuracion.Configuracion.DisposicionImpresionProyecto.ImagenTrasera != ImagenesTraseras.SinTrasera;
+        }
+
+        private bool EsVisible_BotonEncabezado()
+        {
             return true;
         }
 

@@ -22,8 +22,8 @@ public partial class Control_CrearPrevisualizar : UserControl
 
 		// The create-file button also gets the CreaPDF shortcut; the preview button gets only its
 		// plain label.
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(Form_Principal_Boton_Preview);
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu(Form_Principal_Boton_CrearFichero,
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(Form_Principal_Boton_Preview);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu(Form_Principal_Boton_CrearFichero,
 			Form_Principal_Modelo_Local.ListadoAccesosDirectos.CreaPDF);
 
 	}

@@ -146,7 +146,7 @@ public partial class Control_Herramientas : UserControl
 	private void AutoCapturaToolStripMenuItem_Click(object sender, RoutedEventArgs e)
 	{
 		// RutaPrograma is joined by plain concatenation, so it must end in a path separator.
-		_ = EjecutaPrograma(ConfiguracionPrograma.RutaPrograma + "tools\\AutoCaptura\\Autocaptura_wpf.exe");
+		EjecutaPrograma(ConfiguracionPrograma.RutaPrograma + "tools\\AutoCaptura\\Autocaptura_wpf.exe");
 	}
 
 	/// <summary>
@@ -203,21 +203,21 @@ public partial class Control_Herramientas : UserControl
 	/// </summary>
 	public void LocalizaControles()
 	{
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_Extraer);
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_ProcesarCarpeta);
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_Unir);
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_HTMLaTXT);
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_ModificarImagenes);
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_CortarImagen);
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_Separar);
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_AutoCaptura);
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_HacerPortadas);
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_ModificarPDF);
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_ImportarPDFCartas);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_Extraer);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_ProcesarCarpeta);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_Unir);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_HTMLaTXT);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_ModificarImagenes);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_CortarImagen);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_Separar);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_AutoCaptura);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_HacerPortadas);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_ModificarPDF);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_ImportarPDFCartas);
 		// Set after localizing this button so the arrow replaces whatever label the resource gave
 		// it.
 		ShellMenuBarItem_Herramientas_ModificarPDF.Label = "⯆";
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_PlantillasAvanzadas);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_PlantillasAvanzadas);
 
 		// Clearing first lets LocalizaControles run again on a language change without duplicating
 		// gallery items.

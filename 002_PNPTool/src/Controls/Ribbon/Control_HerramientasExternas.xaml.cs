@@ -30,7 +30,7 @@ public partial class Control_HerramientasExternas : UserControl
 	{
 		// No path is given, so calc.exe is resolved by the system search rather than from the
 		// program folder.
-		_ = FuncionesGenerales.EjecutaPrograma("calc.exe");
+		FuncionesGenerales.EjecutaPrograma("calc.exe");
 	}
 
 	/// <summary>
@@ -40,7 +40,7 @@ public partial class Control_HerramientasExternas : UserControl
 	{
 		// Bundled tools are found under RutaPrograma by concatenation, so that path needs its
 		// trailing separator.
-		_ = FuncionesGenerales.EjecutaPrograma(ConfiguracionPrograma.RutaPrograma + "tools\\nandeck\\nanDECK.exe");
+		FuncionesGenerales.EjecutaPrograma(ConfiguracionPrograma.RutaPrograma + "tools\\nandeck\\nanDECK.exe");
 	}
 
 	/// <summary>
@@ -48,7 +48,7 @@ public partial class Control_HerramientasExternas : UserControl
 	/// </summary>
 	private void PosterazorToolStripMenuItem_Click(object sender, RoutedEventArgs e)
 	{
-		_ = FuncionesGenerales.EjecutaPrograma(ConfiguracionPrograma.RutaPrograma + "tools\\PosteRazor\\PosteRazor.exe");
+		FuncionesGenerales.EjecutaPrograma(ConfiguracionPrograma.RutaPrograma + "tools\\PosteRazor\\PosteRazor.exe");
 	}
 
 	/// <summary>
@@ -58,7 +58,7 @@ public partial class Control_HerramientasExternas : UserControl
 	{
 		// Opened as a file, not run as a program, so the path set in ConfiguracionPrograma decides
 		// what launches it.
-		_ = FuncionesGenerales.EjecutaArchivo(ConfiguracionPrograma.Ruta_ProgramaPlantillas);
+		FuncionesGenerales.EjecutaArchivo(ConfiguracionPrograma.Ruta_ProgramaPlantillas);
 	}
 
 	/// <summary>
@@ -66,7 +66,7 @@ public partial class Control_HerramientasExternas : UserControl
 	/// </summary>
 	private void TemplatemakerBoardToolStripMenuItem_Click(object sender, RoutedEventArgs e)
 	{
-		_ = FuncionesGenerales.EjecutaArchivo(ConfiguracionPrograma.Ruta_ProgramaPlantillasTableros);
+		FuncionesGenerales.EjecutaArchivo(ConfiguracionPrograma.Ruta_ProgramaPlantillasTableros);
 	}
 
 	/// <summary>
@@ -75,11 +75,11 @@ public partial class Control_HerramientasExternas : UserControl
 	/// </summary>
 	public void LocalizaControles()
 	{
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_Calculadora);
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_Nandeck);
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_PosterRazor);
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_TemplateMaker);
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(TemplatemakerBoardToolStripMenuItem);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_Calculadora);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_Nandeck);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_PosterRazor);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_TemplateMaker);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(TemplatemakerBoardToolStripMenuItem);
 
 	}
 }

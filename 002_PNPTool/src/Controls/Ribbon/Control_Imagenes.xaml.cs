@@ -18,9 +18,9 @@ public partial class Control_Imagenes : UserControl
 	{
 		// Both buttons get their label together with a keyboard shortcut from the main form's
 		// shortcut list.
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu(Form_Principal_Boton_AnadirImagen,
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu(Form_Principal_Boton_AnadirImagen,
 			Form_Principal_Modelo_Local.ListadoAccesosDirectos.AnadirImagenNormal);
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu(Form_Principal_Boton_AnadirImagenVacia,
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu(Form_Principal_Boton_AnadirImagenVacia,
 			Form_Principal_Modelo_Local.ListadoAccesosDirectos.AnadirImagenVacia);
 	}
 

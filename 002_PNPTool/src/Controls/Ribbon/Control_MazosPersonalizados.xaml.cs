@@ -36,8 +36,8 @@ public partial class Control_MazosPersonalizados : UserControl
 
 	public void LocalizaControles()
 	{
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_CreaMazoPersonalizado);
-		_ = FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_CreaMazoPersonalizadoDeportes);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_CreaMazoPersonalizado);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_CreaMazoPersonalizadoDeportes);
 
 	}
 }

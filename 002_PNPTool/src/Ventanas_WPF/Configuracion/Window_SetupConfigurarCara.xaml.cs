@@ -188,7 +188,7 @@ namespace PNPTool.Ventanas_WPF.Configuracion
 			}
 			// For box and vertical tarot projects the background, frame and cut-line rows collapse
 			// to zero height and the window shrinks to 140 to fit.
-			if (In(TipoProyecto, GruposConfiguracion.Cajas, GruposConfiguracion.TarotVertical))
+			if (FuncionesGenerales.In(TipoProyecto, GruposConfiguracion.Cajas, GruposConfiguracion.TarotVertical))
 			{
 				Pintar_Fondo.Height = new(0);
 				Pintar_Marco.Height = new(0);

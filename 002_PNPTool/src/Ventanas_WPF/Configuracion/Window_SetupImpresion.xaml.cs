@@ -304,7 +304,7 @@ public partial class Window_SetupImpresion
 		// A zero width taken from the statistics is replaced by 1 before it reaches the card-size
 		// control.
 		if (DatosEntrada.X == 0) DatosEntrada.X = XUnit.DevuelveValorStringAXUnit("1");
-		if (DatosEntrada.Y == "0") DatosEntrada.Y = XUnit.DevuelveValorStringAXUnit("1");
+		if (DatosEntrada.Y == 0) DatosEntrada.Y = XUnit.DevuelveValorStringAXUnit("1");
 		Control_TamanoCarta_Local.Medidas = DatosEntrada;
 		return;
 	}

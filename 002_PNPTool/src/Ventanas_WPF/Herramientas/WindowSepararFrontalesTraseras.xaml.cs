@@ -48,7 +48,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
             ModeloVista.separar();
 
             // The completion dialog is shown once separar returns, whatever the outcome.
-            _ = DialogoProcesoCompletado(string.Empty);
+            DialogoProcesoCompletado(string.Empty);
             Close();
         }
 

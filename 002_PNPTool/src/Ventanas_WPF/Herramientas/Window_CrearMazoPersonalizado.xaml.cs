@@ -64,7 +64,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
         }
         private void CargaComboBox()
         {
-            List<string> TMazosPersonalizados = WindowCrearMazoPersonalizadoModelo.DevuelveListadoMazos();
+            List<string> TMazosPersonalizados = WindowCrearMazoPersonalizadoModelo.DevuelveListadoMazos().ToList();
 
             foreach(string Mazo in TMazosPersonalizados)
             {

@@ -353,7 +353,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
             foreach (ObjetoLista Element in ListadoActualaLimpiar)
             {
                 Canvas_Preview.QuitaRectangulo(Element.NumeroControl);
-                _ = ListBox_Cartas.Items.Remove(Element);
+                ListBox_Cartas.Items.Remove(Element);
             }
         }
 
@@ -368,7 +368,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
             {
                 Canvas_Preview.QuitaRectangulo(Item.NumeroControl);
 
-                _ = ListBox_Cartas.Items.Remove(Item);
+                ListBox_Cartas.Items.Remove(Item);
             }
 
             // ObjetoLista raises no change notifications, so the items are cleared and added again
@@ -391,7 +391,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
         {
             string[] RutaGuardado = Array.Empty<string>();
 
-            if (!Models.Dialogos.DialogoSeleccionarFicherosGenerales("Advanced template pnp tool", ".pnpa", new string[] { "pnpa file|*." + ".pnpa".Substring(1, ".pnpa".Length - 1) + ";*." + ".pnpa".Substring(1, ".pnpa".Length - 1) }, out RutaGuardado, false))
+            if (!Models.Dialogos.DialogoSeleccionarFicherosGenerales("Advanced template pnp tool", ".pnpa", "pnpa file|*." + ".pnpa".Substring(1, ".pnpa".Length - 1) + ";*." + ".pnpa".Substring(1, ".pnpa".Length - 1), ref RutaGuardado, false))
             {
                 return;
             }
@@ -509,7 +509,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
                 PlantillaAvanzadaLocal.AnadirCarta(PlantillaAvanzadaCartaLocal);
                 ComprobarValidez(PlantillaAvanzadaCartaLocal);
             }
-            _ = PlantillaAvanzadaLocal.GuardaPlantilla();
+            PlantillaAvanzadaLocal.GuardaPlantilla();
 
             // The combo box is reloaded and the saved template selected again by its name and
             // path, which reloads its cards into the form.

@@ -63,7 +63,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
             if (!r) return;
 
             // miramos si las carpetas incluyen subcarpeta
-            var BuscaSubDirectorios = TransformaboolIsChecked(Form_ProcesarCarpetas_CheckBox_Subcarpetas.IsChecked);
+            var BuscaSubDirectorios = FuncionesGenerales.TransformaboolIsChecked(Form_ProcesarCarpetas_CheckBox_Subcarpetas.IsChecked);
 
             foreach (var item in rNames)
             {
@@ -249,7 +249,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
 
         private void Form_ProcesarCarpetas_CheckBox_UnPDF_Checked(object sender, RoutedEventArgs e)
         {
-            UnoaUnoPDF = TransformaboolIsChecked(Form_ProcesarCarpetas_CheckBox_UnPDF.IsChecked);
+            UnoaUnoPDF = FuncionesGenerales.TransformaboolIsChecked(Form_ProcesarCarpetas_CheckBox_UnPDF.IsChecked);
         }
 
         private string SeleccionaDestino()

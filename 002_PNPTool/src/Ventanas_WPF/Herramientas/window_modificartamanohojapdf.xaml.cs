@@ -6,6 +6,7 @@ using PNPTool.Controls;
 using PNPTool.Models;
 using Tipos = ClasesGlobalesPNPTool.Tipos;
 using EspacioPapel = ClasesGlobalesPNPTool.EspacioPapel;
+using Maquetacion = ClasesGlobalesPNPTool.Maquetacion;
 
 namespace PNPTool.Ventanas_WPF.Herramientas;
 
