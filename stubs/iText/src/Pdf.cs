@@ -71,9 +71,9 @@ namespace iText.Kernel.Pdf
         /// <summary>Imágenes ya incrustadas en este documento y la fuente Helvetica.</summary>
         internal readonly Dictionary<object, PS.PdfDictionary> Recursos = [];
 
-        public PdfDocument(PdfReader reader) : this(reader, null, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import) { }
+        public PdfDocument(PdfReader reader) : this(reader, null, PS.IO.PdfDocumentOpenMode.Import) { }
 
-        public PdfDocument(PdfReader reader, PdfWriter writer) : this(reader, writer, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Modify) { }
+        public PdfDocument(PdfReader reader, PdfWriter writer) : this(reader, writer, PS.IO.PdfDocumentOpenMode.Modify) { }
 
         public PdfDocument(PdfWriter writer)
         {
@@ -81,13 +81,13 @@ namespace iText.Kernel.Pdf
             Escritor = writer;
         }
 
-        private PdfDocument(PdfReader reader, PdfWriter writer, PdfSharp.Pdf.IO.PdfDocumentOpenMode modo)
+        private PdfDocument(PdfReader reader, PdfWriter writer, PS.IO.PdfDocumentOpenMode modo)
         {
             try
             {
-                Doc = PdfSharp.Pdf.IO.PdfReader.Open(new MemoryStream(reader.Bytes), modo);
+                Doc = PS.IO.PdfReader.Open(new MemoryStream(reader.Bytes), modo);
             }
-            catch (PdfSharp.Pdf.IO.PdfReaderException e) when (e.Message.Contains("password"))
+            catch (PS.IO.PdfReaderException e) when (e.Message.Contains("password"))
             {
                 throw new BadPasswordException(e.Message, e);
             }
