@@ -133,7 +133,7 @@ namespace ClasesGlobalesPNPTool.Tipos
             do
             {
                 PuntoXUnit Aux = new()
-                { X = (XUnit)ListadoCartas[Indice].Tamano.X.RedondeaMM(), Y = (XUnit)ListadoCartas[Indice].Tamano.Y.RedondeaMM() };
+                { X = XUnit.FromMillimeter(ListadoCartas[Indice].Tamano.X.RedondeaMM()), Y = XUnit.FromMillimeter(ListadoCartas[Indice].Tamano.Y.RedondeaMM()) };
                 if (ListadoCartas[Indice].Rotacion == 90)
                 {
                     //  Aquí se intercambian los protos para poner la carta en horizontal.
@@ -143,7 +143,7 @@ namespace ClasesGlobalesPNPTool.Tipos
                 {
                     //  Con esto lo que se hace es ajustar el tamaño en MM sobre todo para imagenes descargadas.
                     PuntoXUnit Aux2 = new()
-                    { X = (XUnit)Aux.X.RedondeaMM(), Y = (XUnit)Aux.Y.RedondeaMM() };
+                    { X = XUnit.FromMillimeter(Aux.X.RedondeaMM()), Y = XUnit.FromMillimeter(Aux.Y.RedondeaMM()) };
                     TamanoPrimeraCarta = Aux2;
                 }
 

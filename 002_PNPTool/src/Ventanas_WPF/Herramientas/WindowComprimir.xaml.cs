@@ -104,7 +104,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
 
 			Borrar = FuncionesGenerales.TransformaboolIsChecked(Window_Comprimir_CheckBox_BorrarFicheros.IsChecked);
 			CrearZip = FuncionesGenerales.TransformaboolIsChecked(Window_Comprimir_CheckBox_CrearZip.IsChecked);
-			Modelo_Comprimir_Local.PasaParametros(PDF, CrearZip, Borrar);
+			Modelo_Comprimir_Local.PasaParametros(PDF, Borrar, CrearZip);
 
 			Trabajador.RunWorkerAsync();
 		}
