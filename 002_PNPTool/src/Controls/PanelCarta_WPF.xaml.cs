@@ -528,6 +528,7 @@ namespace PNPTool.Controls
             // before the copy and restored after it.
             CaraARotar.Copiar(CartaNueva.CaraFrontal);
             CaraARotar.Seleccionada = Seleccionada;
+            CaraARotar.TipoCara = CaraEntrada;
 
             // Evaluamos el caso vacio, para no pintar la traza InvalidParameterException, que es algo normal siendo control de condiciones error.
             ActualizaControlImagen(imagecambiar);

@@ -341,10 +341,9 @@ namespace PNPTool.Controls
                     Errores.AppendLine("#" + i.ToString() + " " + aux);
                 }
                 Carta Ca;
-                // The rotation is read back by child index i, so it lands on the i-th panel of the
-                // WrapPanel. That is the new panel only when the cards are appended to an empty
-                // panel.
-                Ca = ((PanelCarta_WPF)Panel_Imagenes.Children[i]).CartaLocal;
+                // The rotation is read back onto the panel just created: the last one when
+                // appending, else the one at the insert position.
+                Ca = DevuelvePanelEnPosicion(Posicion == -1 ? ElementosTotales - 1 : Posicion).CartaLocal;
                 Ca.CaraFrontal.PropiedadesRotacion.Copiar(Rotaciones[i, 0]);
                 Ca.CaraTrasera.PropiedadesRotacion.Copiar(Rotaciones[i, 1]);
                 // This lets the UI redraw and the progress bar move while a long batch of images
@@ -384,11 +383,11 @@ namespace PNPTool.Controls
             var panelactual = DevuelvePanelEnPosicion(Origen);
             // The panel is looked up before this check. DevuelvePanelEnPosicion clamps indices
             // past the end to the last panel.
-            if (Origen == Destino)
+            if (Origen == Destino - 1)
             {
                 return;
             }
-            else if (Origen > Destino)
+            else if (Origen >= Destino)
             {
                 Destino--;
                 Origen++;
@@ -396,6 +395,7 @@ namespace PNPTool.Controls
 
             var NuevoPanel = new PanelCarta_WPF((Destino), PanelDoble, panelactual.CartaLocal);
             Post_CreaPanelImagen_WPF(NuevoPanel, Destino);
+            NuevoPanel.CartaLocal.Copiar(panelactual.CartaLocal);
             // When BloquearActualizarPilaOperacionesLocal is false, EliminaPanel pushes a
             // Del_Panel undo entry. It also subtracts the copy count that Post_CreaPanelImagen_WPF
             // just added, so the card total stays unchanged.
@@ -482,7 +482,7 @@ namespace PNPTool.Controls
         {
             for (var i = 0; i < TotalElementos(); i++)
             {
-                DevuelvePanelEnPosicion(i).MarcarSeleccion(true, true, CaraDeCarta.EnumTipoCara.Ninguna, false, PanelDoble);
+                DevuelvePanelEnPosicion(i).MarcarSeleccion(true, true, CaraDeCarta.EnumTipoCara.Ambas, false, PanelDoble);
             }
 
                 CarasSeleccionadasPantalla.ContadorCarasSeleccionadas = 0;
@@ -746,15 +746,8 @@ namespace PNPTool.Controls
                 NotificaEntradaPila(PilaOperaciones.AccionMuevePanel(Origenes,where_to_drop));
             }
 
-            // Renumbering has to start from the lower of the two indices, because every panel
-            // between them has shifted.
-            if (where_to_drop < origen)
-            {
-                origen = where_to_drop;
-            }
-
             PanelCarta_WPF_Arrastras = null;
-            ActualizaLabelCartas(origen);
+            ActualizaLabelCartas(0);
         }
 
         public void ActualizaLabelCartas()
@@ -1420,6 +1413,7 @@ namespace PNPTool.Controls
             var NuevoPanelAClonar = new PanelCarta_WPF(indice, PanelDoble, PanelEntrada.CartaLocal);
 
             Post_CreaPanelImagen_WPF(NuevoPanelAClonar, indice);
+            NuevoPanelAClonar.CartaLocal.Copiar(PanelEntrada.CartaLocal);
             ActualizaLabelCartas(indice);
         }
 
@@ -1436,9 +1430,11 @@ namespace PNPTool.Controls
             var PanelActual = DevuelveCartaQuellama_ContextMenu(sender);
             var PosicionSiguiente = VentanaMoverA.Valor;
             
+            BloquearActualizarPilaOperacionesLocal = true;
             MuevePanelA(PanelActual, PosicionSiguiente);
+            BloquearActualizarPilaOperacionesLocal = false;
 
-            ActualizaLabelCartas(PanelActual);
+            ActualizaLabelCartas(0);
             
 
             // The undo entry stores the destination as one less than the value entered in the
@@ -1553,7 +1549,7 @@ namespace PNPTool.Controls
                 MuevePanel(aux.Cartas[i], DevuelvePanelEnPosicion(NumeroOrigen));
             }
 
-            ActualizaLabelCartas(NumeroOrigen);
+            ActualizaLabelCartas(0);
             BloquearActualizarPilaOperacionesLocal = false;
         }
 

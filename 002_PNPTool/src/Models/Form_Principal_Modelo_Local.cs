@@ -506,6 +506,7 @@ public class Form_Principal_Modelo_Local
 		if (ErrorDevolver.HayError)
 		{
 			Dialogos.DialogoAviso(ErrorDevolver.Message);
+			ImagenesFrontales = [];
 		}
 		// The third value is true when the split succeeded. Subir_imagenes_WPF reads it as the
 		// alarm flag, so the performance check runs only when the paths were split without error.

@@ -208,9 +208,10 @@ namespace PNPTool.Models
             Application.Current.MainWindow = new Ventanas_WPF.Window_Principal_v2(0);
 
             // control de la ventana splash y configuración reducida.
-            MuestraVentana_Splash(MuestraVentana_ConfiguracionReducida());
+            bool Sigue = MuestraVentana_ConfiguracionReducida();
+            MuestraVentana_Splash(Sigue);
 
-            return true;
+            return Sigue;
         }
 
         public static TreeViewItem GeneraArbolImagenes (Proyecto ProyectoEntrada)

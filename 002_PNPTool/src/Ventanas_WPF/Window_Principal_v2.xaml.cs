@@ -194,16 +194,17 @@ public partial class Window_Principal_v2 : RibbonWindow
         Ribbon_ControlComandos.NotificaUltimoFichero += Notifica_OnClick_UltimoFichero;
     }
 
-    private void NuevoToolStripMenuItem_ClickFunction()
+    private bool NuevoToolStripMenuItem_ClickFunction()
     {
         bool Cancelado = ComprobarSiHaCambiado();
         // The flag is reported before the early return, so a cancelled prompt marks the project as
         // changed and the nothing-changed call at the end only runs once the reset has gone
         // through.
         ProyectoCambia(Cancelado);
-        if (Cancelado) return;
+        if (Cancelado) return true;
 
         ResetPilaOperaciones();
+        PanelImagenesPrincipal.BorrarSeleccion();
         PanelImagenesPrincipal.BorrarTodo();
         FuncionesGenerales.LimpiarGC();
         ModeloVista.CarasSeleccionadasPantalla.ContadorCarasSeleccionadas = 0;
@@ -225,6 +226,7 @@ public partial class Window_Principal_v2 : RibbonWindow
 
         Ribbon_Control_AccionesSobreImagenes.ActivaIntercambia(false);
         ProyectoCambia(false);
+        return false;
     }
 
     private bool AbrirProyecto(string Fichero, bool EsUltimoFichero)
@@ -308,8 +310,12 @@ public partial class Window_Principal_v2 : RibbonWindow
         }
 
         // Clearing the current project runs only after the file has been read without error, so a
-        // failed open leaves the current project as it was.
-        NuevoToolStripMenuItem_ClickFunction();
+        // failed open leaves the current project as it was; a cancel at the save prompt also does.
+        if (NuevoToolStripMenuItem_ClickFunction())
+        {
+            UI.EstaAbriendoProyecto = false;
+            return false;
+        }
         ModeloVista.ProyectoActual = ProyectoLeido;
         ModeloVista.ProyectoActual.ElMazo.VerificaNumeroImagenes();
 
@@ -330,6 +336,7 @@ public partial class Window_Principal_v2 : RibbonWindow
         ModeloVista.ProyectoActual.ElMazo.NumeroDeCartas = 0;
         Control_ConfiguracionProyecto_Local.CargaProyecto(ModeloVista.ProyectoActual, this);
         PanelImagenesPrincipal.PanelDoble = ModeloVista.ProyectoActual.Configuracion.PanelDoble;
+        PanelImagenesPrincipal.ColorspaceProyectoLocal = ModeloVista.ProyectoActual.Configuracion.OtrosParametrosProyecto.Colorspace;
 
         var (HayErrores, MensajeErrores) = CrearPaneles_DesdeMazo(NumeroCartasOriginal);
 
@@ -449,9 +456,9 @@ public partial class Window_Principal_v2 : RibbonWindow
 
         MessageBoxResult Respuesta = Dialogos.DialogoSinoCancelar(FuncionesGenerales.DevuelveCadenaRecurso("proyecto_ha_cambiado"));
         if (Respuesta == MessageBoxResult.Cancel) return true;
-        // Yes saves first; if the save fails or is cancelled, this returns false, so the action
-        // continues.
-        if (Respuesta == MessageBoxResult.Yes) return Guardar(string.Empty, false);
+        // Yes saves first; if the save fails or is cancelled, this returns true, so the action
+        // is cancelled.
+        if (Respuesta == MessageBoxResult.Yes) return !Guardar(string.Empty, false);
         return false;
     }
 
@@ -780,7 +787,9 @@ public partial class Window_Principal_v2 : RibbonWindow
         bool ponerFrontal = ((NuevaConfiguracion.ConfiguracionCaraFrontal.PintarFondo && Fondo == TiposFondoCarta.ColorSolido));
         bool ponerTra = ((NuevaConfiguracion.ConfiguracionCaraTrasera.PintarFondo && Tra == TiposFondoCarta.ColorSolido));
 
+        DisposicionVieja.Copiar(ModeloVista.ProyectoActual.Configuracion);
         ModeloVista.ProyectoActual.Configuracion.Copiar(NuevaConfiguracion);
+        PanelImagenesPrincipal.ColorspaceProyectoLocal = NuevaConfiguracion.OtrosParametrosProyecto.Colorspace;
 
         Mostrar_TraseraIgual();
         PanelImagenesPrincipal.HabilitarCambioColorEnCaras(ponerFrontal, ponerTra);
@@ -1210,7 +1219,7 @@ public partial class Window_Principal_v2 : RibbonWindow
         bool VieneTraseraIgual = Argumentos.Configuracion.DisposicionImpresionProyecto.ImagenTrasera == ImagenesTraseras.TraseraIgual; 
         
         // Vueve a la configuración antes del cambio
-        ModeloVista.ProyectoActual.Configuracion.Copiar(DisposicionVieja);
+        ModeloVista.ProyectoActual.Configuracion.Copiar(Argumentos.Configuracion);
         Control_ConfiguracionProyecto_Local.CargaProyecto(ModeloVista.ProyectoActual, this);
         
         Post_CambioTipoPanel(Argumentos.Opcion, VieneTraseraIgual, true);

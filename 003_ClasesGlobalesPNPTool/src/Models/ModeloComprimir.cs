@@ -94,7 +94,7 @@ namespace ClasesGlobalesPNPTool.Models
                 MueveImagen( this.ElProyecto.ElMazo.Cartas[ i ].CaraFrontal, RutaImagenes );
                 MueveImagen( this.ElProyecto.ElMazo.Cartas[ i ].CaraTrasera, RutaImagenes );
 
-                NotificaAvance( Convert.ToInt32(i*100/this.ElProyecto.ElMazo.Cartas.Length));
+                NotificaAvance( i + 1 );
             }
 
             // Must be set before saving, so the saved project resolves images relative to its own

@@ -158,11 +158,7 @@ namespace ClasesGlobalesPNPTool.Tipos
                 {
                     ListadoUltimosFicheros[i] = ListadoUltimosFicheros[i - 1];
                 }
-                if (ListadoUltimosFicheros[0] == null)
-                {
-                    ListadoUltimosFicheros[0] = new UltimoElemento();
-                }
-                ListadoUltimosFicheros[0].RutaFichero = Fichero;
+                ListadoUltimosFicheros[0] = new UltimoElemento() { RutaFichero = Fichero };
                 // The count is capped at 10 because the shift drops slot 9.
                 if (Cuantos < 10)
                 {

@@ -241,6 +241,7 @@ public partial class Window_Setup_PNPTool : System.Windows.Window
             // that combo box. The units, update option and image default are instead passed
             // straight into Boton_Aceptar.
             ModeloVista.ConfiguracionTemporal.ResolucionPaneles = ComboBox_ResolucionImagenes_Local.ResolucionSeleccionada;
+            ModeloVista.EstableceRutaTemporal(Boton_Seleccionar_Carpeta_temporales.FicheroSeleccionado);
             ModeloVista.Boton_Aceptar(Control_Selector_UnidadesMedida_Local.UnidadSeleccionada, Control_Actualizaciones_Local.Actualizacion, ComboBox_SubirImagenes_Local.OpcionSeleccionada);
             Close();
         }

@@ -22,6 +22,7 @@ namespace PNPTool.Ventanas_WPF.Configuracion
 
             // Millimetres are preselected until the user picks another unit.
             Control_Selector_UnidadesMedida_Local.EstableceValor(ClasesGlobalesPNPTool.Tipos.TiposGenerales.TiposUnidades.mm);
+            Control_Selector_UnidadesMedida_Local.Traduce();
 
             Check_Terminos_Link.Text = FuncionesGenerales.DevuelveCadenaRecurso("Acepto_Terminos_Uso");
 
