@@ -35,7 +35,8 @@ public class ModificarPdfPruebas : PruebaConCarpeta
     }
 
     /// <summary>
-    /// Índice del combo: 0 todas, 1 pares, 2 impares, 3 la lista del cuadro de texto.
+    /// Índice del combo: 0 todas, 1 pares, 2 impares, 3 la lista del cuadro de texto. La ventana
+    /// desplaza el contenido de las páginas elegidas y las deja de su tamaño.
     /// </summary>
     [Theory]
     [InlineData(0, "", "1,2,3,4")]
@@ -45,16 +46,58 @@ public class ModificarPdfPruebas : PruebaConCarpeta
     [InlineData(3, "-2", "1,2")]
     public void AlineaPaginas_SoloLasElegidas(int IndiceCombo, string Paginas, string Esperadas)
     {
-        string Origen = CreaPdf("origen.pdf", 595, 595, 595, 595);
+        string Origen = CreaPdfConImagen("origen.pdf", 4);
         string Destino = Path.Combine(Carpeta, "modified.pdf");
 
-        WindowModificarAlineacionPdfModelo.ModificaAlineacion(Origen, Destino, Paginas, IndiceCombo, new PuntoXUnit(10, 20), 0);
+        WindowModificarAlineacionPdfModelo.ModificaAlineacion_c(Origen, Destino, Paginas, IndiceCombo, new PuntoXUnit(10, 20), 0);
 
-        var Cajas = LeeCajas(Destino);
-        int[] Movidas = Enumerable.Range(1, Cajas.Length).Where(Pagina => Cajas[Pagina - 1].Left == 10 && Cajas[Pagina - 1].Bottom == 20).ToArray();
+        var Imagenes = LeeImagenes(Destino);
+        int[] Movidas = Enumerable.Range(1, Imagenes.Length).Where(Pagina => Imagenes[Pagina - 1].Left == 90 && Imagenes[Pagina - 1].Bottom == 80).ToArray();
         Assert.Equal(Esperadas, string.Join(",", Movidas));
-        // Las demás quedan como estaban y ninguna cambia de tamaño.
-        Assert.Equal(4 - Movidas.Length, Cajas.Count(Caja => Caja.Left == 0 && Caja.Bottom == 0));
-        Assert.All(Cajas, Caja => Assert.Equal(595, Caja.Width));
+        Assert.Equal(4 - Movidas.Length, Imagenes.Count(Caja => Caja.Left == 100 && Caja.Bottom == 100));
+        Assert.All(LeeCajas(Destino), Caja => Assert.Equal(595, Caja.Width));
+    }
+
+    /// <summary>
+    /// Girada media vuelta sobre el centro de la hoja, la imagen pasa a la esquina opuesta.
+    /// </summary>
+    [Fact]
+    public void AlineaPaginas_GiraMediaVuelta()
+    {
+        string Origen = CreaPdfConImagen("origen.pdf", 1);
+        string Destino = Path.Combine(Carpeta, "modified.pdf");
+
+        WindowModificarAlineacionPdfModelo.ModificaAlineacion_c(Origen, Destino, "", 0, new PuntoXUnit(), 180);
+
+        var Imagen = LeeImagenes(Destino)[0];
+        Assert.Equal(595 - 120, Imagen.Left, 3);
+        Assert.Equal(842 - 120, Imagen.Bottom, 3);
+    }
+
+    /// <summary>
+    /// Páginas A4 con una imagen de 20 x 20 pt en (100, 100) desde la esquina inferior izquierda.
+    /// </summary>
+    private string CreaPdfConImagen(string Nombre, int Paginas)
+    {
+        using ImageMagick.MagickImage Imagen = new(ImageMagick.MagickColors.Red, 2, 2);
+        byte[] Png = Imagen.ToByteArray(ImageMagick.MagickFormat.Png);
+        PdfSharp.Pdf.PdfDocument Documento = new();
+        for (int i = 0; i < Paginas; i++)
+        {
+            PdfSharp.Pdf.PdfPage Pagina = Documento.AddPage();
+            Pagina.Width = PdfSharp.Drawing.XUnit.FromPoint(595);
+            Pagina.Height = PdfSharp.Drawing.XUnit.FromPoint(842);
+            using var Grafico = PdfSharp.Drawing.XGraphics.FromPdfPage(Pagina);
+            Grafico.DrawImage(PdfSharp.Drawing.XImage.FromStream(new MemoryStream(Png)), 100, 842 - 120, 20, 20);
+        }
+        string Ruta = Path.Combine(Carpeta, Nombre);
+        Documento.Save(Ruta);
+        return Ruta;
+    }
+
+    private static UglyToad.PdfPig.Core.PdfRectangle[] LeeImagenes(string Ruta)
+    {
+        using UglyToad.PdfPig.PdfDocument Documento = UglyToad.PdfPig.PdfDocument.Open(Ruta);
+        return Documento.GetPages().Select(Pagina => Pagina.GetImages().Single().Bounds).ToArray();
     }
 }

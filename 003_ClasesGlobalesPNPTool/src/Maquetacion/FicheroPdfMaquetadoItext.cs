@@ -469,7 +469,8 @@ namespace ClasesGlobalesPNPTool.Maquetacion
             // file, which is opened directly; otherwise the folder is shown.
             if (UnirPDF(ClaseGeneralPDF.configuracion.ParametrosDeEntradaProyecto.PDFSalida, listado_ficheros, true, ClaseGeneralPDF.configuracion.OtrosParametrosProyecto.PdfPorSeparadosTamano) == 0)
             {
-                FuncionesGenerales.EjecutaArchivo(ClaseGeneralPDF.configuracion.ParametrosDeEntradaProyecto.PDFSalida);
+                if (ConfiguracionesActuales.ConfiguracionPrograma.AbrirPDFAlTerminar)
+                    FuncionesGenerales.EjecutaArchivo(ClaseGeneralPDF.configuracion.ParametrosDeEntradaProyecto.PDFSalida);
             }
             else
             {
@@ -573,7 +574,8 @@ namespace ClasesGlobalesPNPTool.Maquetacion
                 BarajaPersonal.CreaBarajaPersonalizada();
             }
 
-            FuncionesGenerales.EjecutaArchivo(ClaseGeneralPDF.configuracion.ParametrosDeEntradaProyecto.PDFSalida);
+            if (ConfiguracionesActuales.ConfiguracionPrograma.AbrirPDFAlTerminar)
+                FuncionesGenerales.EjecutaArchivo(ClaseGeneralPDF.configuracion.ParametrosDeEntradaProyecto.PDFSalida);
             int IndiceWeb = 10;
             if (FuncionesGenerales.In(ClaseGeneralPDF.configuracion.GrupoProyectoGeneral.IndiceComboGrupo, new Tipos.TiposGenerales.GruposConfiguracion[] { Tipos.TiposGenerales.GruposConfiguracion.Fenlarix, Tipos.TiposGenerales.GruposConfiguracion.BarajaEspanola }))
             {
@@ -629,7 +631,7 @@ namespace ClasesGlobalesPNPTool.Maquetacion
                         // A rotated back is written to a separate "B" file and then moved back
                         // over the original name, so the file list keeps its names.
                         string ficheroDestino = ClaseGeneralPDF.RutaDocumentos + "_" + (ClaseGeneralPDF.hoja_actual - 1).ToString() + "B.pdf";
-                        ClasesGlobalesPNPTool.Models.WindowModificarAlineacionPdfModelo.ModificaAlineacion(FicheroOrigen,
+                        ClasesGlobalesPNPTool.Models.WindowModificarAlineacionPdfModelo.ModificaAlineacion_c(FicheroOrigen,
                                                                                                                 ficheroDestino,
                                                                                                                   "1"
                                                                                                                 , 0

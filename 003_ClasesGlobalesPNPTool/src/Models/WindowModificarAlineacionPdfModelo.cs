@@ -208,6 +208,8 @@ namespace ClasesGlobalesPNPTool.Models
                     // count and the loop indexes in line.
                     int paginaComoFormXObject = i + 2;
                     PdfPage newPage = pdfDoc.AddNewPage(paginaComoFormXObject);
+                    // The new page keeps the original size instead of the document's default one.
+                    newPage.SetMediaBox(cropBox);
 
                     // Aplicar la transformación al contenido de la página                        
                     Rectangle pageSize= originalPage.GetPageSize();

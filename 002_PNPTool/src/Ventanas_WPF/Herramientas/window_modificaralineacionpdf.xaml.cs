@@ -94,7 +94,7 @@ public partial class Window_ModificarAlineacionPDF : Window
 
             // The page text is sent even when the box is disabled; the mode index decides whether
             // it is used.
-            ClasesGlobalesPNPTool.Models.WindowModificarAlineacionPdfModelo.ModificaAlineacion(FicheroOrigen, FicheroDestino, TextBox_Paginas.Text, Combo_Paginas.SelectedIndex, Alineacion, Control_ConfiguracionCaraTrasera_Local.Rotacion);
+            ClasesGlobalesPNPTool.Models.WindowModificarAlineacionPdfModelo.ModificaAlineacion_c(FicheroOrigen, FicheroDestino, TextBox_Paginas.Text, Combo_Paginas.SelectedIndex, Alineacion, Control_ConfiguracionCaraTrasera_Local.Rotacion);
             FuncionesGenerales.EjecutaArchivo(FicheroDestino);
         }
     }
