@@ -28,8 +28,8 @@ namespace Autocaptura_WPF
         private int valortamanx_Absoluto;
         private int valortamany_Absoluto;
         /// <summary>
-        /// The timer ticks every Intervalos seconds, and a shot is taken every Intervalos ticks;
-        /// with the default 2, that is one shot every 4 seconds.
+        /// The timer ticks every second, and a shot is taken every Intervalos ticks; with the
+        /// default 2, that is one shot every 2 seconds.
         /// </summary>
         private int Intervalos = 20;
         #endregion
@@ -49,13 +49,11 @@ namespace Autocaptura_WPF
             // The TextChanged handlers are not attached yet, so no preview is taken.
             ComboBox_Pantalla.SelectedIndex = 0;
 
-            // The interval is read only once, here; later edits to the control do not change the
-            // timer.
             Intervalos = Convert.ToInt32(NumericUpDown_Intervalo.Valor);
             Inicio = DateTime.Now;
             Timer1 = new DispatcherTimer();
             Timer1.Tick += new EventHandler(Timer1_Tick);
-            Timer1.Interval = new TimeSpan(0, 0, Intervalos);
+            Timer1.Interval = new TimeSpan(0, 0, 1);
 
             Control_Ruta.FicheroSeleccionado = AppDomain.CurrentDomain.BaseDirectory;
             // GetDirectoryName drops the trailing separator of BaseDirectory, so exactly one
@@ -159,6 +157,8 @@ namespace Autocaptura_WPF
             {
                 // Creates missing parent folders and does nothing if the folder already exists.
                 Directory.CreateDirectory(Control_Ruta.FicheroSeleccionado);
+                // The interval is read when the capture starts, so the control's last value counts.
+                Intervalos = Convert.ToInt32(NumericUpDown_Intervalo.Valor);
                 Timer1.Start();
             }
             else

@@ -261,7 +261,8 @@ public partial class Control_SelectorProyecto : UserControl
             // discarded.
             ParametrosConfiguracionTmp.GrupoProyectoGeneral.IndiceComboSubgrupo = Form_Setup_ComboBox_Subgrupo.SelectedIndex;
 
-            GrupoProyectoLocal.TipoProyecto = ParametrosConfiguracionTmp.GrupoProyectoGeneral.TipoProyecto;
+            // A subgroup without a style file carries its own project type.
+            GrupoProyectoLocal.TipoProyecto = RutaFicheroXML == string.Empty ? ((ComboboxItemSubGrupoConfiguracion)Form_Setup_ComboBox_Subgrupo.SelectedItem).Proyecto : ParametrosConfiguracionTmp.GrupoProyectoGeneral.TipoProyecto;
         }
 
         HayCambioTipoProyecto(RutaFicheroXML);

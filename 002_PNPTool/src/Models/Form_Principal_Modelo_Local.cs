@@ -290,7 +290,11 @@ public class Form_Principal_Modelo_Local
 			Window_BarraProgreso BarraProgreso = new Window_BarraProgreso(Window_BarraProgreso.Pantallas_Llaman.Form_CrearPDF, Ventana);
 			BarraProgreso.PostInicializa_CreaPDF(L_Imagenes, Nombre, ProyectoActual.Configuracion, ProyectoActual.PlantillAvanzada);
 
+			// La vista previa se abre siempre, aunque no se abra el PDF al terminar.
+			bool AbrirPDF = ConfiguracionesActuales.ConfiguracionPrograma.AbrirPDFAlTerminar;
+			ConfiguracionesActuales.ConfiguracionPrograma.AbrirPDFAlTerminar |= preview;
 			_ = BarraProgreso.ShowDialog();
+			ConfiguracionesActuales.ConfiguracionPrograma.AbrirPDFAlTerminar = AbrirPDF;
 		}
 
 

@@ -59,8 +59,21 @@ namespace PNPTool.Models
             return 0;
         }
 
-        public static void GeneraArbolCadenasRecursos ()
+        public static TreeViewItem GeneraArbolCadenasRecursos ()
         {
+            //Estructura general.
+            TreeViewItem parent = new()
+            {
+                Header = "Resources"
+            };
+
+            // La tabla de textos de 003 se lee por el nombre de su manifiesto.
+            System.Resources.ResourceManager Recursos = new("ClasesGlobalesPNPTool.Resources.Resources", typeof(FuncionesGenerales).Assembly);
+            foreach (System.Collections.DictionaryEntry Cadena in Recursos.GetResourceSet(System.Globalization.CultureInfo.CurrentCulture, true, true)!)
+            {
+                parent.Items.Add(new TreeViewItem { Header = Cadena.Key + ": " + Cadena.Value });
+            }
+            return parent;
         }
 
         /// <summary>

@@ -815,7 +815,8 @@ public partial class Window_Principal_v2 : RibbonWindow
 
     private void Form_Setup_Boton_SalvarEstilo_Click(object? sender, RoutedEventArgs e)
     {
-        Form_Principal_Modelo_Local.Form_Setup_Boton_SalvarEstilo_Click_Modelo(ModeloVista.ProyectoActual.Configuracion);
+        // The ribbon control holds the settings as shown; the model's paper may be turned for output.
+        Form_Principal_Modelo_Local.Form_Setup_Boton_SalvarEstilo_Click_Modelo(Control_ConfiguracionProyecto_Local.Proyecto_Control_Configuracion.Configuracion);
     }
 
     #endregion
@@ -905,9 +906,8 @@ public partial class Window_Principal_v2 : RibbonWindow
         for (int i = 0; i < Ficheros.Length; i++)
         {
             ModeloVista.ProyectoActual.ElMazo.AnadirCartaAMazo(Ficheros[i], ImagenesGeneral.TiposImagenes.normal);
-            // This assumes the imported cards take indices 0 to n-1 in the deck. Cards already in
-            // the deck would shift those positions.
-            PanelImagenesPrincipal.CrearPanelImagen_WPF(ModeloVista.ProyectoActual.ElMazo.Cartas[i]);
+            // The imported card is the last one added to the deck.
+            PanelImagenesPrincipal.CrearPanelImagen_WPF(ModeloVista.ProyectoActual.ElMazo.Cartas[^1]);
             FuncionesGenerales_Programa.AllowUIToUpdate();
         }
 

@@ -45,6 +45,7 @@ namespace PNPTool.Ventanas_WPF
 
         private void Form_VerMazo_Boton_ResFile_Click(object sender, RoutedEventArgs e)
         {
+            AnadirRama(FuncionesGenerales_Programa.GeneraArbolCadenasRecursos());
         }
 
         private void Form_VerMazo_Boton_PilaOperaciones_Click(object sender, RoutedEventArgs e)

@@ -263,7 +263,7 @@ namespace ClasesGlobalesPNPTool.Maquetacion
         }
         private void CargaMargenesSeguridad()
         {
-            Margen_Seguridad = ConfiguracionPrograma.MargenImpresora;
+            Margen_Seguridad = new PuntoXUnit(ConfiguracionPrograma.MargenImpresora);
             // This group prints with no printer safety margin.
             if (configuracion.GrupoProyectoGeneral.IndiceComboGrupo == GruposConfiguracion.Fenlarix)
             {
@@ -681,13 +681,7 @@ namespace ClasesGlobalesPNPTool.Maquetacion
                 // TamanoParte is the number of characters that fit on one line. For example, 7.5
                 // inches at 0.1 inch per character gives 75.
                 int TamanoParte = Convert.ToInt32(TamanoTextoPermitido / EstimaTextSize);
-                int TamanoFinal = (int)Math.Ceiling(texto.Length / (double)TamanoParte);
-                for (int i = 0; i < TamanoFinal; i++)
-                {
-                    int TamanoEmpiezaTexto = TamanoParte;
-                    if (((i * TamanoParte) + TamanoEmpiezaTexto) > texto.Length) { TamanoEmpiezaTexto = texto.Length - (i * TamanoParte); }
-                    texto = texto[(i * TamanoParte)..TamanoEmpiezaTexto];
-                }
+                texto = texto[..TamanoParte];
             }
             return texto;
         }

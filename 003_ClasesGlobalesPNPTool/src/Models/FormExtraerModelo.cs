@@ -78,10 +78,9 @@ namespace ClasesGlobalesPNPTool.Models
                             if (InvertirColores) {
                                 image.Negate();
                             }
-                            // The list is indexed by page, so for several PDFs each file
-                            // overwrites entries from the previous one rather than appending.
-                            Array.Resize(ref ListadoImagenesLocal, p + 1);
-                            ListadoImagenesLocal[p] = NombreArchivoTemp;
+                            // Each page is appended, so several PDFs add up in the list.
+                            Array.Resize(ref ListadoImagenesLocal, ListadoImagenesLocal.Length + 1);
+                            ListadoImagenesLocal[^1] = NombreArchivoTemp;
                             image.Write(NombreArchivoTemp);
                         } catch (Exception ex) {
                             error.Message = ex.Message;
@@ -178,7 +177,8 @@ namespace ClasesGlobalesPNPTool.Models
                     int sumaCopias = 0;
                     // Only listado.Length - 1 entries are used, so the last listener entry is
                     // never moved; an empty listing would make this size -1 and throw.
-                    Array.Resize(ref ListadoImagenesLocal, listado.Length - 1);
+                    int Inicio = ListadoImagenesLocal.Length;
+                    Array.Resize(ref ListadoImagenesLocal, Inicio + listado.Length - 1);
                     for (int i = 0; i < listado.Length - 1; i++) {
                         ListaImagenesExtraccion imagen = listado[i];
                         string ofile = DirectorioTemporal + Path.DirectorySeparatorChar.ToString() + imagen.Hash + "." + imagen.extension;
@@ -198,7 +198,7 @@ namespace ClasesGlobalesPNPTool.Models
                             invertir.Write(nfile);
                             invertir.Dispose();
                         }
-                        ListadoImagenesLocal[i] = nfile;
+                        ListadoImagenesLocal[Inicio + i] = nfile;
                     }
                     Directory.Delete(DirectorioTemporal, true);
                 }

@@ -54,12 +54,12 @@ public static class FormSetupModelo
 
         if (IndiceComboGrupo == GruposConfiguracion.Fenlarix)
         {
-            AreaImprimibleSizeMM.CambiarValorAmbosEjes(2 * ConfiguracionesActuales.ConfiguracionPrograma.MargenImpresoraFenlarix);//Pasado a milimetros
+            AreaImprimibleSizeMM.CambiarValorAmbosEjes(2 * ConfiguracionesActuales.ConfiguracionPrograma.MargenImpresoraFenlarix.Millimeter);//Pasado a milimetros
         }
         else
         {
-            AreaImprimibleSizeMM.X += 2 * ConfiguracionesActuales.ConfiguracionPrograma.MargenImpresora.X;//Pasado a milimetros
-            AreaImprimibleSizeMM.Y += 2 * ConfiguracionesActuales.ConfiguracionPrograma.MargenImpresora.Y;//Pasado a milimetros
+            AreaImprimibleSizeMM.X += 2 * ConfiguracionesActuales.ConfiguracionPrograma.MargenImpresora.X.Millimeter;//Pasado a milimetros
+            AreaImprimibleSizeMM.Y += 2 * ConfiguracionesActuales.ConfiguracionPrograma.MargenImpresora.Y.Millimeter;//Pasado a milimetros
         }
         // After printer margins are added the area may overrun the paper, and then one column is
         // dropped. This happens only once, and the returned area still reflects the count before
@@ -250,8 +250,8 @@ public static class FormSetupModelo
 
         // The grid size is the cards plus the gaps between them, without printer margins, unlike
         // the page calculation above.
-        XUnit ImprimibleX = XUnit.FromMillimeter(ConfiguracionEntrada.CuadriculaProyecto.TamanoCarta.X.Millimeter * ConfiguracionEntrada.DisposicionImpresionProyecto.Columnas) + ConfiguracionEntrada.CuadriculaProyecto.Separacion.X.Millimeter * (ConfiguracionEntrada.DisposicionImpresionProyecto.Columnas - 1);
-        XUnit ImprimibleY = XUnit.FromMillimeter(ConfiguracionEntrada.CuadriculaProyecto.TamanoCarta.Y.Millimeter * ConfiguracionEntrada.DisposicionImpresionProyecto.Filas) + ConfiguracionEntrada.CuadriculaProyecto.Separacion.Y.Millimeter * (ConfiguracionEntrada.DisposicionImpresionProyecto.Filas - 1);
+        XUnit ImprimibleX = XUnit.FromMillimeter(ConfiguracionEntrada.CuadriculaProyecto.TamanoCarta.X.Millimeter * ConfiguracionEntrada.DisposicionImpresionProyecto.Columnas + ConfiguracionEntrada.CuadriculaProyecto.Separacion.X.Millimeter * (ConfiguracionEntrada.DisposicionImpresionProyecto.Columnas - 1));
+        XUnit ImprimibleY = XUnit.FromMillimeter(ConfiguracionEntrada.CuadriculaProyecto.TamanoCarta.Y.Millimeter * ConfiguracionEntrada.DisposicionImpresionProyecto.Filas + ConfiguracionEntrada.CuadriculaProyecto.Separacion.Y.Millimeter * (ConfiguracionEntrada.DisposicionImpresionProyecto.Filas - 1));
 
         // The error is raised unless both axes fit, so overflowing either axis alone is enough to
         // report it.

@@ -43,11 +43,13 @@ namespace ClasesGlobalesPNPTool.Models
                     Progreso = ( ( double ) i / ElMazo.ListadoCartas.Length ) * 100;
                     OnProgressChanged( Progreso, string.Empty );
 
-                    // The template image is merged first, then the text is drawn over it. Team and
-                    // player text go at their configured positions.
+                    // The template image is merged first, then the text is drawn over it. Team (when
+                    // shown) and the card's own player name go at their configured positions.
                     ElMazo.ListadoCartas[ i ].FusionarImagenesDeportivas( Ruta, ElMazo.RutaImagenPlantilla );
 
-                    ElMazo.ListadoCartas[ i ].AnadirTextosImagenesDeportivas( Equipo, ElMazo.DatosEquipo.Posicion );
+                    if( ElMazo.VisibleDatosEquipo )
+                        ElMazo.ListadoCartas[ i ].AnadirTextosImagenesDeportivas( Equipo, ElMazo.DatosEquipo.Posicion );
+                    Jugador.Text = ElMazo.ListadoCartas[ i ].NombreCartaEsp;
                     ElMazo.ListadoCartas[ i ].AnadirTextosImagenesDeportivas( Jugador, ElMazo.DatosJugador.Posicion );
                 }
             }

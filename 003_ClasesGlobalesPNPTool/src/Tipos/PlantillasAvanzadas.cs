@@ -60,6 +60,7 @@ namespace ClasesGlobalesPNPTool.Tipos
 
             //Abre el fichero con la configuración de la plantilla avanzada.
             FicherosXML.AbrirPlantillaAvanzada(FicheroXmlEntrada, ref PlantillaAbrir);
+            ProyectoEntrada.PlantillAvanzada = PlantillaAbrir;
 
             // After loading, the template overwrites the project's paper, group, project type,
             // layout and bleed, so opening it replaces the current print settings.

@@ -157,6 +157,7 @@ namespace PNPTool.Controls.Ribbon
             //Disposición sin Cambiar
             if (TipoProyectoEntrada.IndiceComboGrupo != ClasesGlobalesPNPTool.Tipos.TiposGenerales.GruposConfiguracion.Avanzado_Local)
                 Proyecto_Control_Configuracion.Copiar(ProyectoLocal);
+            BloqueaControles();
 
             //Hay Cambio de Configuración
             HayCambioConfiguracion();
@@ -424,6 +425,9 @@ namespace PNPTool.Controls.Ribbon
             //Aprobado
             bool HayCambioPersonalidData = HayCambio && Proyecto_Control_Configuracion.Configuracion.GrupoProyectoGeneral.IndiceComboGrupo != TiposGenerales.GruposConfiguracion.Personalizado;
             CompruebaCambioAPersonalizado(HayCambioPersonalidData);
+
+            //Guarda
+            HayCambioConfiguracion();
 
             //Cambios en Panel
             CompruebaCambioPanel(PanelDobleLocal, TraseraActual);

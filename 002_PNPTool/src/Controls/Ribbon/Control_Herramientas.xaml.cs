@@ -58,6 +58,14 @@ public partial class Control_Herramientas : UserControl
 		new Window_Unir_PDF { Owner = VentanaPropietaria }.ShowDialog();
 	}
 
+	/// <summary>
+	/// Extraer las imágenes de cómics CBR
+	/// </summary>
+	private void ExtraerCBRToolStripMenuItem_Click(object sender, RoutedEventArgs e)
+	{
+		new Window_ExtraerCBR(VentanaPropietaria).ShowDialog();
+	}
+
 
 	/// <summary>
 	/// Convertir HTML a TXT
@@ -214,6 +222,7 @@ public partial class Control_Herramientas : UserControl
 		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_HacerPortadas);
 		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_ModificarPDF);
 		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_ImportarPDFCartas);
+		FuncionesGenerales_Programa.LocalizaControles_BotonMenu_Sencillo(ShellMenuBarItem_Herramientas_ExtraerCBR);
 		// Set after localizing this button so the arrow replaces whatever label the resource gave
 		// it.
 		ShellMenuBarItem_Herramientas_ModificarPDF.Label = "⯆";
