@@ -67,9 +67,8 @@ namespace PNPTool.Controls
             // called directly to put field visibility in line with the loaded value.
             this.Form_Setup_Encabezado_CheckMarcaCalibracion_Checked(new object(), new RoutedEventArgs());
 
-            // The size box shows the Y size of the calibration image in points. Edits to it go to
-            // TamanoMarcaCalibracion.
-            Form_Setup_Encabezado_TamanoMarcaCalibracion.Text = EncabezadoPieLocal.TamanoImagenCalibracion.Y.DevuelveValorXUnitAString(ClasesGlobalesPNPTool.Tipos.TiposGenerales.TiposUnidades.pt, false, false);
+            // The size box shows and edits TamanoMarcaCalibracion, the corner mark size, in points.
+            Form_Setup_Encabezado_TamanoMarcaCalibracion.Text = EncabezadoPieLocal.TamanoMarcaCalibracion.DevuelveValorXUnitAString(ClasesGlobalesPNPTool.Tipos.TiposGenerales.TiposUnidades.pt, false, false);
             // Position is shown and parsed in the program's default unit, which is the unit named
             // in the X/Y tooltips, while size always uses points.
             Form_Setup_Encabezado_TextBox_tamano_MarcaCalibracion_X.Text = EncabezadoPieLocal.PosicionMarcaCalibracion.X.DevuelveValorXUnitAString(false, false);

@@ -195,6 +195,8 @@ namespace PNPTool.Controls
 
             Form_Setup_Disposicion_LabelMaxColumnas.Content = TamanoTotal.X.DevuelveValorXUnitAString(true, false);
             Form_Setup_Disposicion_LabelMaxFilas.Content    = TamanoTotal.Y.DevuelveValorXUnitAString(true, false);
+            // Every count or paper change ends here, so the sheet sketch follows typed counts too.
+            NotificaCambio();
         }
 
         public void CargaConfiguracion(ClasesGlobalesPNPTool.EspacioProyecto.DisposicionImpresion DisposicionEntrada)

@@ -26,6 +26,10 @@ namespace PNPTool.Ventanas_WPF
             Trabajador.DoWork += Trabajador_Trabaja;
             Trabajador.ProgressChanged += ActualizaProgreso;
             Trabajador.RunWorkerCompleted += Trabajador_Fin;
+            // The model reports from the worker thread, so its progress reaches the bar through
+            // the worker; the count runs up to one more than the number of images.
+            ModeloVista.ProgressChanged += (Progreso, Maximo) => Trabajador.ReportProgress(Progreso);
+            ProgressBar_Trabajo.Maximum = ListadoImagenesEntrada.Length + 1;
 
             // NombreFichero starts as "Output" while the text box is empty, so OK without typing
             // uses that name.

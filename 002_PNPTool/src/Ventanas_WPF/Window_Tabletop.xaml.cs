@@ -45,7 +45,6 @@ namespace PNPTool.Ventanas_WPF
             Control_BuscarCarpeta.Boton_Buscar.IsEnabled = true;
 
             Control_BuscarCarpeta.EstableceParametros(BuscarCarpeta.TiposdeBuscar.Carpeta, null, DirectorioEntrada);
-            Control_BuscarCarpeta.TextBox_Fichero.TextChanged += CambiaRuta;
 
             // An empty input directory leaves the model's default Ruta in place.
             if (DirectorioEntrada != string.Empty) ModeloVista.Ruta = DirectorioEntrada;
@@ -78,10 +77,6 @@ namespace PNPTool.Ventanas_WPF
             Trabajador.RunWorkerCompleted += Trabajador_Fin;
         }
 
-        private void CambiaRuta(object sender, TextChangedEventArgs e)
-        {
-            ModeloVista.Ruta = Control_BuscarCarpeta.FicheroSeleccionado + Path.DirectorySeparatorChar + ModeloVista.Ruta;
-        }
         private void GeneraEventos()
         {
             TextBox_Columnas.TextChanged += TextBox_Columnas_TextChanged;

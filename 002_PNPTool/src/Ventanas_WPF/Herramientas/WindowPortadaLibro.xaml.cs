@@ -155,7 +155,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
       // index depends on the order of that list.
       ControlPapel.ComboBoxTamanosPapel.SelectedIndex = 9;
 
-      // Both combo boxes get their SelectionChanged handler before SelectedIndex is set, so
+      // Each combo box gets its SelectionChanged handler before SelectedIndex is set, so
       // setting the index runs the handler once and fills the model and labels with the default
       // choice.
       foreach (var Volumenes in ComboboxItemVolumenPapel.CargarVolumenesPapel())
@@ -180,6 +180,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
       {
         Form_PortadaLibro_ComboBox_Efectos.Items.Add(Efectos);
       }
+      Form_PortadaLibro_ComboBox_Efectos.SelectionChanged += Form_PortadaLibro_ComboBox_Efectos_SelectedIndexChanged;
       Form_PortadaLibro_ComboBox_Efectos.SelectedIndex = 1;
 
       // Traducimos todos los textos visibles al idioma actual
@@ -215,6 +216,11 @@ namespace PNPTool.Ventanas_WPF.Herramientas
       // the user sees. The volume TextChanged handler is not attached yet at load time, so this
       // line is what sets the model's volume during start-up.
       ModeloVista.Configuracion.VolumenPapel = FuncionesGenerales.Convertir_ADoble(Form_PortadaLibro_TextBox_Volumen.Text);
+    }
+
+    private void Form_PortadaLibro_ComboBox_Efectos_SelectedIndexChanged(object sender, SelectionChangedEventArgs e)
+    {
+      ModeloVista.Configuracion.Efecto = ((ComboboxItemEfectosImagenes)((ComboBox)sender).SelectedItem).Value;
     }
 
     private void Form_PortadaLibro_TextBox_Decimal_AltoPortada_TextChanged(object sender, TextChangedEventArgs e)

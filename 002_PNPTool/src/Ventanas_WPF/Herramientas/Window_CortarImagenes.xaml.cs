@@ -93,6 +93,8 @@ namespace PNPTool.Ventanas_WPF.Herramientas
             // must hold at least two entries.
             ComboBox_extensiones.SelectedIndex = 1;
 
+            // The picker starts on the guide colour, so a cancelled pick leaves the guides as they are.
+            Boton_SelectorColor_LineaCorte.CargaValores(Colors.HotPink);
             CanvaImagen.ModificaColor(new SolidColorBrush(Colors.HotPink));
         }
 
