@@ -38,6 +38,8 @@ namespace PNPTool.Ventanas_WPF
             // the Text assignments further down, which run after ModeloVista is created.
             GeneraEventos();//los eventos se añaden en el el constructor. en WPF esta separado.
             ModeloVista = new FormTabletopModelo(ListadoImagenesEntrada, configuracion, DobleCaraEntrada);
+            // The name box got its text before its handler was attached, so it is handed on here.
+            ModeloVista.Ruta = TextBox_Fichero_Salida.Text;
             TamanoCarta = configuracion.TamanoCarta;
             ProgressBar_Trabajo.Maximum = ListadoImagenesEntrada.Length;
 
