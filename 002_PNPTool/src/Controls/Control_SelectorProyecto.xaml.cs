@@ -79,7 +79,13 @@ public partial class Control_SelectorProyecto : UserControl
         //Obtengo el indice del subgrupo que había en su combobox
         int indiceSubgrupo = GrupoProyectoEntrada.IndiceComboSubgrupo;
         //Cargo el combobox de grupo
+        // Al cargar un proyecto no se avisa: el estilo por defecto del grupo no debe pisar su
+        // configuración, y el grupo vuelve a ser el del proyecto.
+        var Notifica = NotificaCambioTipoProyecto;
+        NotificaCambioTipoProyecto = null;
         Form_Setup_ComboBox_Grupo.SelectedIndex = FuncionesGenerales_Programa.EncuentraIndiceCombobox(GrupoProyectoLocal.IndiceComboGrupo, Form_Setup_ComboBox_Grupo);
+        NotificaCambioTipoProyecto = Notifica;
+        GrupoProyectoLocal.Copiar(GrupoProyectoEntrada);
 
         // The subgroup handler is detached so restoring the saved index does not load a style file
         // or notify the caller again.
