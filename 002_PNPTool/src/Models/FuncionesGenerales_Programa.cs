@@ -45,10 +45,9 @@ namespace PNPTool.Models
         {
             for (int i = 0; i < ComboboxEntrada.Items.Count; i++)
             {
-                // Under dynamic, this == compares by reference when both sides are objects, so
-                // boxed equal values may not match. Items must expose a Value member, or a runtime
-                // binder exception is thrown.
-                if (((dynamic)ComboboxEntrada.Items[i]).Value == PosicionEntrada)
+                // Se compara por valor (enum en caja incluidos). Los items deben tener un miembro Value.
+                object Valor = ((dynamic)ComboboxEntrada.Items[i]).Value;
+                if (Equals(Valor, PosicionEntrada))
                 {
                     return i;
                 }
