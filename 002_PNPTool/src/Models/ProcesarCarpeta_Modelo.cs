@@ -113,7 +113,7 @@ namespace PNPTool.Models {
 
             var ListadoDeArchivos = FuncionesGenerales.DataRowaString(ElementosValidados);
             ElMazo.GenerarDesdeCarpeta(ListadoDeArchivos,
-                ProyectoLocal.Configuracion.DisposicionImpresionProyecto.DobleCara,
+                ProyectoLocal.Configuracion.PanelDoble,
                 ProyectoLocal.Configuracion.CaraBlanca, true);
             ProyectoLocal.ElMazo = ElMazo;
 

@@ -244,10 +244,10 @@ namespace ClasesGlobalesPNPTool.Tipos
 
             Proyecto EL_proyecto = new();
 
-            ConfiguracionProyectoVActual Configuracion = EL_proyecto.Configuracion;
             // Starts from the standard style file so fields absent in the old format keep its
             // values.
-            FicherosXML.AbrirXMLEstilo(ClasesGlobalesPNPTool.ConfiguracionesActuales.ConfiguracionPrograma.RutaArchivosEstilos + "defecto" + Path.DirectorySeparatorChar + "Cartas_Standar.pnps", ref Configuracion);
+            FicherosXML.AbrirXMLEstilo(ClasesGlobalesPNPTool.ConfiguracionesActuales.ConfiguracionPrograma.RutaArchivosEstilos + "defecto" + Path.DirectorySeparatorChar + "Cartas_Standar.pnps", ref EL_proyecto.Configuracion);
+            ConfiguracionProyectoVActual Configuracion = EL_proyecto.Configuracion;
             //
             XmlSerializer deserializer = new(typeof(Bsk));
             Bsk bsk;
