@@ -12,8 +12,8 @@ namespace Autocaptura_WPF
         private string _FicheroSeleccionado;
 
         /// <summary>
-        /// The getter returns the stored field, which changes only through this setter or the
-        /// browse button; text typed straight into the box is not read back.
+        /// The getter returns the stored field, which follows this setter, the browse button and
+        /// text typed straight into the box.
         /// </summary>
         public string FicheroSeleccionado
         {
@@ -34,6 +34,10 @@ namespace Autocaptura_WPF
         {
             _FicheroSeleccionado = Valor;
             TextBox_Fichero.Text = _FicheroSeleccionado;
+        }
+        private void TextBox_Fichero_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            _FicheroSeleccionado = TextBox_Fichero.Text;
         }
         public void EstableceParametros(string NombreFicheroEntrada)
         {

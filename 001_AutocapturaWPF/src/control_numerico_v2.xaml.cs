@@ -40,7 +40,7 @@ namespace Autocaptura_WPF
             }
         }
         /// <summary>
-        /// Assigning Valor here runs before the limits below are set, so it does no clamping.
+        /// Valor is assigned here before the limits below are set.
         /// </summary>
         public Control_Numerico_v2(int valorMaximo, int valorMinimo, int paso)
         {

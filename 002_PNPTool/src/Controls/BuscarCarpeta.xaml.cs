@@ -28,7 +28,7 @@ namespace PNPTool.Controls
 		private TiposdeDialogo TipoDeDialogo;
 		/// <summary>
 		/// Setting this updates both the stored path and the text box; typing in the box or a drop
-		/// changes only the text box, not this value.
+		/// updates this value too.
 		/// </summary>
 		public string FicheroSeleccionado
 		{
@@ -109,6 +109,11 @@ namespace PNPTool.Controls
 		public void HayNuevaRuta(string Ruta)
 		{
 			this.TextBox_Fichero.Text = Ruta;
+		}
+
+		private void TextBox_Fichero_TextChanged(object sender, TextChangedEventArgs e)
+		{
+			_FicheroSeleccionado = this.TextBox_Fichero.Text;
 		}
 		private (bool, string) DialogoSalvar()
 		{

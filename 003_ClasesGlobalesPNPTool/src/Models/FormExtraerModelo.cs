@@ -145,6 +145,18 @@ namespace ClasesGlobalesPNPTool.Models
                     ExtraeImagenesSueltasItext(NombresArchivos[count]);
                 }
             }
+            // Las imágenes por debajo de TamanoFicherosPequenos KB se borran y no se importan.
+            if (BorrarPequenas) {
+                List<string> ImagenesValidas = [];
+                foreach (string Imagen in ListadoImagenesLocal) {
+                    if (File.Exists(Imagen) && new FileInfo(Imagen).Length / 1024 < ConfiguracionPrograma.TamanoFicherosPequenos) {
+                        FuncionesGenerales.BorrarFichero(Imagen);
+                    } else {
+                        ImagenesValidas.Add(Imagen);
+                    }
+                }
+                ListadoImagenesLocal = [.. ImagenesValidas];
+            }
             if (error.HayError) { error.Message = errores.ToString(); }
             return error;
         }
