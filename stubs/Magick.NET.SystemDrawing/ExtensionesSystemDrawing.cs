@@ -1,5 +1,6 @@
 // Sustituto del paquete Magick.NET.SystemDrawing (no servido): solo los miembros que llama el proyecto, ToBitmap() y MagickFactory.Image.Create(Bitmap).
-// Convierte entre MagickImage y System.Drawing.Bitmap pasando por un PNG en memoria (sin pérdida, conserva el alfa).
+// Convierte entre MagickImage y System.Drawing.Bitmap pasando por un PNG en memoria (sin pérdida, conserva el alfa);
+// ToBitmap usa PNG32, así el Bitmap es siempre de 32 bits ARGB y nunca indexado (Graphics.FromImage lo admite).
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.Versioning;
@@ -15,7 +16,7 @@ public static class ExtensionesSystemDrawing
     /// </summary>
     public static Bitmap ToBitmap(this IMagickImage Imagen)
     {
-        return new Bitmap(new MemoryStream(Imagen.ToByteArray(MagickFormat.Png)));
+        return new Bitmap(new MemoryStream(Imagen.ToByteArray(MagickFormat.Png32)));
     }
 
     /// <summary>
