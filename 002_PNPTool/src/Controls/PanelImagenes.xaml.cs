@@ -680,6 +680,11 @@ namespace PNPTool.Controls
             // The total has to be adjusted before RemoveAt, while the card's copy count can still
             // be read from the panel.
             NotificaCambioNumeroCartas(-Carta_a_borrar.NumerodeCopias);
+            // Un panel seleccionado que se quita deja de contar en la selección.
+            if (Carta_a_borrar.Seleccionada)
+            {
+                HayCambioSeleccionPanel(false);
+            }
             Panel_Imagenes.Children.RemoveAt(Indice);
 
             if (!BloquearActualizarPilaOperacionesLocal)
@@ -821,6 +826,11 @@ namespace PNPTool.Controls
             PanelEntrada.NotificaCambiosSeleccionCara += HayCambioSeleccionCara;
             PanelEntrada.NotificaCambiosSeleccionPanel += HayCambioSeleccionPanel;
             PanelEntrada.ControlarPilaUndo_DesdePanelCarta += ControlarPilaUndo_DesdePanelCarta;
+            // Un panel creado con su carta ya seleccionada (copia, deshacer, proyecto) cuenta en la selección.
+            if (PanelEntrada.CartaLocal.Seleccionada)
+            {
+                HayCambioSeleccionPanel(true);
+            }
 
             
             PanelEntrada.SetValue(System.Windows.Controls.Panel.ZIndexProperty, 1);
@@ -1021,6 +1031,7 @@ namespace PNPTool.Controls
                 DevuelvePanelEnPosicion(i).QuitaImagenes();
             }
             Panel_Imagenes.Children.Clear();
+            CarasSeleccionadasPantalla.ContadorPanelesSeleccionados = 0;
 
             // The total is reset to zero first; calling with 0 then sends that zero to the
             // listener.

@@ -188,7 +188,6 @@ public static class Dialogos
             ConfiguracionPrograma.UltimaCarpeta = openFileDialog.FileNames[0] != null ? (Path.GetDirectoryName(openFileDialog.FileNames[0])) : ConfiguracionPrograma.UltimaCarpeta;
             Array.Resize(ref FicheroSalida, openFileDialog.FileNames.Length);
             Array.Copy(openFileDialog.FileNames, FicheroSalida, openFileDialog.FileNames.Length);
-            ConfiguracionPrograma.FicheroPNPAbierto = openFileDialog.FileNames[0];
         }
 
         return hay;
