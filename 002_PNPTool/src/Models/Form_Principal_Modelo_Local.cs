@@ -153,6 +153,9 @@ public class Form_Principal_Modelo_Local
 		{
 			Cuantos *= 2;
 		}
+		// En un dado cada celda de la cuadrícula tiene varias casillas (3 x 5).
+		var CasillasEnObjeto = ClasesGlobalesPNPTool.Maquetacion.FicheroPdfMaquetadoNoDependienteLibreria.EstableceFilasColumnasEnObjeto(ProyectoActual.Configuracion.GrupoProyectoGeneral.IndiceComboGrupo);
+		Cuantos *= CasillasEnObjeto.X * CasillasEnObjeto.Y;
 		ClasesGlobalesPNPTool.GenerarListadoImagenes.GenerarListadoImagenes.Generar_Listado(ref L_Imagenes, ProyectoActual);
 
 		FuncionesGenerales.InsertaLog(FicherosXML.SerializeObjectToString(ProyectoActual), false);

@@ -922,6 +922,7 @@ public partial class Window_Principal_v2 : RibbonWindow
     //Opciones avanzadas
     private void ProcesarCarpetaToolStripMenuItem_Click(object sender, RoutedEventArgs e)
     {
+        PreparaConfiguracionSalida();
         Form_Principal_Modelo_Local.ProcesarCarpeta(ModeloVista.ProyectoActual, this);
     }
 
@@ -1015,6 +1016,24 @@ public partial class Window_Principal_v2 : RibbonWindow
     private void BotonCrearFicheroSalida(bool preview)
     {
         FuncionesGenerales.LogEnter();
+        PreparaConfiguracionSalida();
+
+        // This refuses to run while a project is still loading or when the model reports a
+        // configuration error.
+        if (SePuedeGenerarFicheroSalida())
+        {
+            ModeloVista.ProyectoActual.ElMazo = PanelImagenesPrincipal.GenerarMazoDesdePaneles();
+            ModeloVistaLocal.BotonCrearFicheroSalida(preview, this, ModeloVista.ProyectoActual);
+        }
+
+        FuncionesGenerales.LogExit();
+    }
+
+    /// <summary>
+    /// Pasa al proyecto la configuración de la cinta y gira el papel horizontal; la usan el PDF y procesar carpeta.
+    /// </summary>
+    private void PreparaConfiguracionSalida()
+    {
         // The settings held in the ribbon control and the back-image control are copied into the
         // model first, because output is generated from the model.
         ModeloVista.ProyectoActual.Configuracion.Copiar(Control_ConfiguracionProyecto_Local.Proyecto_Control_Configuracion.Configuracion);
@@ -1027,16 +1046,6 @@ public partial class Window_Principal_v2 : RibbonWindow
         {
             (PapelActual.Tamano.Y, PapelActual.Tamano.X) = (PapelActual.Tamano.X, PapelActual.Tamano.Y);
         }
-
-        // This refuses to run while a project is still loading or when the model reports a
-        // configuration error.
-        if (SePuedeGenerarFicheroSalida())
-        {
-            ModeloVista.ProyectoActual.ElMazo = PanelImagenesPrincipal.GenerarMazoDesdePaneles();
-            ModeloVistaLocal.BotonCrearFicheroSalida(preview, this, ModeloVista.ProyectoActual);
-        }
-
-        FuncionesGenerales.LogExit();
     }
 
     private bool SePuedeGenerarFicheroSalida()

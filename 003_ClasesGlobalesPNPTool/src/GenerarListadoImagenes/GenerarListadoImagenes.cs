@@ -155,6 +155,22 @@ namespace ClasesGlobalesPNPTool.GenerarListadoImagenes
                 VueltaPar = !VueltaPar;
             }
             L_Imagenes = L_ImagenesFixed;
+            RecalculaMismaQueAnterior(L_Imagenes);
+        }
+
+        /// <summary>
+        /// Recalcula la marca "igual que la anterior" tras reordenar el listado, porque la de cada
+        /// copia se puso en el orden de las cartas.
+        /// </summary>
+        private static void RecalculaMismaQueAnterior(ListadoImagenes[] L_Imagenes)
+        {
+            for (int i = 0; i < L_Imagenes.Length; i++)
+            {
+                if (L_Imagenes[i] != null)
+                {
+                    L_Imagenes[i].Es_Misma_Que_Anterior = i > 0 && L_Imagenes[i - 1] != null && L_Imagenes[i].EsIgual(L_Imagenes[i - 1]);
+                }
+            }
         }
 
         /// <summary>
@@ -233,6 +249,7 @@ namespace ClasesGlobalesPNPTool.GenerarListadoImagenes
                     {
                         // With the spine at the top, the whole sheet order is reversed.
                         Array.Reverse(L_Imagenes);
+                        RecalculaMismaQueAnterior(L_Imagenes);
                     }
                 }
                 else
@@ -317,18 +334,16 @@ namespace ClasesGlobalesPNPTool.GenerarListadoImagenes
                 {
                     IndiceFrontal = Base + IndiceActual;
                     IndiceTrasera = Listado_Normal_ConTrasera_indice_trasera(Base, NumeroC, ColumnaActual, FilaActual, Columnas, IndiceFrontal, ProyectoEntrada.Configuracion.GrupoProyectoGeneral.TipoProyecto);
+                    L_Imagenes[IndiceFrontal] = new ListadoImagenes(NuevaCaraFrontal);
+                    L_Imagenes[IndiceTrasera] = new ListadoImagenes(NuevaCaraTrasera);
                     if (ProyectoEntrada.Configuracion.GrupoProyectoGeneral.TipoProyecto == TiposProyectos.EstilosAvanzados)
                     {
                         if (ProyectoEntrada.PlantillAvanzada.ListadoCartas[IndiceTrasera % NumeroC].Rotacion == 90)
                         {
-                            // NuevaCaraTrasera is the card's own back object, so this 180 is added
-                            // to the card itself and builds up once per copy that lands in a
-                            // 90-degree slot.
-                            NuevaCaraTrasera.PropiedadesRotacion.Angulo_Rotacion += 180;
+                            // The 180 is added to this copy's entry only, not to the card's own back.
+                            L_Imagenes[IndiceTrasera].ListadoImagenes_PropiedadesRotacion.Angulo_Rotacion += 180;
                         }
                     }
-                    L_Imagenes[IndiceFrontal] = new ListadoImagenes(NuevaCaraFrontal);
-                    L_Imagenes[IndiceTrasera] = new ListadoImagenes(NuevaCaraTrasera);
                     if (IndiceActual < NumeroC - 1)
                     {
                         IndiceActual++;

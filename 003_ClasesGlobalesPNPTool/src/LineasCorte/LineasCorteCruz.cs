@@ -173,7 +173,8 @@ public static class LineasCorteCruz
 
         for (var Indice = 0; Indice < Plantilla.ListadoCartas.Length; Indice++)
         {
-            var PosArray = ArrayPosicionesEntrada[Indice, 0];
+            // Copia: la posición de la maquetación no se toca, así no se desplaza en cada hoja.
+            var PosArray = new PuntosXY.PuntoXUnit(ArrayPosicionesEntrada[Indice, 0]);
 
             // The input position includes bleed; shifting by Sangrado moves to the trimmed card
             // corner.

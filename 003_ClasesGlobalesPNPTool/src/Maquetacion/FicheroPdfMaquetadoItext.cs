@@ -1576,10 +1576,10 @@ namespace ClasesGlobalesPNPTool.Maquetacion
                     // This is the absolute image index. On a 3x3 grid, sheet 2, row 1, column 0
                     // gives 1 * 3 + 0 + 18 = 21.
                     int valor_real = ((i * ClaseGeneralPDF.configuracion.DisposicionImpresionProyecto.Columnas) + j + (ClaseGeneralPDF.hoja_actual * ImagenesTotales));  //Sirve para ajustar el valor a mostrar
-                    //comprobar si es la imagen
-                    if (valor_real < TotalImagenes)
+                    //comprobar si es la imagen; la plantilla de la trasera igual (OverrideVacia) lo pinta en todas
+                    if (OverrideVacia || valor_real < TotalImagenes)
                     {
-                        if (ClaseGeneralPDF.ListadoImagenes[valor_real] != null)
+                        if (OverrideVacia || ClaseGeneralPDF.ListadoImagenes[valor_real] != null)
                         {
                             if (OverrideVacia || ((ClaseGeneralPDF.ListadoImagenes[valor_real].TipoImagen != ClasesGlobalesPNPTool.Imagenes.ImagenesGeneral.TiposImagenes.Vacia)))
                             {
@@ -2055,9 +2055,9 @@ namespace ClasesGlobalesPNPTool.Maquetacion
             else
             { //Angulo de 90 grados
                 angulo_loc -= AnguloAuxiliar;
-                // A unit image rotated 90 or 270 degrees swings to the left of its origin, so the
-                // origin is moved right by the card width.
-                if ((angulo_loc == 90) || (angulo_loc == 270))
+                // A unit image rotated 90 or 180 degrees (counter-clockwise) swings to the left of its
+                // origin, so the origin is moved right by the card width.
+                if ((angulo_loc == 90) || (angulo_loc == 180))
                 {
                     return (XUnit)((double)ClaseGeneralPDF.PosicionEnHojaPDF.X + (double)ClaseGeneralPDF.TamanoDestino.X);
                 }
@@ -2110,6 +2110,11 @@ namespace ClasesGlobalesPNPTool.Maquetacion
                 // A copy is used so the angle correction does not move the shared draw position.
                 PuntoXUnit PosicionModificada = new PuntoXUnit(ClaseGeneralPDF.PosicionEnHojaPDF);//establezco la posición local que  entiendo que estará siempre ajustada
                 PosicionModificada.X = ModificaAnguloXFormTraseraIgual(angulo_loc, i, Prop.Angulo_Rotacion, PosicionModificada.X);
+                // Girada 180 o 270 grados la imagen queda por debajo de su origen, que sube el alto de la carta.
+                if (ClaseGeneralPDF.configuracion.GrupoProyectoGeneral.TipoProyecto != Tipos.TiposGenerales.TiposProyectos.EstilosAvanzados && (angulo_loc - Prop.Angulo_Rotacion == 180 || angulo_loc - Prop.Angulo_Rotacion == 270))
+                {
+                    PosicionModificada.Y = (XUnit)((double)PosicionModificada.Y + (double)ClaseGeneralPDF.TamanoDestino.Y);
+                }
 
                 iText.Kernel.Geom.AffineTransform myAffineTransform = iText.Kernel.Geom.AffineTransform.GetTranslateInstance(PosicionModificada.X.Point, PosicionModificada.Y.Point);
                 myAffineTransform.Concatenate(iText.Kernel.Geom.AffineTransform.GetScaleInstance(ClaseGeneralPDF.TamanoDestino.X.Point, ClaseGeneralPDF.TamanoDestino.Y.Point));

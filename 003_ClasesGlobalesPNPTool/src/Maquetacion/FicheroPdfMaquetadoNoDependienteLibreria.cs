@@ -712,13 +712,14 @@ namespace ClasesGlobalesPNPTool.Maquetacion
                     {
                         PaginaTemporal = num_pagina / 2 + configuracion.EncabezadoPieProyecto.NumeroPaginaInicial;
                     }
-                    else { PaginaTemporal++; }
+                    else { PaginaTemporal += configuracion.EncabezadoPieProyecto.NumeroPaginaInicial; }
                 }
                 else
                 {                            // es la numeración si no hay doble cara (hoja a hoja)
-                    if (configuracion.GrupoProyectoGeneral.IndiceComboGrupo == GruposConfiguracion.Libros && configuracion.Configuracionlibro.LomoLibro == ConfiguracionPortadaLibro.TiposLomoLibro.Izquierda)
+                    if (configuracion.GrupoProyectoGeneral.IndiceComboGrupo == GruposConfiguracion.Libros && configuracion.Configuracionlibro.LomoLibro == ConfiguracionPortadaLibro.TiposLomoLibro.Derecha)
                     {
-                        // A book with the spine on the left numbers its pages in reverse. With 10
+                        // A book with the spine on the right, whose pages are reversed in the listado,
+                        // numbers them in reverse too. With 10
                         // images, sheet 0 and a start of 1, the number is 10.
                         PaginaTemporal = ListadoImagenes.Length - num_pagina + (configuracion.EncabezadoPieProyecto.NumeroPaginaInicial-1);
                     }
