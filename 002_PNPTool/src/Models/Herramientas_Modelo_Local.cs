@@ -9,12 +9,12 @@ namespace PNPTool.Models {
         /// Convierte los archivos html de los decks en txt
         /// </summary>
         public static void Herramientas_ConvertirHtmlATxt() {
-            // One slot is enough: only the first selected path is converted below.
+            // The dialog resizes this to every selected path; each one is converted below.
             var RutaSeleccionada = new string[1];
             if (Dialogos.DialogoSeleccionarFicherosGenerales(FuncionesGenerales.DevuelveCadenaRecurso("selecciona_html"), "htm", "HTML Files|*.htm;*.html", ref RutaSeleccionada, true)) {
-                // The completion dialog shows only when the conversion reports success; a
+                // The completion dialog shows only when every conversion reports success; a
                 // cancelled selection or a failed conversion ends silently.
-                if (ConvertirHtmlATxt.HtmlATxt(RutaSeleccionada[0])) {
+                if (RutaSeleccionada.All(ConvertirHtmlATxt.HtmlATxt)) {
                     Dialogos.DialogoProcesoCompletado(string.Empty);
                 }
             }

@@ -38,6 +38,8 @@ namespace PNPTool.Ventanas_WPF
             // the Text assignments further down, which run after ModeloVista is created.
             GeneraEventos();//los eventos se añaden en el el constructor. en WPF esta separado.
             ModeloVista = new FormTabletopModelo(ListadoImagenesEntrada, configuracion, DobleCaraEntrada);
+            // Las restricciones siguen a la casilla desde el principio, no solo al aceptar.
+            ModeloVista.AplicarRestricciones = FuncionesGenerales.TransformaboolIsChecked(Form_Tabletop_CheckBox_Tabletop.IsChecked);
             // The name box got its text before its handler was attached, so it is handed on here.
             ModeloVista.Ruta = TextBox_Fichero_Salida.Text;
             TamanoCarta = configuracion.TamanoCarta;
@@ -84,6 +86,7 @@ namespace PNPTool.Ventanas_WPF
             TextBox_Columnas.TextChanged += TextBox_Columnas_TextChanged;
             TextBox_Filas.TextChanged += TextBox_Filas_TextChanged;
             Form_Tabletop_CheckBox_Tabletop.Checked += CheckBoxTabletop_Checked;
+            Form_Tabletop_CheckBox_Tabletop.Unchecked += CheckBoxTabletop_Checked;
         }
 
         private void LocalizaControles()
@@ -177,13 +180,14 @@ namespace PNPTool.Ventanas_WPF
         }
         private void CheckBoxTabletop_Checked(object sender, RoutedEventArgs e)
         {
-            // Revalidates both values now that restrictions are on.
+            // Revalidates both values with the restrictions as the box now says.
+            ModeloVista.AplicarRestricciones = FuncionesGenerales.TransformaboolIsChecked(Form_Tabletop_CheckBox_Tabletop.IsChecked);
             TextBox_Filas_TextChanged(sender, e);
             TextBox_Columnas_TextChanged(sender, e);
 
             // These are the tabletop limits named in the warning: 8980 wide and 6286 high. Going
             // over only shows a warning; the output size is adjusted later.
-            if (Convert.ToInt32(TextBox_Columnas.Text) * HorizontalImg > 8980 || Convert.ToInt32(TextBox_Filas.Text) * VerticalImg > 6286)
+            if (ModeloVista.AplicarRestricciones && Convert.ToInt32(TextBox_Columnas.Text) * HorizontalImg > 8980 || Convert.ToInt32(TextBox_Filas.Text) * VerticalImg > 6286)
             {
                 Dialogos.DialogoAviso("Warning", "Tabletop max size 8980 width,6286 height. Se ajustara el tamaño de salida", this);
             }

@@ -88,9 +88,9 @@ public class FormCortarImagenesModelo
             Y = Geometria_Avance.Y + Corte_Y_sup + (indice_y * Convert.ToInt32(Separacion.Y.Millimeter)),
             IgnoreAspectRatio = true
         };
-        // This sets the X start of the next tile in the row. Each earlier column moves it back by
-        // half the separation.
-        Geometria_Avance.X = ((indice_x + 1) * CortarX) - ((indice_x + 1) * Convert.ToInt32(Separacion.X.Millimeter / 2d));
+        // This sets the X start of the next tile in the row: with the separation added above, the
+        // tile starts half a separation after its cell line, where the preview draws the gap.
+        Geometria_Avance.X = ((indice_x + 1) * CortarX) - ((indice_x + 1) * Convert.ToInt32(Separacion.X.Millimeter)) + Convert.ToInt32(Separacion.X.Millimeter / 2d);
 
         // Cropping is done on a clone, so the source image stays whole for the remaining tiles.
         MagickImage? imagen_crop = (MagickImage?)Imagen_a_cortar.Clone();
@@ -101,8 +101,8 @@ public class FormCortarImagenesModelo
 
         string RutaLocal = Ruta + Path.DirectorySeparatorChar + nombre_imagen + "_Y_" + indice_y + "_X_" + indice_x + ExtensionLocal;
         imagen_crop.Write(RutaLocal);
-        // Integer division means any file under 5120 bytes is deleted when the flag is set.
-        if (BorrarImagenesPequenas && (new FileInfo(RutaLocal).Length / 1024) < 5)
+        // Integer division: a file under TamanoFicherosPequenos KB is deleted when the flag is set.
+        if (BorrarImagenesPequenas && (new FileInfo(RutaLocal).Length / 1024) < ClasesGlobalesPNPTool.ConfiguracionesActuales.ConfiguracionPrograma.TamanoFicherosPequenos)
         {
             FuncionesGenerales.BorrarFichero(RutaLocal);
         }
@@ -148,10 +148,10 @@ public class FormCortarImagenesModelo
                 avance_acumulado += Math.Round(avance, 2);
                 ActualizaProgreso(avance_acumulado, ErrorE);
             }
-            // X returns to the first column and Y moves down one row, minus the accumulated
-            // half-separations.
+            // X returns to the first column and Y moves down one row; with the separation added in
+            // CreaCorte, the next row starts half a separation after its cell line.
             GeometriaAvance.X = 0;
-            GeometriaAvance.Y = ((indice_y + 1) * CortarXY.Y) - ((indice_y + 1) * SeparacionLocal.Y);
+            GeometriaAvance.Y = ((indice_y + 1) * CortarXY.Y) - ((indice_y + 1) * Convert.ToInt32(Separacion.Y.Millimeter)) + SeparacionLocal.Y;
         }
 
         GeometriaAvance.X = 0;

@@ -464,6 +464,9 @@ namespace PNPTool.Ventanas_WPF.Herramientas
 
         private void Procesar()
             {
+            // A path typed into the boxes counts as picked.
+            this.ModeloVista.ElMazo.RutaImagenPlantilla = BuscarCarpeta_Local.FicheroSeleccionado ?? string.Empty;
+            this.ModeloVista.ElMazo.RutaTrasera = BuscarCarpeta_LocalTrasera.FicheroSeleccionado ?? string.Empty;
             // Positions are captured before the folder dialog, so they are already written into
             // the model even if the user cancels.
             if (!TodoOk())
@@ -584,6 +587,8 @@ namespace PNPTool.Ventanas_WPF.Herramientas
                 }
 
             this.TextBox_NombreEquipo.Text = this.ModeloVista.ElMazo.DatosEquipo.Texto;
+            // The box's handlers show or hide the team label as the loaded deck says.
+            this.CheckBox_NombreEquipo.IsChecked = this.ModeloVista.ElMazo.VisibleDatosEquipo;
             CopiaFuente(this.TextBox_NombreEquipo_Flotante, this.ModeloVista.ElMazo.DatosEquipo.Fuente);
 
             this.BuscarCarpeta_Local.FicheroSeleccionado = this.ModeloVista.ElMazo.RutaImagenPlantilla;

@@ -62,6 +62,8 @@ public partial class Window_ModificarAlineacionPDF : Window
 
     private void Boton_Procesar(Object sender, RoutedEventArgs e)
     {
+        // A file dropped or typed into the box counts as picked.
+        Boton_Buscar_Click(sender, e);
         if (String.IsNullOrEmpty(FicheroOrigen))
         {
             Dialogos.DialogoError_FaltanDatos(this);

@@ -48,6 +48,9 @@ public partial class Window_ModificarTamanoHojaPDF : Window
 
     private void Boton_Comenzar_Click(Object sender, RoutedEventArgs e)
     {
+        // A file dropped or typed into the box counts as picked.
+        if (Control_BuscarCarpeta.FicheroSeleccionado != ModeloVista.NombreArchivo)
+            Boton_Buscar_Click(sender, e);
         //Comprobamos que no falten datos
         if (ModeloVista.NombreArchivo == String.Empty ||
             ComboBox_PapelDestino.TextBox_X.Text == String.Empty ||
