@@ -277,8 +277,11 @@ namespace PNPTool.Controls
         public void HayCambio(ClasesGlobalesPNPTool.EspacioProyecto.Cuadricula CuadriculaEntrada, ClasesGlobalesPNPTool.EspacioProyecto.DisposicionImpresion DisposicionEntrada, ClasesGlobalesPNPTool.Tipos.TiposGenerales.GruposConfiguracion TipoProyectoEntrada)
         {
             // The incoming layout is copied, then the row and column counts held by this control
-            // override it, so a new paper or grid never resets what the user entered.
+            // override it, so a new paper or grid never resets what the user entered; so does the
+            // automatic rows/columns lock.
+            bool CalcularAutomaticamente = Disposicion.CalcularAutomaticamente;
             Disposicion.Copiar(DisposicionEntrada);
+            Disposicion.CalcularAutomaticamente = CalcularAutomaticamente;
             Disposicion.Columnas = FilasColumnas.X;
             Disposicion.Filas    = FilasColumnas.Y;
             CuadriculaLocal      = CuadriculaEntrada;

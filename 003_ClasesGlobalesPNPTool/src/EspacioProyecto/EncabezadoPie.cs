@@ -44,12 +44,11 @@ namespace ClasesGlobalesPNPTool.EspacioProyecto
         {
             bool eigual = true;
             if (MostrarCalibracionImagen != EncabezadoEntrada.MostrarCalibracionImagen) return false;
-            // The two PuntoXUnit fields are compared by reference, so separate objects holding the
-            // same values compare as different.
-            if (!ReferenceEquals(TamanoImagenCalibracion, EncabezadoEntrada.TamanoImagenCalibracion)) return false;
+            // The two PuntoXUnit fields are compared by value, at millimetre precision.
+            if (!TamanoImagenCalibracion.IsEqualMM(EncabezadoEntrada.TamanoImagenCalibracion)) return false;
             if (MostrarCalibracion != EncabezadoEntrada.MostrarCalibracion) return false;
             if (TamanoMarcaCalibracion != EncabezadoEntrada.TamanoMarcaCalibracion) return false;
-            if (!ReferenceEquals(PosicionMarcaCalibracion, EncabezadoEntrada.PosicionMarcaCalibracion)) return false;
+            if (!PosicionMarcaCalibracion.IsEqualMM(EncabezadoEntrada.PosicionMarcaCalibracion)) return false;
             if (TextoFirma != EncabezadoEntrada.TextoFirma) return false;
             if (MostrarNumeroPagina != EncabezadoEntrada.MostrarNumeroPagina) return false;
             if (NumeroPaginaInicial != EncabezadoEntrada.NumeroPaginaInicial) return false;
@@ -57,15 +56,15 @@ namespace ClasesGlobalesPNPTool.EspacioProyecto
             return eigual;
         }
         /// <summary>
-        /// Shallow copy: the two PuntoXUnit fields are shared with this instance, which is what
-        /// keeps the reference checks in EsIgual true for a clone.
+        /// Copy: the two PuntoXUnit fields are new objects, so editing the clone leaves this
+        /// instance untouched.
         /// </summary>
         public EncabezadoPie Clone() => new EncabezadoPie
         {
             MostrarCalibracionImagen=MostrarCalibracionImagen,
-            TamanoImagenCalibracion =TamanoImagenCalibracion,
+            TamanoImagenCalibracion =new PuntoXUnit(TamanoImagenCalibracion),
             MostrarCalibracion=MostrarCalibracion,
-            PosicionMarcaCalibracion =PosicionMarcaCalibracion,
+            PosicionMarcaCalibracion =new PuntoXUnit(PosicionMarcaCalibracion),
             TamanoMarcaCalibracion = TamanoMarcaCalibracion,
             TextoFirma= TextoFirma,
             MostrarNumeroPagina= MostrarNumeroPagina,

@@ -1626,11 +1626,11 @@ namespace ClasesGlobalesPNPTool.Maquetacion
 
             // The four corner marks mirror the first mark across both axes, inset by the safety
             // margin.
-            PuntoCarta2.X = (float)(Tamano_Papel_Local.X.Point - EncabezadoPie.TamanoMarcaCalibracion.Point + ClaseGeneralPDF.Margen_Seguridad.X.Point - EncabezadoPie.PosicionMarcaCalibracion.X.Point);
+            PuntoCarta2.X = (float)(Tamano_Papel_Local.X.Point - EncabezadoPie.TamanoMarcaCalibracion.Point - ClaseGeneralPDF.Margen_Seguridad.X.Point - EncabezadoPie.PosicionMarcaCalibracion.X.Point);
             DibujaPiePaginaMarcaCalibracion_InsertaImagen(imageData, Tamaño, PuntoCarta2);
             PuntoXYFloat PuntoCarta3 = PuntoCarta2;
 
-            PuntoCarta3.Y = (float)(Tamano_Papel_Local.Y.Point - EncabezadoPie.TamanoMarcaCalibracion.Point + ClaseGeneralPDF.Margen_Seguridad.Y.Point - EncabezadoPie.PosicionMarcaCalibracion.Y.Point);
+            PuntoCarta3.Y = (float)(Tamano_Papel_Local.Y.Point - EncabezadoPie.TamanoMarcaCalibracion.Point - ClaseGeneralPDF.Margen_Seguridad.Y.Point - EncabezadoPie.PosicionMarcaCalibracion.Y.Point);
             DibujaPiePaginaMarcaCalibracion_InsertaImagen(imageData, Tamaño, PuntoCarta3);
             PuntoXYFloat PuntoCarta4 = PuntoCarta3;
 

@@ -42,12 +42,11 @@ namespace ClasesGlobalesPNPTool.Models
                     ConfiguracionTemporal.NumeroImagenesAlarmaRendimiento = valorInt;
                     break;
                 case "TextBox_MargenSecX":
-                    // Margins go through the whole-number value, so any decimals typed in the box
-                    // are lost.
-                    ConfiguracionTemporal.MargenImpresora.X = XUnit.DevuelveValorStringAXUnit(valorInt.ToString());
+                    // Margins are read from the typed text, so decimals are kept.
+                    ConfiguracionTemporal.MargenImpresora.X = XUnit.DevuelveValorStringAXUnit(TextoEntrada);
                     break;
                 case "TextBox_MargenSecY":
-                    ConfiguracionTemporal.MargenImpresora.Y = XUnit.DevuelveValorStringAXUnit(valorInt.ToString());
+                    ConfiguracionTemporal.MargenImpresora.Y = XUnit.DevuelveValorStringAXUnit(TextoEntrada);
                     break;
                 case "TextBox_AvisoDPIMaximo":
                     ConfiguracionTemporal.DPIMaximo = valorInt;
@@ -128,6 +127,7 @@ namespace ClasesGlobalesPNPTool.Models
             //Guarda el idioma seleccionado por el usuario, aunque no se guarde en el XML todavía
             IdiomaSoportado Idioma = ConfiguracionPrograma.IdiomaActual;
             ConfiguracionTemporal.SistemaMetrico = UnidadSeleccionada;
+            ConfiguracionTemporal.TerminoSistemaMetrico = UnidadSeleccionada.ToString();
             ConfiguracionTemporal.AvisarActualizaciones = Actualizacion;
             // The default is written straight to the program settings as well as to the copy.
             ConfiguracionPrograma.OpcionDefectoAnadirImagenes = ConfiguracionTemporal.OpcionDefectoAnadirImagenes = DefectoAnadirImagenes;

@@ -702,7 +702,8 @@ namespace PNPTool.Controls.Ribbon
 
                 // Only the back receives the offset, the rotation and the gutter flag; the front
                 // is opened with the plain overload.
-                Ventana_Setup.Inicializa(ConfiguracionCaraLocal, Proyecto_Control_Configuracion.Configuracion.DesplazamientoTrasera, Proyecto_Control_Configuracion.Configuracion.RotacionTrasera, HayGlutter);
+                // The dialog edits a copy of the offset, so a cancel leaves the project's untouched.
+                Ventana_Setup.Inicializa(ConfiguracionCaraLocal, new PuntoXUnit(Proyecto_Control_Configuracion.Configuracion.DesplazamientoTrasera), Proyecto_Control_Configuracion.Configuracion.RotacionTrasera, HayGlutter);
             }
 
             //Ventana Flotante
@@ -734,7 +735,7 @@ namespace PNPTool.Controls.Ribbon
                     bool HayCambio = !Proyecto_Control_Configuracion.Configuracion.ConfiguracionCaraTrasera.EsIgual(Ventana_Setup.CaraDeCartaAfectada);
 
                     //Personalizado si no es igual
-                    bool Config = !((object)Proyecto_Control_Configuracion.Configuracion.DesplazamientoTrasera == (object)Ventana_Setup.Desplazamiento);
+                    bool Config = !Proyecto_Control_Configuracion.Configuracion.DesplazamientoTrasera.IsEqualMM(Ventana_Setup.Desplazamiento);
                     // Both change flags are taken before the values are overwritten below.
                     // Computing them afterwards would always report no change.
                     bool RotacionTrasera = !(Proyecto_Control_Configuracion.Configuracion.RotacionTrasera == Ventana_Setup.Rotacion);

@@ -261,7 +261,6 @@ namespace PNPTool.Ventanas_WPF.Configuracion
 			}
 			else
 			{
-				CaraDeCartaAfectada.Candado = Control_TamanoCarta_Local.CandadoAbierto;
 				CaraDeCartaAfectada.Tamano = Control_TamanoCarta_Local.Medidas;
 				CaraDeCartaAfectada.Efecto = Control_Efecto_Local.EfectoSeleccionado;
 				CaraDeCartaAfectada.EsquinasRedondeadasTamano = Control_Efecto_Local.TamanoEfecto;

@@ -71,7 +71,8 @@ public partial class Window_Setup_PNPTool : System.Windows.Window
         {
             // Any other key is left to the focused control.
             if (e.Key != Key.Escape) return;
-            Close();
+            // Escape cancels, so a language picked in the combo is restored.
+            Boton_Cancelar_Click(sender, new RoutedEventArgs());
         }
 
         // To handle the changing of a text in a textbox

@@ -92,6 +92,7 @@ namespace PNPTool.Ventanas_WPF.Configuracion
             // Only the units are copied here; the language was already stored when the combo
             // changed.
             ConfiguracionesActuales.ConfiguracionPrograma.SistemaMetrico = Control_Selector_UnidadesMedida_Local.UnidadSeleccionada;
+            ConfiguracionesActuales.ConfiguracionPrograma.TerminoSistemaMetrico = Control_Selector_UnidadesMedida_Local.UnidadSeleccionada.ToString();
 
             // The settings are saved before the dialog result is set and the window closes.
             FicherosXML.GuardarXMLAPPSettings();
