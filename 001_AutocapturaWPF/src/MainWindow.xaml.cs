@@ -104,13 +104,13 @@ namespace Autocaptura_WPF
                 {
                     // Bitmap.Save replaces an existing file with the same name.
                     printscreen2.Save(Fichero, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    // Updated before the increment, so the label shows the number of the file just
+                    // written; a preview uses no number.
+                    Label_Captura.Content = "Capture:" + NumeroCaptura.ToString() + " T" + DateTime.Now.ToString();
+                    NumeroCaptura++;
                 }
                 printscreen2.Dispose();
                 printscreen.Dispose();
-                // Updated before the increment, so the label shows the number of the file just
-                // written.
-                Label_Captura.Content = "Capture:" + NumeroCaptura.ToString() + " T" + DateTime.Now.ToString();
-                NumeroCaptura++;
             }
             catch (Exception e)
             {
@@ -159,6 +159,9 @@ namespace Autocaptura_WPF
                 Directory.CreateDirectory(Control_Ruta.FicheroSeleccionado);
                 // The interval is read when the capture starts, so the control's last value counts.
                 Intervalos = Convert.ToInt32(NumericUpDown_Intervalo.Valor);
+                // Each run counts its interval and its elapsed time from the start.
+                ContadorTimer = 0;
+                Inicio = DateTime.Now;
                 Timer1.Start();
             }
             else

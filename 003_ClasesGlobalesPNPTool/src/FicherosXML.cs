@@ -473,6 +473,11 @@ public static class FicherosXML
                 error.HayError = true;
                 error.Message = "CMYK -> " + NuevaConfiguracion.OtrosParametrosProyecto.sPefilDeColor + " Not found";
             }
+            else
+            {
+                // Only the path is saved; the profile object is rebuilt from it.
+                NuevaConfiguracion.OtrosParametrosProyecto.PefilDeColor = new ImageMagick.ColorProfile(NuevaConfiguracion.OtrosParametrosProyecto.sPefilDeColor);
+            }
         }
         return (error, bLeidoEnAntiguaVersion);
     }

@@ -1513,12 +1513,16 @@ namespace PNPTool.Controls
         {
             var aux = (ArgumentosCambiarNumeroCopias)ComandoEntrada.Argumentos;
             BloquearActualizarPilaOperacionesLocal = true;
-            // NumeroCopias carries a single panel index to remove, with -1 meaning "remove the
-            // last Cartas[0] panels". That second form matches appends to the end.
+            // NumeroCopias carries the index of the first panel created, whose Cartas[0] panels
+            // are removed there, with -1 meaning "remove the last Cartas[0] panels". That second
+            // form matches appends to the end.
             if (aux.NumeroCopias != -1)
             { 
                 int PanelActual = Convert.ToInt32(aux.NumeroCopias);
-                EliminaPanel(PanelActual);
+                for (int i = 0; i < aux.Cartas[0]; i++)
+                {
+                    EliminaPanel(PanelActual);
+                }
                 ActualizaLabelCartas(PanelActual);
             }
             else

@@ -494,7 +494,8 @@ public partial class Window_Principal_v2 : RibbonWindow
     private void Window_OnClosing(object? sender, CancelEventArgs e)
     {
         // The open-file path is cleared first, so a Yes at the prompt saves through Guardar with
-        // no current path.
+        // no current path. A cancel gives the project its path back.
+        string FicheroAbierto = ConfiguracionPrograma.FicheroPNPAbierto;
         ConfiguracionPrograma.FicheroPNPAbierto = string.Empty;
         // The shutdown only happens when the user didn't cancel at the unsaved-changes prompt.
         // Otherwise closing is vetoed.
@@ -505,6 +506,7 @@ public partial class Window_Principal_v2 : RibbonWindow
         }
         else
         {
+            ConfiguracionPrograma.FicheroPNPAbierto = FicheroAbierto;
             e.Cancel = true;
         }
     }

@@ -204,8 +204,7 @@ namespace ClasesGlobalesPNPTool.ConfiguracionesViejas {
             ConfiguracionActualAux.OtrosParametrosProyecto.Copiar(ConfiguracionEntrada.OtrosParametrosProyecto);
             ConfiguracionActualAux.Configuracionlibro.Copiar(ConfiguracionEntrada.Configuracionlibro);
 
-            // CaraTraseraIgual is not carried over; the current configuration keeps its own
-            // default for it.
+            ConfiguracionActualAux.CaraTraseraIgual.Copiar(ConfiguracionEntrada.CaraTraseraIgual);
             ConfiguracionActualAux.CaraBlanca.Copiar(ConfiguracionEntrada.CaraBlanca);
             ConfiguracionActualAux.PanelDoble = ConfiguracionEntrada.PanelDoble;
             ConfiguracionActualAux.CarasRelleno = ConfiguracionEntrada.CarasRelleno;

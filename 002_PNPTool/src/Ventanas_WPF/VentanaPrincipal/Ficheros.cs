@@ -80,7 +80,7 @@ namespace PNPTool.Ventanas_WPF.VentanaPrincipal
                     ///si el fichero es con extension .pnps se guarda como estilo de proyecto
                     if (Path.GetExtension(FicheroFinal) == ".pnps")
                     {
-                        FicheroFinal = ConfiguracionesActuales.ConfiguracionPrograma.RutaArchivosEstilos + Path.GetFileName(FicheroFinal);
+                        FicheroFinal = ConfiguracionesActuales.ConfiguracionPrograma.RutaArchivosEstilosPersonalizados + Path.GetFileName(FicheroFinal);
                         FicherosXML.GuadarXMLEstilo(FicheroFinal, ProyectoEntrada.Configuracion);
                     }
                     else
