@@ -556,12 +556,23 @@ namespace PNPTool.Controls
 
             if (!CaraAModificar.Seleccionada)
             {
+                ReportaCaraAnterior(CaraAModificar);
                 CambiarImagen(Ficheros[0], CaraAModificar.TipoCara);
             }
             else
             {
                 ReportaCambioSeleccionCara(null, TiposAccionesPanelCara.CambiarImagen, Ficheros[0]);
             }
+        }
+
+        /// <summary>
+        /// Lleva a la pila de deshacer la cara tal como está antes de cambiarla desde su menú.
+        /// </summary>
+        private void ReportaCaraAnterior(CaraDeCarta CaraAnterior)
+        {
+            ArgumentosCaraCarta Anterior = new();
+            Anterior.AnadirArgumento(IndiceCarta, CaraAnterior);
+            Reporta_ControlarPilaUndo_DesdePanelCarta(TiposAccionesPanelCara.CambiarImagen, Anterior);
         }
 
         public void CambiarImagenBlanco(CaraDeCarta CaraSeleccionada)
@@ -593,6 +604,7 @@ namespace PNPTool.Controls
 
             if (!CaraAEvaluar.Seleccionada)
             {
+                ReportaCaraAnterior(CaraAEvaluar);
                 CambiarImagenBlanco(CaraAEvaluar);
             }
             else

@@ -1425,6 +1425,7 @@ namespace PNPTool.Controls
 
             Post_CreaPanelImagen_WPF(NuevoPanelAClonar, indice);
             NuevoPanelAClonar.CartaLocal.Copiar(PanelEntrada.CartaLocal);
+            NotificaEntradaPila(PilaOperaciones.AccionCreaPaneles(indice, 1));
             ActualizaLabelCartas(indice);
         }
 
