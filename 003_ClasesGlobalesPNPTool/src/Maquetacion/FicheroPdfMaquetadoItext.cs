@@ -820,6 +820,7 @@ namespace ClasesGlobalesPNPTool.Maquetacion
                     gfx.SaveState();
                     gfx.SetLineWidth(grosor / 2);
                     MostrarLineasCorte_V5_Cruz(false, cara, false);
+                    gfx.RestoreState();
                     break;
             }
 

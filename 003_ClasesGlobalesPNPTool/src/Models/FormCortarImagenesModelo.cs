@@ -48,6 +48,11 @@ public class FormCortarImagenesModelo
         SalidaFormato = ImageFormat.Jpeg;
     }
 
+    /// <summary>
+    /// La separación en la unidad del programa, tomada como píxeles igual que en la vista previa.
+    /// </summary>
+    private static double SeparacionEnUnidad(XUnit Valor) => ConfiguracionesActuales.ConfiguracionPrograma.SistemaMetrico == TiposGenerales.TiposUnidades.mm ? Valor.Millimeter : Valor.Inch;
+
     private static void ActualizaProgreso(double Valor, Error ErrorE)
     {
         ProgressChanged?.Invoke(Valor, ErrorE);
@@ -84,13 +89,13 @@ public class FormCortarImagenesModelo
         {
             Width = GeometriaAncho,
             Height = GeometriaAlto,
-            X = Geometria_Avance.X + Corte_X_izq + (indice_x * Convert.ToInt32(Separacion.X.Millimeter)),
-            Y = Geometria_Avance.Y + Corte_Y_sup + (indice_y * Convert.ToInt32(Separacion.Y.Millimeter)),
+            X = Geometria_Avance.X + Corte_X_izq + (indice_x * Convert.ToInt32(SeparacionEnUnidad(Separacion.X))),
+            Y = Geometria_Avance.Y + Corte_Y_sup + (indice_y * Convert.ToInt32(SeparacionEnUnidad(Separacion.Y))),
             IgnoreAspectRatio = true
         };
         // This sets the X start of the next tile in the row: with the separation added above, the
         // tile starts half a separation after its cell line, where the preview draws the gap.
-        Geometria_Avance.X = ((indice_x + 1) * CortarX) - ((indice_x + 1) * Convert.ToInt32(Separacion.X.Millimeter)) + Convert.ToInt32(Separacion.X.Millimeter / 2d);
+        Geometria_Avance.X = ((indice_x + 1) * CortarX) - ((indice_x + 1) * Convert.ToInt32(SeparacionEnUnidad(Separacion.X))) + Convert.ToInt32(SeparacionEnUnidad(Separacion.X) / 2d);
 
         // Cropping is done on a clone, so the source image stays whole for the remaining tiles.
         MagickImage? imagen_crop = (MagickImage?)Imagen_a_cortar.Clone();
@@ -134,8 +139,8 @@ public class FormCortarImagenesModelo
         };
 
         // Tile size is the cell size minus half the separation. With 250 px cells and a separation
-        // of 10, tiles are 245 px wide. The separation's millimetre value is used directly as a
-        // pixel count. A result below zero makes the uint conversion throw.
+        // of 10, tiles are 245 px wide. The separation's value in the program's unit is used
+        // directly as a pixel count, as in the preview. A result below zero makes the uint conversion throw.
         uint GeometriaAncho = Convert.ToUInt32(CortarXY.X - SeparacionLocal.X);
         uint GeometriaAlto = Convert.ToUInt32(CortarXY.Y - SeparacionLocal.Y);
 
@@ -151,7 +156,7 @@ public class FormCortarImagenesModelo
             // X returns to the first column and Y moves down one row; with the separation added in
             // CreaCorte, the next row starts half a separation after its cell line.
             GeometriaAvance.X = 0;
-            GeometriaAvance.Y = ((indice_y + 1) * CortarXY.Y) - ((indice_y + 1) * Convert.ToInt32(Separacion.Y.Millimeter)) + SeparacionLocal.Y;
+            GeometriaAvance.Y = ((indice_y + 1) * CortarXY.Y) - ((indice_y + 1) * Convert.ToInt32(SeparacionEnUnidad(Separacion.Y))) + SeparacionLocal.Y;
         }
 
         GeometriaAvance.X = 0;
@@ -175,8 +180,8 @@ public class FormCortarImagenesModelo
         // Only half the separation is passed on, and it is taken away from both tile dimensions.
         PuntoXY Separacion_local = new()
         {
-            X = Convert.ToInt32(Separacion.X.Millimeter / 2),
-            Y = Convert.ToInt32(Separacion.Y.Millimeter / 2)
+            X = Convert.ToInt32(SeparacionEnUnidad(Separacion.X) / 2),
+            Y = Convert.ToInt32(SeparacionEnUnidad(Separacion.Y) / 2)
         };
 
         ActualizaProgreso(0, null);
