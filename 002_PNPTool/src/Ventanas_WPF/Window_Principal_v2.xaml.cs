@@ -784,10 +784,10 @@ public partial class Window_Principal_v2 : RibbonWindow
     {
         TiposFondoCarta Fondo = NuevaConfiguracion.ConfiguracionCaraFrontal.Efecto_FondoCarta;
         TiposFondoCarta Tra = NuevaConfiguracion.ConfiguracionCaraTrasera.Efecto_FondoCarta;
-        // The border-colour option is enabled per face only when background painting is on and the
-        // generic border colour is chosen.
-        bool ponerFrontal = ((NuevaConfiguracion.ConfiguracionCaraFrontal.PintarFondo && Fondo == TiposFondoCarta.ColorSolido));
-        bool ponerTra = ((NuevaConfiguracion.ConfiguracionCaraTrasera.PintarFondo && Tra == TiposFondoCarta.ColorSolido));
+        // The per-card colour option is enabled per face only when background painting is on and
+        // each card carries its own colour (ColorUnico), which is when the PDF reads it.
+        bool ponerFrontal = ((NuevaConfiguracion.ConfiguracionCaraFrontal.PintarFondo && Fondo == TiposFondoCarta.ColorUnico));
+        bool ponerTra = ((NuevaConfiguracion.ConfiguracionCaraTrasera.PintarFondo && Tra == TiposFondoCarta.ColorUnico));
 
         DisposicionVieja.Copiar(ModeloVista.ProyectoActual.Configuracion);
         ModeloVista.ProyectoActual.Configuracion.Copiar(NuevaConfiguracion);
