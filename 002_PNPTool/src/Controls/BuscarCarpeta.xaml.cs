@@ -111,6 +111,13 @@ namespace PNPTool.Controls
 			this.TextBox_Fichero.Text = Ruta;
 		}
 
+		private void TextBox_Fichero_PreviewDragOver(object sender, DragEventArgs e)
+		{
+			// A TextBox refuses dragged files by itself; handled here, the file can be dropped.
+			e.Effects = DragDropEffects.Copy;
+			e.Handled = true;
+		}
+
 		private void TextBox_Fichero_TextChanged(object sender, TextChangedEventArgs e)
 		{
 			_FicheroSeleccionado = this.TextBox_Fichero.Text;
