@@ -187,7 +187,7 @@ namespace PNPTool.Ventanas_WPF
 
             // These are the tabletop limits named in the warning: 8980 wide and 6286 high. Going
             // over only shows a warning; the output size is adjusted later.
-            if (ModeloVista.AplicarRestricciones && Convert.ToInt32(TextBox_Columnas.Text) * HorizontalImg > 8980 || Convert.ToInt32(TextBox_Filas.Text) * VerticalImg > 6286)
+            if (ModeloVista.AplicarRestricciones && (Convert.ToInt32(TextBox_Columnas.Text) * HorizontalImg > 8980 || Convert.ToInt32(TextBox_Filas.Text) * VerticalImg > 6286))
             {
                 Dialogos.DialogoAviso("Warning", "Tabletop max size 8980 width,6286 height. Se ajustara el tamaño de salida", this);
             }
