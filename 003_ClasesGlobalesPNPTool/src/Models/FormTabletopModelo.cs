@@ -83,9 +83,8 @@ namespace ClasesGlobalesPNPTool.Models
 
         /// <summary>
         /// Returns per-axis scale factors in (0,1] that keep the sheet within 8980x6286 px. When
-        /// restrictions are off, both factors are 1. After the Y check, X takes the smaller of the
-        /// two factors while Y keeps its own. For a 10000x5000 sheet, X becomes 0.898 and Y stays
-        /// 1.
+        /// restrictions are off, both factors are 1. Both factors take the smaller of the two, so a
+        /// card keeps its shape. For a 10000x5000 sheet, both become 0.898.
         /// </summary>
         private PuntoXYDoble AplicaReduccion(PuntoXY Maximos)
         {
@@ -112,9 +111,11 @@ namespace ClasesGlobalesPNPTool.Models
                 reduccion.Y = (double)MaximoAceptableY / Maximos.Y;
             }
 
-            // Only X is lowered here. Y is never raised or lowered to match X.
+            // El menor de los dos factores vale para ambos ejes: la carta conserva su proporción.
             if (reduccion.Y < reduccion.X)
                 reduccion.X = reduccion.Y;
+            else
+                reduccion.Y = reduccion.X;
             return reduccion;
         }
 
@@ -241,6 +242,9 @@ namespace ClasesGlobalesPNPTool.Models
             OnProgressChanged(0, mensaje.Message);
             //No tiene restricción en el tamaño de la imagen de salida.
             PuntoXYDoble reduccion = AplicaReduccion(Maximos);
+            // La hoja se reduce con los mismos factores que las celdas, para que la cuadrícula la llene.
+            // El redondeo a 3 decimales quita el error de coma flotante (6286/8252*8252 da 6286,0000000001).
+            Maximos = new PuntoXY((int)Math.Ceiling(Math.Round(Maximos.X * reduccion.X, 3)), (int)Math.Ceiling(Math.Round(Maximos.Y * reduccion.Y, 3)));
             // Cells are floored while the sheet is ceiled, so the grid fits inside the sheet. A
             // few pixels may be left at the right and bottom. For example, 3 columns of 749.7 px
             // give a 2250 px sheet with 749 px cells, leaving 3 px for RellenarBordes to fill.
