@@ -243,7 +243,7 @@ namespace ClasesGlobalesPNPTool.Models
             //No tiene restricción en el tamaño de la imagen de salida.
             PuntoXYDoble reduccion = AplicaReduccion(Maximos);
             // La hoja se reduce con los mismos factores que las celdas, para que la cuadrícula la llene.
-            // El redondeo a 3 decimales quita el error de coma flotante (6286/8252*8252 da 6286,0000000001).
+            // El redondeo a 3 decimales quita el error de coma flotante (6286/8252*8252 da 6286,000000000001).
             Maximos = new PuntoXY((int)Math.Ceiling(Math.Round(Maximos.X * reduccion.X, 3)), (int)Math.Ceiling(Math.Round(Maximos.Y * reduccion.Y, 3)));
             // Cells are floored while the sheet is ceiled, so the grid fits inside the sheet. A
             // few pixels may be left at the right and bottom. For example, 3 columns of 749.7 px
