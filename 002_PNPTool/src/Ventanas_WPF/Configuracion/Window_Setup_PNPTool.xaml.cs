@@ -63,6 +63,8 @@ public partial class Window_Setup_PNPTool : System.Windows.Window
             // Pierden la traslucidez entonces lo fuerzo
             WebBrowser_Local.Visibility = Visibility.Hidden;
             WebBrowser_Local.Dispose();
+            // A disposed browser throws on Navigate, so the left bar no longer sends it addresses
+            Barra_Izquierda_Local.HayClick -= CambiaURLNavegacion;
             UpdateLayout();
         }
 
