@@ -54,7 +54,8 @@ namespace ClasesGlobalesPNPTool.Models
                 X = Convert.ToInt32(ImagenMemoria.Width * (Escala.X / 100)),
                 Y = Convert.ToInt32(ImagenMemoria.Height * (Escala.Y / 100))
             };
-            ImagenMemoria.Scale(Convert.ToUInt32(PuntoCambio.X), Convert.ToUInt32(PuntoCambio.Y));
+            // Each axis takes its own percentage, so the aspect ratio is not kept
+            ImagenMemoria.Scale(new MagickGeometry(Convert.ToUInt32(PuntoCambio.X), Convert.ToUInt32(PuntoCambio.Y)) { IgnoreAspectRatio = true });
             // Writes the scaled image back into the same stream after the original bytes; the
             // returned MagickImage object is what callers use.
             ImagenMemoria.Write(Memoria, FormatoSalida);
