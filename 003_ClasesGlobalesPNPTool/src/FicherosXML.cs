@@ -450,7 +450,9 @@ public static class FicherosXML
         /* Actualizamos las rutas */
         if (NuevaConfiguracion.CaraTraseraIgual.RutaOriginal != null && NuevaConfiguracion.CaraTraseraIgual.RutaOriginal != string.Empty)
         {
-            if (NuevaConfiguracion.OtrosParametrosProyecto.TipoRutaImagenes == ConfiguracionOtrosParametrosVActual.TiposRutasImagenes.Relativas)
+            // A style saved from the current configuration keeps absolute paths; only relative ones
+            // are re-based on the style's folder.
+            if (NuevaConfiguracion.OtrosParametrosProyecto.TipoRutaImagenes == ConfiguracionOtrosParametrosVActual.TiposRutasImagenes.Relativas && !Path.IsPathRooted(NuevaConfiguracion.CaraTraseraIgual.RutaOriginal))
             {
                 NuevaConfiguracion.CaraTraseraIgual.RutaOriginal = FuncionesGenerales.DevuelveRelativePath(Path.GetDirectoryName(ruta), NuevaConfiguracion.CaraTraseraIgual.RutaOriginal);
             }
@@ -461,7 +463,7 @@ public static class FicherosXML
         /* Error al cargar el perfil de CMYK */
         if (NuevaConfiguracion.OtrosParametrosProyecto.sPefilDeColor != null && NuevaConfiguracion.OtrosParametrosProyecto.sPefilDeColor != string.Empty)
         {
-            if (NuevaConfiguracion.OtrosParametrosProyecto.TipoRutaImagenes == ConfiguracionOtrosParametrosVActual.TiposRutasImagenes.Relativas)
+            if (NuevaConfiguracion.OtrosParametrosProyecto.TipoRutaImagenes == ConfiguracionOtrosParametrosVActual.TiposRutasImagenes.Relativas && !Path.IsPathRooted(NuevaConfiguracion.OtrosParametrosProyecto.sPefilDeColor))
             {
                 NuevaConfiguracion.OtrosParametrosProyecto.sPefilDeColor = FuncionesGenerales.DevuelveRelativePath(Path.GetDirectoryName(ruta), NuevaConfiguracion.OtrosParametrosProyecto.sPefilDeColor);
             }
