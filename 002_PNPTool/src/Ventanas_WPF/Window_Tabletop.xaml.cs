@@ -1,4 +1,5 @@
 using ClasesGlobalesPNPTool;
+using ClasesGlobalesPNPTool.ConfiguracionesActuales;
 using ClasesGlobalesPNPTool.EspacioProyecto;
 using ClasesGlobalesPNPTool.Models;
 using ClasesGlobalesPNPTool.Tipos.PuntosXY;
@@ -53,8 +54,9 @@ namespace PNPTool.Ventanas_WPF
             // An empty input directory leaves the model's default Ruta in place.
             if (DirectorioEntrada != string.Empty) ModeloVista.Ruta = DirectorioEntrada;
 
-            HorizontalImg = DatosEstadisticos_Mediana.X.Point * ListadoImagenesEntrada.Length;
-            VerticalImg = DatosEstadisticos_Mediana.Y.Point * ListadoImagenesEntrada.Length;
+            // One card in pixels at the target DPI, the unit of the sheet and of its limits
+            HorizontalImg = DatosEstadisticos_Mediana.X.Inch * ConfiguracionPrograma.DPIObjetivo;
+            VerticalImg = DatosEstadisticos_Mediana.Y.Inch * ConfiguracionPrograma.DPIObjetivo;
 
             int imagenes = ListadoImagenesEntrada.Length;
             // On double-sided decks only the fronts count towards the grid, since each back is

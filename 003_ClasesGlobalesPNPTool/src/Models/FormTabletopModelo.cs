@@ -189,7 +189,8 @@ namespace ClasesGlobalesPNPTool.Models
 
 
         /// <summary>
-        /// Normal cards are loaded and scaled from the file at the card size. Back and custom
+        /// Normal cards are loaded and scaled from the file at the card size, or, with the limits
+        /// applied, at the reduced size of their cell. Back and custom
         /// entries are drawn as a solid rectangle of the cell size, and their Ruta is read as a
         /// colour, not a path. Any other type, such as an empty one, draws nothing.
         /// </summary>
@@ -200,7 +201,9 @@ namespace ClasesGlobalesPNPTool.Models
             {
                 //Grafico imagen normal
                 case ImagenesGeneral.TiposImagenes.normal:
-                    InsertaImagenNormal(gaux, Donde, CuadriculaProyecto.TamanoCarta, ImagenActual);
+                    InsertaImagenNormal(gaux, Donde, AplicarRestricciones
+                        ? new PuntoXUnit(XUnit.FromInch((double)TamanoImagen.X / ConfiguracionPrograma.DPIObjetivo), XUnit.FromInch((double)TamanoImagen.Y / ConfiguracionPrograma.DPIObjetivo))
+                        : CuadriculaProyecto.TamanoCarta, ImagenActual);
                     break;
                 case ImagenesGeneral.TiposImagenes.blanca:
                     InsertaImagenBlanca(gaux, Donde, TamanoImagen, ImagenActual.Ruta);
