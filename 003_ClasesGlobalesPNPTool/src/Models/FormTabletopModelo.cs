@@ -407,7 +407,7 @@ namespace ClasesGlobalesPNPTool.Models
                 return;
             }
             //borrar las imagenes colocadas.
-            BorraImagenesNormales(ImagenSalida, TamanoImagen, TamanoMarcoExterior);
+            BorraImagenesNormales(ImagenSalida, TamanoImagen, TamanoMarcoExterior, indice - (FilasColumnas.X * FilasColumnas.Y) + 1);
 
             FuncionesGenerales.LogExit();
         }
@@ -416,9 +416,9 @@ namespace ClasesGlobalesPNPTool.Models
         {
             FuncionesGenerales.LogEnter();
 
-            // Paints opaque black over the grid area only. The leftover edge strips outside w by h
-            // keep their previous pixels.
-            SolidBrush PincelBlanco = new SolidBrush(Color.FromArgb(0, 0, 0));
+            // Paints white over the grid area only, as GeneraImagenSalida starts the first sheet.
+            // The leftover edge strips outside w by h keep their previous pixels.
+            SolidBrush PincelBlanco = new SolidBrush(Color.White);
             int w = TamanoImagen.X * FilasColumnas.X;
             int h = TamanoImagen.Y * FilasColumnas.Y;
 
@@ -476,10 +476,10 @@ namespace ClasesGlobalesPNPTool.Models
 
         /// <summary>
         /// Frame pixels come from the sheet's own DPI. For example, 0.125 in at 300 DPI is 38 px,
-        /// and a 750 px cell leaves a 674 px white centre. Entries are looked up from index 0 of
-        /// the list as x + y*columns.
+        /// and a 750 px cell leaves a 674 px white centre. Entries are looked up from the sheet's
+        /// first entry of the list as IndiceInicial + x + y*columns.
         /// </summary>
-        private void BorraImagenesNormales(Image ImagenEntrada, PuntoXY TamanoImagen, XUnit? TamanoMarcoExterior)
+        private void BorraImagenesNormales(Image ImagenEntrada, PuntoXY TamanoImagen, XUnit? TamanoMarcoExterior, int IndiceInicial)
         {
             Graphics gaux = Graphics.FromImage(ImagenEntrada);
             XUnit TamarcoaAux = TamanoMarcoExterior ?? XUnit.Zero;
@@ -498,7 +498,7 @@ namespace ClasesGlobalesPNPTool.Models
             {
                 for (int y = 0; y < FilasColumnas.Y; y++)
                 {
-                    int indice = x + (y * FilasColumnas.X);
+                    int indice = x + (y * FilasColumnas.X) + IndiceInicial;
                     if (Listado_Imagenes[indice] != null)
                     {
                         if (Listado_Imagenes[indice].TipoImagen == ImagenesGeneral.TiposImagenes.normal)
@@ -632,7 +632,8 @@ namespace ClasesGlobalesPNPTool.Models
         /// <param name="IndiceY">Indice de la imagen en el eje Y actual</param>
         /// <param name="GEntrada">Contenedor de la imagen de salida</param>
         /// <param name="ImagenEntrada">Imagen de salida, para saber el máximo del origen para rellenar</param>
-        private void InsertaImagenesVacias_Laterales(PuntoXY TamanoImagen, PuntoXY TamanoMarcoPx, int IndiceX, int IndiceY, Graphics GEntrada, Bitmap ImagenEntrada)
+        /// <param name="IndiceAComprobar">Indice en el listado de la imagen vacia</param>
+        private void InsertaImagenesVacias_Laterales(PuntoXY TamanoImagen, PuntoXY TamanoMarcoPx, int IndiceX, int IndiceY, Graphics GEntrada, Bitmap ImagenEntrada, int IndiceAComprobar)
         {
             // The side strips are one frame wide and one cell tall.
             PuntoXY TamanoRectanguloCorte = new PuntoXY()
@@ -651,11 +652,11 @@ namespace ClasesGlobalesPNPTool.Models
             //Evito error de referencia fuera de matriz
             if (IndiceX > 0)
             {
-                // The neighbour check uses list entry IndiceX - 1, without the row or page offset.
-                if (Listado_Imagenes[IndiceX - 1] != null)
+                // The left neighbour is the list entry just before the empty cell.
+                if (Listado_Imagenes[IndiceAComprobar - 1] != null)
                 {
                     //Me aseguro que haya imagen en la parte más izda
-                    if (Listado_Imagenes[IndiceX - 1].TipoImagen != ImagenesGeneral.TiposImagenes.Vacia)
+                    if (Listado_Imagenes[IndiceAComprobar - 1].TipoImagen != ImagenesGeneral.TiposImagenes.Vacia)
                     {
                         ImagenUsada = true;
                     }
@@ -672,8 +673,8 @@ namespace ClasesGlobalesPNPTool.Models
                 InsertaImagenesVacias_MarcosBorde(TamanoRectanguloCorte, InicioCorte, GEntrada, ImagenEntrada, 0);
             }
             //********************************
-            //Inserto imagen en la parte derecha.
-            if (IndiceX < FilasColumnas.X - 1 & ImagenUsada)
+            //Inserto imagen en la parte derecha, si la de la derecha (la entrada siguiente) no es vacia.
+            if (IndiceX < FilasColumnas.X - 1 && Listado_Imagenes[IndiceAComprobar + 1] != null && Listado_Imagenes[IndiceAComprobar + 1].TipoImagen != ImagenesGeneral.TiposImagenes.Vacia)
             {
                 // The right strip starts at the left edge of the right neighbour. Side 1 draws it
                 // back into the empty cell's right edge.
@@ -748,7 +749,7 @@ namespace ClasesGlobalesPNPTool.Models
         private void InsertaImagenVacia(PuntoXY TamanoImagen, PuntoXY TamanoMarcoPx, int IndiceX, int IndiceY, Graphics GEntrada, Bitmap ImagenEntradaBitmap, int IndiceAComprobar)
         {
             // Procesado de las imágenes izda y derecha
-            InsertaImagenesVacias_Laterales(TamanoImagen, TamanoMarcoPx, IndiceX, IndiceY, GEntrada, ImagenEntradaBitmap);
+            InsertaImagenesVacias_Laterales(TamanoImagen, TamanoMarcoPx, IndiceX, IndiceY, GEntrada, ImagenEntradaBitmap, IndiceAComprobar);
 
             // Procesado de las imágenes superior e inferior
             if (IndiceY != 0)
