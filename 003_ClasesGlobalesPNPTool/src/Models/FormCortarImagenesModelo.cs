@@ -141,6 +141,7 @@ public class FormCortarImagenesModelo
         // Tile size is the cell size minus half the separation. With 250 px cells and a separation
         // of 10, tiles are 245 px wide. The separation's value in the program's unit is used
         // directly as a pixel count, as in the preview. A result below zero makes the uint conversion throw.
+        // A tile with a neighbour on both sides loses the other half separation too (240 px).
         uint GeometriaAncho = Convert.ToUInt32(CortarXY.X - SeparacionLocal.X);
         uint GeometriaAlto = Convert.ToUInt32(CortarXY.Y - SeparacionLocal.Y);
 
@@ -148,7 +149,8 @@ public class FormCortarImagenesModelo
         {
             for (int indice_x = 0; indice_x < ColumnasLocal; indice_x++)
             {
-                CreaCorte(GeometriaAncho, GeometriaAlto, ref GeometriaAvance, indice_x, indice_y, CortarXY.X, OriginalImage, Nombre_imagen, Extension_Local);
+                CreaCorte(GeometriaAncho - (indice_x > 0 && indice_x < ColumnasLocal - 1 ? (uint)SeparacionLocal.X : 0),
+                    GeometriaAlto - (indice_y > 0 && indice_y < FilasLocal - 1 ? (uint)SeparacionLocal.Y : 0), ref GeometriaAvance, indice_x, indice_y, CortarXY.X, OriginalImage, Nombre_imagen, Extension_Local);
                 // Each step is rounded before it is added, so the total can end slightly off 100.
                 avance_acumulado += Math.Round(avance, 2);
                 ActualizaProgreso(avance_acumulado, ErrorE);
