@@ -147,9 +147,10 @@ public class Form_Principal_Modelo_Local
 		Ventana = VentanaEntrada;
 
 		// The preview page capacity is columns times rows, doubled for double panels. For example,
-		// a 3x3 grid with double panels gives 18.
+		// a 3x3 grid with double panels gives 18. A Gutterfold sheet already holds its backs in
+		// its rows and columns, so it is not doubled.
 		int Cuantos = ProyectoActual.Configuracion.DisposicionImpresionProyecto.Columnas * ProyectoActual.Configuracion.DisposicionImpresionProyecto.Filas;
-		if (ProyectoActual.Configuracion.PanelDoble)
+		if (ProyectoActual.Configuracion.PanelDoble && ProyectoActual.Configuracion.GrupoProyectoGeneral.TipoProyecto != ClasesGlobalesPNPTool.Tipos.TiposGenerales.TiposProyectos.Gutterfold)
 		{
 			Cuantos *= 2;
 		}

@@ -1626,12 +1626,12 @@ namespace ClasesGlobalesPNPTool.Maquetacion
             PuntoXYFloat PuntoCarta2 = PuntoCarta1;
 
             // The four corner marks mirror the first mark across both axes, inset by the safety
-            // margin.
-            PuntoCarta2.X = (float)(Tamano_Papel_Local.X.Point - EncabezadoPie.TamanoMarcaCalibracion.Point - ClaseGeneralPDF.Margen_Seguridad.X.Point - EncabezadoPie.PosicionMarcaCalibracion.X.Point);
+            // margin. Tamano_Papel_Local is the paper less both margins, so one margin is added back.
+            PuntoCarta2.X = (float)(Tamano_Papel_Local.X.Point - EncabezadoPie.TamanoMarcaCalibracion.Point + ClaseGeneralPDF.Margen_Seguridad.X.Point - EncabezadoPie.PosicionMarcaCalibracion.X.Point);
             DibujaPiePaginaMarcaCalibracion_InsertaImagen(imageData, Tamaño, PuntoCarta2);
             PuntoXYFloat PuntoCarta3 = PuntoCarta2;
 
-            PuntoCarta3.Y = (float)(Tamano_Papel_Local.Y.Point - EncabezadoPie.TamanoMarcaCalibracion.Point - ClaseGeneralPDF.Margen_Seguridad.Y.Point - EncabezadoPie.PosicionMarcaCalibracion.Y.Point);
+            PuntoCarta3.Y = (float)(Tamano_Papel_Local.Y.Point - EncabezadoPie.TamanoMarcaCalibracion.Point + ClaseGeneralPDF.Margen_Seguridad.Y.Point - EncabezadoPie.PosicionMarcaCalibracion.Y.Point);
             DibujaPiePaginaMarcaCalibracion_InsertaImagen(imageData, Tamaño, PuntoCarta3);
             PuntoXYFloat PuntoCarta4 = PuntoCarta3;
 
@@ -1799,8 +1799,9 @@ namespace ClasesGlobalesPNPTool.Maquetacion
 
                     // The document is split when adding the next file would reach the limit. With
                     // a 10 MB limit, 6 MB plus 5 MB starts a new file. A single file larger than
-                    // the limit still goes into a file of its own.
-                    if (separar && ((mb_actualmente + mb_fichero) >= TamanoSeparar))
+                    // the limit still goes into a file of its own: a document is only closed once it
+                    // holds a sheet.
+                    if (separar && hojas > 0 && ((mb_actualmente + mb_fichero) >= TamanoSeparar))
                     {
                         InsertarMetadatosYCerrar(PDFDocumentPDF, ruta_destino, hojas);
 

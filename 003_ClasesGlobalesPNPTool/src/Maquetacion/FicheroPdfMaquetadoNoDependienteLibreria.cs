@@ -520,9 +520,9 @@ namespace ClasesGlobalesPNPTool.Maquetacion
                 Devolver.X = PosicionEnHojaPDFInicial.X + (Tamano_Marco.X + configuracion.CuadriculaProyecto.Separacion.X) * ColumnaFila_actual.X
                     + configuracion.CuadriculaProyecto.TamanoCarta.X * ColumnaFila_ActualDentroObjeto.X;
             }
-            // The back offset is applied only when it is positive, so a zero or negative offset
-            // leaves backs where the fronts are.
-            if (Cara == CaraDeCarta.EnumTipoCara.Trasera && configuracion.DesplazamientoTrasera.X.Point > 0)
+            // The back offset is applied with its sign whenever it is not zero, as the back cut
+            // lines apply it.
+            if (Cara == CaraDeCarta.EnumTipoCara.Trasera && configuracion.DesplazamientoTrasera.X.Point != 0)
             {
                 Devolver.X += configuracion.DesplazamientoTrasera.X;
             }
@@ -535,7 +535,7 @@ namespace ClasesGlobalesPNPTool.Maquetacion
                 Devolver.Y = PosicionEnHojaPDFInicial.Y + (Tamano_Marco.Y + configuracion.CuadriculaProyecto.Separacion.Y) * ColumnaFila_actual.Y
                     + configuracion.CuadriculaProyecto.TamanoCarta.Y * ColumnaFila_ActualDentroObjeto.Y;
             }
-            if (Cara == CaraDeCarta.EnumTipoCara.Trasera && configuracion.DesplazamientoTrasera.Y.Point > 0)
+            if (Cara == CaraDeCarta.EnumTipoCara.Trasera && configuracion.DesplazamientoTrasera.Y.Point != 0)
             {
                 Devolver.Y += configuracion.DesplazamientoTrasera.Y;
             }
