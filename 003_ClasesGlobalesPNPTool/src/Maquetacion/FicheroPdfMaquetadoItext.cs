@@ -1924,6 +1924,14 @@ namespace ClasesGlobalesPNPTool.Maquetacion
             writer.Close();
             writer.Dispose();
 
+            // The back pages drawn from the form XObject (every second page) are turned as
+            // FinalizarPDF turns a back file; the last back, rebuilt below, gets its own turn there.
+            if (ClaseGeneralPDF.configuracion.RotacionTrasera != 0)
+            {
+                ClasesGlobalesPNPTool.Models.WindowModificarAlineacionPdfModelo.ModificaAlineacion_c(FicheroDestinoEntrada, FicheroDestinoEntrada + "_R", string.Empty, 1, new PuntoXUnit(), ClaseGeneralPDF.configuracion.RotacionTrasera);
+                FuncionesGenerales.MueveFichero(FicheroDestinoEntrada + "_R", FicheroDestinoEntrada, true);
+            }
+
             if (TraseraIgual)
             {
                 //Voy a generar toda la trasera igual en una sola cara
