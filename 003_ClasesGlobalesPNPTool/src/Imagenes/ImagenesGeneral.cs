@@ -1270,9 +1270,10 @@ namespace ClasesGlobalesPNPTool.Imagenes
 		public static byte[] ConvertirMagickImageAItextImage(MagickImage Imagen)
 		{
 			//Vamos a crear un nuevo object memory stram.
-			if (Imagen.Format==MagickFormat.WebP || Imagen.Format == MagickFormat.Avif)
+			if (Imagen.Format==MagickFormat.WebP || Imagen.Format == MagickFormat.Avif || (Imagen.Format == MagickFormat.Png && Imagen.ColorSpace == ColorSpace.CMYK))
 			{
-				// WebP and AVIF are turned into JPEG before the bytes are taken.
+				// WebP and AVIF are turned into JPEG before the bytes are taken, and so is a CMYK
+				// PNG, since PNG cannot hold CMYK.
 				Imagen = ConvertirWebp_Jpg(Imagen);
 			}
 			var Stream = new System.IO.MemoryStream();

@@ -164,7 +164,7 @@ namespace ClasesGlobalesPNPTool.Maquetacion
         {
             MagickImage ImagenAcambiar = ImagenEntrada;
             // A CMYK image is converted to RGB only for RGB output. An RGB image is converted to
-            // CMYK for CMYK output, using the default CMYK profile when none is given. Otherwise
+            // CMYK for CMYK output, using the default CMYK profile when none, or no CMYK one, is given. Otherwise
             // it is given the RGB profile only if it has none.
             if (Es_CMYK && configuracion.OtrosParametrosProyecto.Colorspace == ConfiguracionOtrosParametrosVActual.ColorspaceProyecto.RGB)
             {
@@ -174,7 +174,8 @@ namespace ClasesGlobalesPNPTool.Maquetacion
             {
                 if (configuracion.OtrosParametrosProyecto.Colorspace == ConfiguracionOtrosParametrosVActual.ColorspaceProyecto.CMYK)
                 {
-                    Perfil ??= new ColorProfile(ConfiguracionPrograma.RutaIcc + ConfiguracionPrograma.PerfilCMYKDefecto);
+                    if (Perfil == null || Perfil.ColorSpace != ColorSpace.CMYK)
+                        Perfil = new ColorProfile(ConfiguracionPrograma.RutaIcc + ConfiguracionPrograma.PerfilCMYKDefecto);
                     Imagenes.ImagenesGeneral.ConvertirRGBaCMYK(ref ImagenAcambiar, Perfil);
                 }
                 else if (Perfil == null)
