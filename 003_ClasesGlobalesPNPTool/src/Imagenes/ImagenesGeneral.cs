@@ -600,7 +600,11 @@ namespace ClasesGlobalesPNPTool.Imagenes
 			switch (IDEfecto)
 			{
 				case TiposEfectos.Blur:
-					ImagenEntrada.Blur(RadioLocal, SigmaLocal);
+					// With no size given, Magick's own default blur is used, since Blur(0, 0) blurs nothing.
+					if (RadioLocal == 0 && SigmaLocal == 0)
+						ImagenEntrada.Blur();
+					else
+						ImagenEntrada.Blur(RadioLocal, SigmaLocal);
 					break;
 				case TiposEfectos.Contraste:
 					ImagenEntrada.Contrast();
@@ -702,6 +706,8 @@ namespace ClasesGlobalesPNPTool.Imagenes
 
 		private static void EfectoEspejoImageMagick_CMYK_Superior(ref MagickImage NuevaImagen, uint DondeCentroY)
 		{
+			// A band of 0 px (no bleed) has nothing to fill; Crop would read the 0 as the whole image.
+			if (DondeCentroY == 0) return;
 			//Se crea un espejo del contenido de a imagen que estamos aplicando al encontrarnos dentro de los márgenes marcados por la nueva imagen.
 			MagickImage ImagenMenor = (MagickImage)NuevaImagen.Clone();
 			// Only the top 2 × DondeCentroY rows are kept: the empty top band plus the same number
@@ -732,6 +738,7 @@ namespace ClasesGlobalesPNPTool.Imagenes
 			{
 				CorreccionAncho++;
 			}
+			if (DondeCentro.X + CorreccionAncho == 0) return;
 			ImagenMenor.Crop(Convert.ToUInt32(DondeCentro.X + CorreccionAncho), ImagenEntrada.Height);
 			MagickGeometry GeometriaImagenMenor = new() { Width = ImagenMenor.Width, Height = Convert.ToUInt32(ImagenEntrada.Height + CorreccionAncho), X = 0, Y = 0, IgnoreAspectRatio = true };
 			NuevaImagen.CopyPixels(ImagenMenor, GeometriaImagenMenor, Convert.ToInt32((NuevaImagen.Width - ImagenMenor.Width)), Convert.ToInt32(DondeCentro.Y));
@@ -739,6 +746,7 @@ namespace ClasesGlobalesPNPTool.Imagenes
 
 		private static void EfectoEspejoImageMagick_CMYK_LateralIzquierdo(MagickImage ImagenEntrada, ref MagickImage NuevaImagen, PuntoXYUint DondeCentro)
 		{
+			if (DondeCentro.X == 0) return;
 			//Se crea un espejo del contenido de a imagen que estamos aplicando al encontrarnos dentro de los márgenes marcados por la nueva imagen.
 			MagickImage ImagenMenor = (MagickImage)ImagenEntrada.Clone();
 			// The left side crops first and flops after, so the band is the image's own left edge
@@ -753,6 +761,7 @@ namespace ClasesGlobalesPNPTool.Imagenes
 		{
 			//se calcula donde aplicar la Imagen_2, y el cálculo es igual que superior.
 			uint AlturaCorrecta = DondeCentroY + ((NuevaImagen.Height - ImagenEntradaHeight) % 2);//si el rest es 1 (impar) le sumo 1 o si es 0(par) le sumo 0.
+			if (AlturaCorrecta == 0) return;
 			MagickImage ImagenMenor = (MagickImage)NuevaImagen.Clone();
 			ImagenMenor.Flip();
 			// After Flip the canvas bottom is at the top, so these 2 × AlturaCorrecta rows are the
