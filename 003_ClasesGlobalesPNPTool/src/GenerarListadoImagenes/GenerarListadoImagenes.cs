@@ -122,33 +122,38 @@ namespace ClasesGlobalesPNPTool.GenerarListadoImagenes
 
         /// <summary>
         /// Reorders the normal list into booklet sheet order by pairing the last remaining page
-        /// with the first; with 8 pages the result is 7,0 | 1,6 | 5,2 | 3,4.
+        /// with the first; with 8 pages the result is 7,0 | 6,1 | 5,2 | 4,3, every second pair
+        /// turned 180 degrees.
         /// </summary>
         private static void Listado_Libreto(ref ListadoImagenes[] L_Imagenes, EspacioProyecto.Proyecto ProyectoEntrada)
         {
             Listado_Normal(ref L_Imagenes, ProyectoEntrada);
+            // A folded sheet holds 4 pages, so the list is padded with empty pages at the end of
+            // the reading order: at the start of the list when it was reversed for a right spine.
+            int Relleno = (4 - L_Imagenes.Length % 4) % 4;
+            Array.Resize(ref L_Imagenes, L_Imagenes.Length + Relleno);
+            if (ProyectoEntrada.Configuracion.Configuracionlibro.LomoLibro == ConfiguracionesActuales.ConfiguracionPortadaLibro.TiposLomoLibro.Derecha)
+            {
+                Array.Copy(L_Imagenes, 0, L_Imagenes, Relleno, L_Imagenes.Length - Relleno);
+                Array.Clear(L_Imagenes, 0, Relleno);
+            }
             ListadoImagenes[] L_ImagenesFixed = new ListadoImagenes[L_Imagenes.Length];
-            // Half the length gives the number of pairs; with an odd length the middle page is
-            // never copied, and its slot in the new array stays null.
+            // Half the length gives the number of pairs.
             int LugarActualMayor = L_Imagenes.Length / 2;
             int LugarActualMenor = L_Imagenes.Length - 1;
             int IndiceFixed = 0;
             bool VueltaPar = true;
             for (int i = 0; i < LugarActualMayor; i++)
             {
-                if (VueltaPar)
+                L_ImagenesFixed[IndiceFixed] = L_Imagenes[LugarActualMenor];
+                L_ImagenesFixed[IndiceFixed + 1] = L_Imagenes[i];
+                if (!VueltaPar)
                 {
-                    L_ImagenesFixed[IndiceFixed] = L_Imagenes[LugarActualMenor];
-                    L_ImagenesFixed[IndiceFixed + 1] = L_Imagenes[i];
-                }
-                else
-                {
-                    L_ImagenesFixed[IndiceFixed] = L_Imagenes[i];
-                    L_ImagenesFixed[IndiceFixed + 1] = L_Imagenes[LugarActualMenor];
                     // Every second pair is turned 180 degrees, so the facing sheet side reads the
-                    // right way after folding.
-                    L_ImagenesFixed[IndiceFixed].ListadoImagenes_PropiedadesRotacion.Angulo_Rotacion += 180;
-                    L_ImagenesFixed[IndiceFixed + 1].ListadoImagenes_PropiedadesRotacion.Angulo_Rotacion += 180;
+                    // right way after folding; turning a side as a whole also swaps its halves, so
+                    // the pair keeps the order of the first. Empty pages are not turned.
+                    L_ImagenesFixed[IndiceFixed]?.ListadoImagenes_PropiedadesRotacion.Angulo_Rotacion += 180;
+                    L_ImagenesFixed[IndiceFixed + 1]?.ListadoImagenes_PropiedadesRotacion.Angulo_Rotacion += 180;
                 }
                 LugarActualMenor--;
                 IndiceFixed += 2;
