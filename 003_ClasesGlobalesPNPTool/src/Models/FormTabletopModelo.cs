@@ -13,6 +13,8 @@ namespace ClasesGlobalesPNPTool.Models
     public class FormTabletopModelo
     {
         private readonly bool DobleCara;
+        // Entradas del listado por celda: en doble cara cada celda lleva frontal y trasera.
+        private int PasoListado => DobleCara ? 2 : 1;
         public readonly ListadoImagenes[] Listado_Imagenes;
         public readonly Cuadricula CuadriculaProyecto;
         public PuntoXY FilasColumnas { get; set; }
@@ -407,7 +409,7 @@ namespace ClasesGlobalesPNPTool.Models
                 return;
             }
             //borrar las imagenes colocadas.
-            BorraImagenesNormales(ImagenSalida, TamanoImagen, TamanoMarcoExterior, indice - (FilasColumnas.X * FilasColumnas.Y) + 1);
+            BorraImagenesNormales(ImagenSalida, TamanoImagen, TamanoMarcoExterior, indice - (PasoListado * FilasColumnas.X * FilasColumnas.Y) + 1);
 
             FuncionesGenerales.LogExit();
         }
@@ -477,7 +479,7 @@ namespace ClasesGlobalesPNPTool.Models
         /// <summary>
         /// Frame pixels come from the sheet's own DPI. For example, 0.125 in at 300 DPI is 38 px,
         /// and a 750 px cell leaves a 674 px white centre. Entries are looked up from the sheet's
-        /// first entry of the list as IndiceInicial + x + y*columns.
+        /// first entry of the list as IndiceInicial + step*(x + y*columns), step 2 when double-sided.
         /// </summary>
         private void BorraImagenesNormales(Image ImagenEntrada, PuntoXY TamanoImagen, XUnit? TamanoMarcoExterior, int IndiceInicial)
         {
@@ -498,7 +500,7 @@ namespace ClasesGlobalesPNPTool.Models
             {
                 for (int y = 0; y < FilasColumnas.Y; y++)
                 {
-                    int indice = x + (y * FilasColumnas.X) + IndiceInicial;
+                    int indice = PasoListado * (x + (y * FilasColumnas.X)) + IndiceInicial;
                     if (Listado_Imagenes[indice] != null)
                     {
                         if (Listado_Imagenes[indice].TipoImagen == ImagenesGeneral.TiposImagenes.normal)
@@ -652,11 +654,11 @@ namespace ClasesGlobalesPNPTool.Models
             //Evito error de referencia fuera de matriz
             if (IndiceX > 0)
             {
-                // The left neighbour is the list entry just before the empty cell.
-                if (Listado_Imagenes[IndiceAComprobar - 1] != null)
+                // The left neighbour is the front entry one cell before the empty cell.
+                if (Listado_Imagenes[IndiceAComprobar - PasoListado] != null)
                 {
                     //Me aseguro que haya imagen en la parte más izda
-                    if (Listado_Imagenes[IndiceAComprobar - 1].TipoImagen != ImagenesGeneral.TiposImagenes.Vacia)
+                    if (Listado_Imagenes[IndiceAComprobar - PasoListado].TipoImagen != ImagenesGeneral.TiposImagenes.Vacia)
                     {
                         ImagenUsada = true;
                     }
@@ -673,8 +675,8 @@ namespace ClasesGlobalesPNPTool.Models
                 InsertaImagenesVacias_MarcosBorde(TamanoRectanguloCorte, InicioCorte, GEntrada, ImagenEntrada, 0);
             }
             //********************************
-            //Inserto imagen en la parte derecha, si la de la derecha (la entrada siguiente) no es vacia.
-            if (IndiceX < FilasColumnas.X - 1 && Listado_Imagenes[IndiceAComprobar + 1] != null && Listado_Imagenes[IndiceAComprobar + 1].TipoImagen != ImagenesGeneral.TiposImagenes.Vacia)
+            //Inserto imagen en la parte derecha, si la de la derecha (la celda siguiente) no es vacia.
+            if (IndiceX < FilasColumnas.X - 1 && Listado_Imagenes[IndiceAComprobar + PasoListado] != null && Listado_Imagenes[IndiceAComprobar + PasoListado].TipoImagen != ImagenesGeneral.TiposImagenes.Vacia)
             {
                 // The right strip starts at the left edge of the right neighbour. Side 1 draws it
                 // back into the empty cell's right edge.
@@ -754,7 +756,7 @@ namespace ClasesGlobalesPNPTool.Models
             // Procesado de las imágenes superior e inferior
             if (IndiceY != 0)
             {
-                ListadoImagenes CheckImage_Superior = Listado_Imagenes[IndiceAComprobar - FilasColumnas.X];
+                ListadoImagenes CheckImage_Superior = Listado_Imagenes[IndiceAComprobar - (PasoListado * FilasColumnas.X)];
                 //Si no es vacia inserto en la parte superior la cuenta atrás
                 if (CheckImage_Superior != null)
                 {
@@ -767,7 +769,7 @@ namespace ClasesGlobalesPNPTool.Models
             //Si no es vacia inserto en la parte inferior la cuenta atrás.
             if (IndiceY < FilasColumnas.Y - 1)
             {
-                ListadoImagenes CheckImage_Inferior = Listado_Imagenes[IndiceAComprobar + FilasColumnas.X];
+                ListadoImagenes CheckImage_Inferior = Listado_Imagenes[IndiceAComprobar + (PasoListado * FilasColumnas.X)];
                 if (CheckImage_Inferior != null)
                 {
                     if (CheckImage_Inferior.TipoImagen != ImagenesGeneral.TiposImagenes.Vacia)
@@ -799,8 +801,8 @@ namespace ClasesGlobalesPNPTool.Models
             }
 
             // First list index of the page just completed. For a 3x2 page ending at index 5, this
-            // is 0.
-            int IndiceInicial = IndiceFinal - (FilasColumnas.X * FilasColumnas.Y) + 1;
+            // is 0 (double-sided, a page ends at index 11).
+            int IndiceInicial = IndiceFinal - (PasoListado * FilasColumnas.X * FilasColumnas.Y) + 1;
             //****************************
             Graphics GEntrada;
             //Comprobar inserción de última fila si es para insertar imágenes vacias
@@ -817,7 +819,7 @@ namespace ClasesGlobalesPNPTool.Models
             {
                 for (int y = 0; y < FilasColumnas.Y; y++)
                 {
-                    int IndiceAComprobar = x + (y * FilasColumnas.X) + IndiceInicial;
+                    int IndiceAComprobar = PasoListado * (x + (y * FilasColumnas.X)) + IndiceInicial;
                     ListadoImagenes? ImagenProcesarActual = Listado_Imagenes[IndiceAComprobar];
                     // Null entries are treated as empty slots, so they also get framed.
                     if (ImagenProcesarActual == null || ImagenProcesarActual.TipoImagen == ImagenesGeneral.TiposImagenes.Vacia) // Premisa de usar este método
