@@ -140,7 +140,7 @@ namespace Autocaptura_WPF
                 }
             else
                 {
-                valordespx = Convert.ToInt32(TextBox_DespX.Text);
+                int.TryParse(TextBox_DespX.Text, out valordespx);
                 }
 
             if (TextBox_DespY.Text == string.Empty)
@@ -149,7 +149,7 @@ namespace Autocaptura_WPF
             }
             else
             {
-                valordespy = Convert.ToInt32(TextBox_DespY.Text);
+                int.TryParse(TextBox_DespY.Text, out valordespy);
 
             }
             
@@ -270,7 +270,7 @@ namespace Autocaptura_WPF
                         if ((Sender.Text == null) || (Sender.Text == string.Empty))
                         { valortamanx = 0; }
                         else
-                        { valortamanx = Convert.ToInt32(Sender.Text); }
+                        { int.TryParse(Sender.Text, out valortamanx); }
 
                     }
                     if (Sender.Name == TextBox_DespX.Name)
@@ -278,7 +278,7 @@ namespace Autocaptura_WPF
                         if ((Sender.Text == null) || (Sender.Text == string.Empty))
                         { valordespx = 0; }
                         else
-                        { valordespx = Convert.ToInt32(Sender.Text); }
+                        { int.TryParse(Sender.Text, out valordespx); }
 
                     }
                     if (valortamanx + valordespx > valortamanx_Absoluto)
@@ -295,7 +295,7 @@ namespace Autocaptura_WPF
                         if ((Sender.Text == null) || (Sender.Text == string.Empty))
                         { valortamany = 0; }
                         else
-                        { valortamany = Convert.ToInt32(Sender.Text); }
+                        { int.TryParse(Sender.Text, out valortamany); }
 
                     }
                     if (Sender.Name == TextBox_DespY.Name)
@@ -303,7 +303,7 @@ namespace Autocaptura_WPF
                         if ((Sender.Text == null) || (Sender.Text == string.Empty))
                         { valordespy = 0; }
                         else
-                        { valordespy = Convert.ToInt32(Sender.Text); }
+                        { int.TryParse(Sender.Text, out valordespy); }
 
                     }
 
