@@ -91,14 +91,15 @@ namespace Autocaptura_WPF
 
         /// <summary>
         /// Empty or null text counts as 0, and the result is clamped to [ValorMinimo, ValorMaximo];
-        /// with a range of 0..10, typing 25 shows 10. Convert.ToInt32 throws FormatException on
-        /// non-numeric text.
+        /// with a range of 0..10, typing 25 shows 10. Non-numeric or out-of-range text restores
+        /// the last value.
         /// </summary>
         private void CambioTexto(object sender, TextChangedEventArgs e)
         {
             string Texto = ((TextBox)sender).Text;
             if (Texto == null) { Texto = "0"; } else { if (Texto == string.Empty) { Texto = "0"; } }
-            Int32 Valor = Convert.ToInt32(Texto);
+            Int32 Valor;
+            if (!Int32.TryParse(Texto, out Valor)) { ControlNumerico.Text = _Valor.ToString(); return; }
 
             if (Valor > ValorMaximo)
             { Valor = ValorMaximo; }
