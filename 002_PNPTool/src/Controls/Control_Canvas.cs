@@ -226,20 +226,20 @@ namespace PNPTool.Controls
             // Rows split the height left after both trims into num_filas plus 1 equal parts, e.g.
             // height 1000, trims 100 and 100, 3 rows gives pitch 200 and lines at 300, 500 and
             // 700.
-            float Pitch_filas = (float)((float)TamanoPanel.Y - (float)ModeloVista.Corte_Y_inf - ModeloVista.Corte_Y_sup) / (float)(num_filas + 1);
+            float Pitch_filas = (float)((float)TamanoPanel.Y - (ModeloVista.Corte_Y_inf + ModeloVista.Corte_Y_sup) * ValorZoom) / (float)(num_filas + 1);
             // Integer half of the separation, so an odd value such as 5 puts the two lines 4
             // apart, not 5.
             int MitadSeparacion = System.Convert.ToInt32(SeparacionEnPx.Y / 2);
 
-            double left = ModeloVista.Corte_X_izq;
+            double left = ModeloVista.Corte_X_izq * ValorZoom;
             double top;
 
             // Lines end at the panel width minus the right trim, an end coordinate, not a length.
-            double ancho = TamanoPanel.X - ModeloVista.Corte_X_drch;
+            double ancho = TamanoPanel.X - ModeloVista.Corte_X_drch * ValorZoom;
 
             for (int Fila = 0; Fila< num_filas; Fila ++)
             {
-                top = ModeloVista.Corte_Y_sup + Pitch_filas * (Fila + 1);
+                top = ModeloVista.Corte_Y_sup * ValorZoom + Pitch_filas * (Fila + 1);
 
                 // ratios generales, dibujar lineas
 
@@ -261,16 +261,16 @@ namespace PNPTool.Controls
 
 
             // Same even split as the rows, across the width left after the left and right trims.
-            float Pitch_columnas = (float)((float)TamanoPanel.X - (float)ModeloVista.Corte_X_izq - ModeloVista.Corte_X_drch) / (float)(num_columnas + 1);
+            float Pitch_columnas = (float)((float)TamanoPanel.X - (ModeloVista.Corte_X_izq + ModeloVista.Corte_X_drch) * ValorZoom) / (float)(num_columnas + 1);
             int MitadSeparacion = System.Convert.ToInt32(SeparacionEnPx.X / 2);
-            double Altura = TamanoPanel.Y - ModeloVista.Corte_Y_inf;
+            double Altura = TamanoPanel.Y - ModeloVista.Corte_Y_inf * ValorZoom;
 
-            double top = ModeloVista.Corte_Y_sup;
+            double top = ModeloVista.Corte_Y_sup * ValorZoom;
             double left;
 
             for (int Columna = 0; Columna < num_columnas; Columna ++)
             {
-                left = ModeloVista.Corte_X_izq + Pitch_columnas * (Columna + 1);
+                left = ModeloVista.Corte_X_izq * ValorZoom + Pitch_columnas * (Columna + 1);
 
                 if (SeparacionEnPx.X > 0)
                 {
@@ -299,8 +299,7 @@ namespace PNPTool.Controls
             Rendered = false;
 
             (PuntoXY TamanoPanel, PuntoXY SeparacionEnPx) = InicializaRender();
-            // Grid lines use trims without zoom, while the bands below multiply the trims by
-            // ValorZoom.
+            // Grid lines and the bands below both multiply the trims by ValorZoom.
             OnRender_PintaColumas(TamanoPanel, SeparacionEnPx, ModeloVista.Columnas);
             OnRender_PintaFilas(TamanoPanel, SeparacionEnPx, ModeloVista.Filas);
 
