@@ -146,11 +146,16 @@ namespace PNPTool.Controls
             {
                 return;
             }
-            // The data is copied first so that rotation and flip settings carried in NuevaCara are
-            // kept; the string overload then reloads from the route and overwrites them when the
-            // image is valid.
+            // The data is copied first; the string overload then reloads from the route, so when
+            // the image is valid the data of NuevaCara, with its rotation and flip settings, is
+            // copied again and the preview is redrawn from it.
             CaraTraseraIgual.Copiar(NuevaCara);
             ActualizaCartaTraseraIgual(NuevaCara.Ruta);
+            if (NuevaCara.Ruta != ConfiguracionesActuales.ConfiguracionPrograma.Color_Blanco && NuevaCara.Ruta != string.Empty && !ImagenesGeneral.EsCorrupta(NuevaCara.Ruta).HayError)
+            {
+                CaraTraseraIgual.Copiar(NuevaCara);
+                PictureBox_Trasera.Source = ImagenesWPF.BitmapDesdeCara(CaraTraseraIgual, true).Item1;
+            }
         }
 
         /// <summary>
