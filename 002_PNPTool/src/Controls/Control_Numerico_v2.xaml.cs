@@ -87,6 +87,7 @@ public partial class Control_Numerico_v2 : UserControl
         ValorMaximo = valorMaximo;
         ValorMinimo = valorMinimo;
         Paso = paso;
+        ControlNumerico.LostFocus += PerdidaFoco;
     }
 
     /// <summary>
@@ -103,6 +104,7 @@ public partial class Control_Numerico_v2 : UserControl
         ValorMaximo = int.MaxValue;
         ValorMinimo = 0;
         Paso = 1;
+        ControlNumerico.LostFocus += PerdidaFoco;
     }
 
     /// <summary>
@@ -168,9 +170,23 @@ public partial class Control_Numerico_v2 : UserControl
         //Escribe los valores correspondientes interiores y la caja de texto
         ValorAnterior = valor_string;
         _Valor = numeroEntero;
-        // Writing the clamped text raises TextChanged again. The second pass finds the value
-        // already in range and writes the same text, so it settles.
-        ControlNumerico.Text = numeroEntero.ToString();
+        // While the user is editing, the box text is left as typed and is rewritten when focus
+        // leaves. Writing the clamped text raises TextChanged again. The second pass finds the
+        // value already in range and the same text, so it settles.
+        if (!ControlNumerico.IsKeyboardFocusWithin && ControlNumerico.Text != numeroEntero.ToString())
+        {
+            ControlNumerico.Text = numeroEntero.ToString();
+        }
+    }
+
+    /// <summary>
+    /// Escribe el valor interno en la caja de texto al perder el foco
+    /// </summary>
+    /// <param name="sender"></param>
+    /// <param name="e"></param>
+    private void PerdidaFoco(object sender, RoutedEventArgs e)
+    {
+        ControlNumerico.Text = _Valor.ToString();
     }
 
     /// <summary>
