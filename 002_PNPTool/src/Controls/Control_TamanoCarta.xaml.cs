@@ -67,8 +67,13 @@ namespace PNPTool.Controls
             // A copy is taken so later edits in this control do not alter the object the caller
             // passed in.
             MedidasInternas = new PuntoXUnit(MedidaEntrada);
+            MedidaX.TextChanged -= MedidaX_TextChanged;
+            MedidaY.TextChanged -= MedidaY_TextChanged;
             MedidaX.Text = MedidaEntrada.X.DevuelveValorXUnitAString();
             MedidaY.Text = MedidaEntrada.Y.DevuelveValorXUnitAString();
+            MedidaX.TextChanged += MedidaX_TextChanged;
+            MedidaY.TextChanged += MedidaY_TextChanged;
+            ReportaCambioTamanos();
         }
 
         /// <summary>
@@ -85,6 +90,7 @@ namespace PNPTool.Controls
             MedidaY.Text = MedidasInternas.Y.DevuelveValorXUnitAString();
             MedidaX.TextChanged += MedidaX_TextChanged;
             MedidaY.TextChanged += MedidaY_TextChanged;
+            ReportaCambioTamanos();
         }
 
         /// <summary>
