@@ -68,8 +68,13 @@ namespace PNPTool.Controls
             // The caller's object is stored as it is, without a copy, so edits made here are
             // visible to whoever passed it in.
             MedidasInternas = MedidaEntrada;
+            MedidaX.TextChanged -= MedidaX_TextChanged;
+            MedidaY.TextChanged -= MedidaY_TextChanged;
             MedidaX.Text = MedidaEntrada.X.ToString();
             MedidaY.Text = MedidaEntrada.Y.ToString();
+            MedidaX.TextChanged += MedidaX_TextChanged;
+            MedidaY.TextChanged += MedidaY_TextChanged;
+            ReportaCambioTamanos();
         }
 
         /// <summary>
