@@ -152,18 +152,21 @@ namespace PNPTool.Models {
         /// </summary>
         /// <param name="transformedBitmap"></param>
         private static void TransformaBitmapCambiaRotacion(ref TransformedBitmap transformedBitmap, ImagenesGeneral.PropiedadesRotacion PropiedadesEntrada) {
-            // Each assignment replaces the previous Transform, so only the last one that applies
-            // survives: a horizontal flip overrides a vertical flip and any rotation.
+            // Each transform that applies is added to a group, so rotation and flips combine.
+            var grupo = new TransformGroup();
             if (PropiedadesEntrada.Angulo_Rotacion != 0) {
                 // TransformedBitmap accepts only right-angle rotations, so the angle must be a
                 // multiple of 90.
-                transformedBitmap.Transform = new RotateTransform(Convert.ToDouble(PropiedadesEntrada.Angulo_Rotacion));
+                grupo.Children.Add(new RotateTransform(Convert.ToDouble(PropiedadesEntrada.Angulo_Rotacion)));
             }
             if (PropiedadesEntrada.Voltear_Vertical) {
-                transformedBitmap.Transform = new ScaleTransform(1, -1, 0, 0);
+                grupo.Children.Add(new ScaleTransform(1, -1, 0, 0));
             }
             if (PropiedadesEntrada.Voltear_Horizontal) {
-                transformedBitmap.Transform = new ScaleTransform(-1, 1, 0, 0);
+                grupo.Children.Add(new ScaleTransform(-1, 1, 0, 0));
+            }
+            if (grupo.Children.Count > 0) {
+                transformedBitmap.Transform = grupo;
             }
         }
 
