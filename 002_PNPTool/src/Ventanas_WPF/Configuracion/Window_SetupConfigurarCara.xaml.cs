@@ -223,7 +223,7 @@ namespace PNPTool.Ventanas_WPF.Configuracion
 		private void Boton_Ok_Click(object sender, RoutedEventArgs e)
 		{
 			// Set before validation; if the size check fails the dialog stays open with
-			// BienCerrada already true.
+			// BienCerrada reset to false.
 			BienCerrada = true;
 			Error Error = new();
 
@@ -257,6 +257,7 @@ namespace PNPTool.Ventanas_WPF.Configuracion
 
 			if (Error.HayError)
 			{
+				BienCerrada = false;
 				Dialogos.DialogoAviso(Error.Message);
 			}
 			else
