@@ -116,8 +116,14 @@ namespace PNPTool.Ventanas_WPF.Herramientas
 
 		private void Trabajador_Fin(object sender, RunWorkerCompletedEventArgs e)
 		{
-			// The selected folder is opened before closing, whether the work finished or threw,
-			// since e.Error is not checked.
+			// The selected folder is opened before closing only when the work finished; if it
+			// threw, the error is shown instead.
+			if (e.Error != null)
+			{
+				Dialogos.DialogoError(e.Error.Message, this);
+				Close();
+				return;
+			}
 			FuncionesGenerales.EjecutaArchivo(BuscarCarpeta_Local.FicheroSeleccionado);
 			Close();
 		}
