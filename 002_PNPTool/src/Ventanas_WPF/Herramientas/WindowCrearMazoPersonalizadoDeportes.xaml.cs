@@ -176,12 +176,11 @@ namespace PNPTool.Ventanas_WPF.Herramientas
             if (IndiceBorrar == -1)
                 return;
 
-            // The model array is trimmed by position while the ListBox is trimmed by selected
-            // strings. The two lists stay aligned only while one item is selected at a time.
+            // The model array and the ListBox are both trimmed by position, so the two lists stay
+            // aligned even when several players share a name.
             this.ModeloVista.ElMazo.ListadoCartas = FuncionesGenerales.RemoveAt(this.ModeloVista.ElMazo.ListadoCartas, IndiceBorrar);
 
-            foreach (string cadena in this.ListadoCartas.SelectedItems.OfType<string>().ToList())
-                this.ListadoCartas.Items.Remove(cadena);
+            this.ListadoCartas.Items.RemoveAt(IndiceBorrar);
             }
 
         private void Boton_Buscar(object sender, RoutedEventArgs e)
