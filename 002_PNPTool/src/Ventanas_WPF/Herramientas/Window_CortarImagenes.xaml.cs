@@ -118,6 +118,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
             // The event is static, so this subscription is tied to the type rather than to this
             // window instance.
             ClasesGlobalesPNPTool.Models.FormCortarImagenesModelo.ProgressChanged += ActualizaProgreso;
+            this.Closed += (s, a) => ClasesGlobalesPNPTool.Models.FormCortarImagenesModelo.ProgressChanged -= ActualizaProgreso;
             this.ContentRendered += Ventana_ContentRendered;
         }
 
