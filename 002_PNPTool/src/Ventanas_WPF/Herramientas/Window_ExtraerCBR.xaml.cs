@@ -90,7 +90,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
 				// Each archive unpacks into a folder named after the file without its extension;
 				// for example a.cbr goes to <dest>\a. Two archives with the same base name share
 				// one folder.
-				string rutacarpeta = $"{rutaSeleccionadaComicCBR}{Path.DirectorySeparatorChar}{Path.GetFileNameWithoutExtension(nombrecarpeta)}";
+				string rutacarpeta = $"{rutaSeleccionadaComicCBR}{Path.DirectorySeparatorChar}{nombrecarpeta}";
 				FuncionesGenerales.CreaDirectorio(rutacarpeta);
 				P.StartInfo.ArgumentList.Clear();
 				// "x" makes the tool keep the paths stored in the archive. The trailing separator
