@@ -396,13 +396,14 @@ namespace PNPTool.Ventanas_WPF.Herramientas
                 return;
             }
 
-            // The path is cleared before saving so the imported template is stored through Guardar
-            // as its own entry.
+            // The path is cleared before saving so the imported template is stored as its own
+            // entry.
             PlantillaAvanzada PlantillaAvanzadaLocal = new PlantillaAvanzada();
             _ = FicherosXML.AbrirPlantillaAvanzada(RutaGuardado[0], ref PlantillaAvanzadaLocal);
             PlantillaAvanzadaLocal.Ruta = string.Empty;
 
-            Guardar(PlantillaAvanzadaLocal);
+            PlantillaAvanzadaLocal.GuardaPlantilla();
+            CargaComboBox(PlantillaAvanzadaLocal.Nombre, PlantillaAvanzadaLocal.Ruta);
         }
 
         private void Boton_Exportar_Click(object sender, RoutedEventArgs e)
@@ -498,7 +499,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
 
             var ListadoActual = ListBox_Cartas.Items.OfType<ObjetoLista>().ToList();
 
-            // Bleed and paper always come from the form, even for imported or cloned templates.
+            // Bleed and paper always come from the form, even for cloned templates.
             PlantillaAvanzadaLocal.Sangrado = XUnit.DevuelveValorStringAXUnit(Form_Setup_Disposicion_Sangrado.Text);
             PlantillaAvanzadaLocal.Papel.Copiar(Control_TamanosPapel_Local.Papel);
             foreach (ObjetoLista Element in ListadoActual)
