@@ -268,18 +268,19 @@ namespace PNPTool.Ventanas_WPF.Herramientas
                 {
                     var le = rDestino.Length;
                     // Takes the last four characters, e.g. "out.pdf" gives ".pdf". The comparison
-                    // is case sensitive, so ".PDF" is rejected. A name shorter than four
+                    // ignores case, so ".PDF" is accepted too. A name shorter than four
                     // characters makes Substring throw.
                     var xResultado = rDestino.Substring(le - 4, le - (le - 4));
-                    if (xResultado == ".pdf")
+                    if (xResultado.Equals(".pdf", StringComparison.OrdinalIgnoreCase))
                     {
                         return rDestino;
                     }
                 }
 
-                // A path that is not a PDF is still returned after the error, so the caller goes
-                // on with it; only an empty path stops processing.
+                // A path that is not a PDF is answered with an error and an empty path, which
+                // stops processing.
                 DialogoError(rDestino + " no PDF");
+                rDestino = string.Empty;
             }
             else
             {
