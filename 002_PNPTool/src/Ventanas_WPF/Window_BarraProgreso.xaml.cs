@@ -133,11 +133,13 @@ namespace PNPTool.Ventanas_WPF
         }
 
         /// <summary>
-        /// Closes whether the job finished, was cancelled or threw; an exception stays in e.Error
-        /// and is not shown here.
+        /// Closes whether the job finished, was cancelled or threw; an exception in e.Error is
+        /// shown to the user before closing.
         /// </summary>
         private void Trabajador_Fin(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+                PNPTool.Models.Dialogos.DialogoError(e.Error.Message, this);
             Close();
         }
 
