@@ -54,6 +54,11 @@ namespace PNPTool.Ventanas_WPF
         //Fin el backgroundworker
         private void Trabajador_Fin(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                Dialogos.DialogoError(e.Error.Message, this);
+                return;
+            }
             Dialogos.DialogoProcesoCompletado();
             Close();
         }
