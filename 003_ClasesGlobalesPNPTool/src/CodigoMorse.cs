@@ -124,10 +124,13 @@ public class CodigoMorse
                     PlayBeep(UnidadDeTiempo * 3);
                     Thread.Sleep(UnidadDeTiempo * 3);
                 }
-                // Gap after every symbol, 3 units in total.
-                Thread.Sleep(UnidadDeTiempo * 3);
+                // Gap of 1 unit after every symbol.
+                Thread.Sleep(UnidadDeTiempo);
 
             }
+            // Two more units after the last symbol make a 3-unit letter gap.
+            if (letra.Length > 0)
+                Thread.Sleep(UnidadDeTiempo * 2);
             
         }
     }
