@@ -40,8 +40,8 @@ namespace ClasesGlobalesPNPTool.EspacioProyecto
         {
             bool eigual = true;
             if (!TamanoCarta.IsEqualMM(CuadriculaEntrada.TamanoCarta)) return false;
-            // Only the X spacing is compared here; CandadoRatioImagen is not compared.
-            if (!Separacion.X.IsEqualMM(CuadriculaEntrada.Separacion.X)) return false;
+            // Both spacing axes are compared here; CandadoRatioImagen is not compared.
+            if (!Separacion.IsEqualMM(CuadriculaEntrada.Separacion)) return false;
             if (!Sangrado.IsEqualMM(CuadriculaEntrada.Sangrado)) return false;
 
 
