@@ -434,6 +434,11 @@ public static class FicherosXML
         error = Completo.Item1;
         stm = Completo.Item2;
 
+        if (error.HayError == true)
+        {
+            return (error, false);
+        }
+
         // Any version from 14 up to one below VersionFicheroXMLEstilo goes through the upgrade
         // chain; the result reports that the file was read in an older format so the caller can
         // resave it.
@@ -843,6 +848,7 @@ public static class FicherosXML
     public static void GuardarXML_V2(string ruta, Proyecto Elproyecto)
     {
         string sFicheroMemoria = string.Empty;
+        string sRutaOriginalMemoria = string.Empty;
         // Temporary path swaps the last character of the extension for "~", e.g. "deck.pnp" ->
         // "deck.pn~"; the project is written there first and only then moved over the real file,
         // so a failed write leaves the previous file intact.
@@ -861,6 +867,7 @@ public static class FicherosXML
             if (Elproyecto.Configuracion.DisposicionImpresionProyecto.ImagenTrasera == ImagenesTraseras.TraseraIgual)
             {
                 sFicheroMemoria = Elproyecto.Configuracion.CaraTraseraIgual.Ruta;
+                sRutaOriginalMemoria = Elproyecto.Configuracion.CaraTraseraIgual.RutaOriginal;
                 if (Elproyecto.Configuracion.CaraTraseraIgual.TipoImagen == ImagenesGeneral.TiposImagenes.normal)
                 {
                     Elproyecto.Configuracion.CaraTraseraIgual.Ruta = FuncionesGenerales.GetRelativePath(ruta, Elproyecto.Configuracion.CaraTraseraIgual.Ruta);
@@ -899,6 +906,7 @@ public static class FicherosXML
             if (Elproyecto.Configuracion.DisposicionImpresionProyecto.ImagenTrasera == ImagenesTraseras.TraseraIgual)
             {
                 Elproyecto.Configuracion.CaraTraseraIgual.Ruta = sFicheroMemoria;
+                Elproyecto.Configuracion.CaraTraseraIgual.RutaOriginal = sRutaOriginalMemoria;
             }
         }
     }
