@@ -513,10 +513,13 @@ namespace ClasesGlobalesPNPTool
             //comprueba las imágenes, que no estén en rgb y que el perfil de color no falle
             if (ConfiguracionEntrada.OtrosParametrosProyecto.Colorspace == ConfiguracionOtrosParametrosVActual.ColorspaceProyecto.CMYK)
             {
-                ErrorSalida.HayError = true;
                 Error ErrorLocal = ImagenesGeneral.DisparidadPerfilesCMYK(ElMazo, ConfiguracionEntrada.OtrosParametrosProyecto.PefilDeColor, ConfiguracionEntrada.PanelDoble);
-                SB.AppendLine(DevuelveCadenaRecurso("Ficheros_RGB_EnCMYK"));
-                SB.AppendLine(ErrorLocal.Message);
+                if (ErrorLocal.HayError)
+                {
+                    ErrorSalida.HayError = true;
+                    SB.AppendLine(DevuelveCadenaRecurso("Ficheros_RGB_EnCMYK"));
+                    SB.AppendLine(ErrorLocal.Message);
+                }
             }
 
             // Runs for every colour space. Images whose colour model is the opposite of the
@@ -1004,8 +1007,8 @@ namespace ClasesGlobalesPNPTool
                     PdfDocument pdfDoc = new PdfDocument(reader);
 
                     // Check whether the document permissions allow copying and/or modifying the content
-                    var permissions = reader.GetCryptoMode();
-                    if (!PdfEncryptor.IsModifyContentsAllowed(permissions))
+                    var permissions = reader.GetPermissions();
+                    if (reader.IsEncrypted() && !PdfEncryptor.IsModifyContentsAllowed((int)permissions))
                     {
                         Salida.HayError = true;
                         Salida.Message = "File modify is not allowed";

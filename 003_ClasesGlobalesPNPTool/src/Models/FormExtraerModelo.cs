@@ -127,7 +127,7 @@ namespace ClasesGlobalesPNPTool.Models
                     using (PdfDocument pdfDoc = new PdfDocument(Leer)) {
                         // Files whose permissions disallow content modification are reported but
                         // still processed.
-                        EsProtegido = PdfEncryptor.IsModifyContentsAllowed(Leer.GetCryptoMode());
+                        EsProtegido = !Leer.IsEncrypted() || PdfEncryptor.IsModifyContentsAllowed((int)Leer.GetPermissions());
                         pdfDoc.Close();
                     }
                 }

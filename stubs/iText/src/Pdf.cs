@@ -1,6 +1,6 @@
 // Sustituto de iText (iText.Kernel.Pdf): lector, escritor, documento, páginas, metadatos y objetos
 // de bajo nivel. El trabajo lo hace PDFsharp (leer, escribir, importar páginas, cajas, metadatos);
-// el modo de cifrado se lee con PdfPig.
+// el cifrado y sus permisos se leen con PdfPig.
 
 using System.Globalization;
 using System.Text;
@@ -22,23 +22,17 @@ namespace iText.Kernel.Pdf
             Bytes = File.ReadAllBytes(filename);
         }
 
-        /// <summary>-1 sin cifrar; si no, el modo según /R, /CFM y /EncryptMetadata del diccionario /Encrypt.</summary>
-        public int GetCryptoMode()
+        /// <summary>Permisos (/P) del diccionario /Encrypt; 0 sin cifrar.</summary>
+        public long GetPermissions() => Cifrado() is DictionaryToken cifrado ? ((NumericToken)cifrado.Data["P"]).Long : 0;
+
+        public bool IsEncrypted() => Cifrado() != null;
+
+        private DictionaryToken Cifrado()
         {
             using UglyToad.PdfPig.PdfDocument documento = UglyToad.PdfPig.PdfDocument.Open(Bytes);
             IToken token = documento.Structure.Trailer.EncryptionToken;
             if (token is IndirectReferenceToken referencia) token = documento.Structure.TokenScanner.Get(referencia.Data).Data;
-            if (token is not DictionaryToken cifrado) return -1;
-            int modo = ((NumericToken)cifrado.Data["R"]).Int switch
-            {
-                2 => 0,
-                3 => 1,
-                4 => cifrado.TryGet(NameToken.Create("CF"), out DictionaryToken filtros) && filtros.ToString().Contains("AESV2") ? 2 : 1,
-                7 => 4,
-                _ => 3
-            };
-            if (cifrado.TryGet(NameToken.Create("EncryptMetadata"), out BooleanToken metadatos) && !metadatos.Data) modo |= 8;
-            return modo;
+            return token as DictionaryToken;
         }
 
         public void Close() { }
