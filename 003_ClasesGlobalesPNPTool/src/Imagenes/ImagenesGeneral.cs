@@ -286,7 +286,7 @@ namespace ClasesGlobalesPNPTool.Imagenes
 
 				//Columna restante, Estimo que siempre sobrara la última columna ya que por ahora se trabaja siempre al límite.
 				_CajaRectangulo = new Rectangle(0, 0, TamanoOriginal.X - PatronTrasera.Size.Width, TamanoOriginal.Y);
-				ImagenRotada = CortayRotaImage(_Bitmap, _Bitmap.Size.Width, _Bitmap.Size.Height, _CajaRectangulo, RotateFlipType.RotateNoneFlipNone);
+				ImagenRotada = CortayRotaImage(_Bitmap, TamanoOriginal.X - PatronTrasera.Size.Width, TamanoOriginal.Y, _CajaRectangulo, RotateFlipType.RotateNoneFlipNone);
 				_Grafico.DrawImage(ImagenRotada, HojaEnteros.X * PatronTrasera.Size.Width, 0);
 
 				//Fila restante, Estimo que siempre sobrara la última fila ya que por ahora se trabaja siempre al límite.
