@@ -204,7 +204,7 @@ namespace ClasesGlobalesPNPTool.Maquetacion
 
             }
             gfx!.SaveState();
-            gfx.SetFillColor(GestionDelColor.DevuelveItextColor(BarajaPersonalizada.DevuelveColorPalo(PaloEntrada)));
+            marcaSelecion.SetFontColor(GestionDelColor.DevuelveItextColor(BarajaPersonalizada.DevuelveColorPalo(PaloEntrada)));
             DocumentoPDF!.Add(marcaSelecion);
             gfx.RestoreState();
         }
@@ -380,6 +380,8 @@ namespace ClasesGlobalesPNPTool.Maquetacion
                         r = 0;
                         PaloActual = BarajaPersonalizada.CambiaPalo(PaloActual);
                         ActualizaBarajaPersonalizada(PaloActual);
+                        MargenY = (float)(ClaseGeneralPDF.configuracion.ConfiguracionCaraFrontal.Tamano.Y.Point - ClaseGeneralPDF.TamanoDestino.Y.Point - XUnit.FromMillimeter(5).Point);
+                        PosicionMarco = new PuntoXYFloat() { X = (float)ClaseGeneralPDF.TamanoDestino.X.Point, Y = (float)ClaseGeneralPDF.TamanoDestino.Y.Point };
                     }
                     NumeroVeces++;
                 } while (NumeroVeces <= ProyectoVueltasTotal - 1 && !FicheroCompleto);

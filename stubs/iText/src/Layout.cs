@@ -4,6 +4,7 @@
 
 using System.Text;
 using iText.IO.Image;
+using iText.Kernel.Colors;
 using iText.Kernel.Geom;
 using iText.Kernel.Pdf;
 using iText.Kernel.Pdf.Canvas;
@@ -76,6 +77,7 @@ namespace iText.Layout.Element
         private float Izquierda, Abajo, Ancho, Tamano = 12;
         private double Angulo;
         private TextAlignment? Alineacion;
+        private Color ColorFuente;
         private string Texto = "";
 
         public Paragraph Add(string text)
@@ -87,6 +89,12 @@ namespace iText.Layout.Element
         public Paragraph SetFontSize(float fontSize)
         {
             Tamano = fontSize;
+            return this;
+        }
+
+        public Paragraph SetFontColor(Color fontColor)
+        {
+            ColorFuente = fontColor;
             return this;
         }
 
@@ -110,7 +118,7 @@ namespace iText.Layout.Element
             return this;
         }
 
-        /// <summary>Una línea en Helvetica, sin color propio (toma el de relleno vigente).</summary>
+        /// <summary>Una línea en Helvetica, en su color o, sin él, en el de relleno vigente.</summary>
         internal void Dibuja(PdfPage pagina)
         {
             AdobeFontMetrics metricas = Standard14.GetAdobeFontMetrics(Standard14Font.Helvetica);
@@ -130,7 +138,8 @@ namespace iText.Layout.Element
             }
             string nombre = pagina.Recurso("/Font", fuente);
             double cos = Math.Cos(Angulo), sin = Math.Sin(Angulo);
-            pagina.Escribe($"q {cos} {sin} {-sin} {cos} {Izquierda} {Abajo} cm BT {nombre} {Tamano} Tf {x} {y} Td ({texto}) Tj ET Q");
+            string color = ColorFuente == null ? "" : $"{ColorFuente.Componentes[0]} {ColorFuente.Componentes[1]} {ColorFuente.Componentes[2]} rg ";
+            pagina.Escribe($"q {color}{cos} {sin} {-sin} {cos} {Izquierda} {Abajo} cm BT {nombre} {Tamano} Tf {x} {y} Td ({texto}) Tj ET Q");
         }
     }
 }
