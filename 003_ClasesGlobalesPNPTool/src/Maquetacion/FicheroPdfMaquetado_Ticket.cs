@@ -228,7 +228,7 @@ namespace ClasesGlobalesPNPTool.Maquetacion
                 {
                     // Perforation offsets are relative to the trimmed left edge of the column; one
                     // fewer line than there are coupons.
-                    PosX = PosXPopUpInicio + Configuracion.LineasPerforacion_PosicionMetricaX[i].PosicionPixeles.X;
+                    PosX = PosXPopUpInicio + Configuracion.LineasPerforacion_PosicionMetricaX[i].PosicionMetrico.X.Point;
                     PintaLineaEnPDF(new PuntoXYDoble(PosX, Configuracion.TamanoPapel.Y.Point), new PuntoXYDoble(PosX, PosYFin));
                     PintaLineaEnPDF(new PuntoXYDoble(PosX, PosY), new PuntoXYDoble(PosX, 0));
                 }
