@@ -820,13 +820,16 @@ namespace ClasesGlobalesPNPTool
 		{
 			for (int i = 0; i < Cartas.Length; i++)
 			{
-				// Values are restored only for cards whose front is "normal". Both sides of such a
-				// card are written, including a back whose cell may never have been filled.
+				// Values are restored for each face that is "normal", matching the cells that
+				// ConvierteRelativasCara filled.
 				if (Cartas[i].CaraFrontal.TipoImagen == ImagenesGeneral.TiposImagenes.normal)
 				{
 					Cartas[i].CaraFrontal.RutaOriginal = ColeccionRutasOriginales[i, 0];
-					Cartas[i].CaraTrasera.RutaOriginal = ColeccionRutasOriginales[i, 1];
 					Cartas[i].CaraFrontal.Ruta = ColeccionRutas[i, 0];
+				}
+				if (Cartas[i].CaraTrasera.TipoImagen == ImagenesGeneral.TiposImagenes.normal)
+				{
+					Cartas[i].CaraTrasera.RutaOriginal = ColeccionRutasOriginales[i, 1];
 					Cartas[i].CaraTrasera.Ruta = ColeccionRutas[i, 1];
 				}
 			}
