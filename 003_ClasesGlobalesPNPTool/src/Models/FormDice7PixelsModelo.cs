@@ -149,7 +149,7 @@ namespace ClasesGlobalesPNPTool.Models
                 for (int j = 0; j < ElMazo.Cartas[i].NumerodeCopias; j++)
                 {
                     MazoResultante.AnadirCartaAMazo(ElMazo.Cartas[i]);
-                    MazoResultante.Cartas[i].NumerodeCopias = 1;
+                    MazoResultante.Cartas[CartasTotales].NumerodeCopias = 1;
                     CartasTotales++;
                 }
             }
