@@ -147,8 +147,8 @@ namespace ClasesGlobalesPNPTool.Models
                 PdfWriter PdfDestino = new( this.FicheroDestino );
                 PdfDocument outputDocument = new( PdfDestino );
 
-                PdfDocument inputDocument_F = new( new PdfReader( this.FicherosEntrada[ 0 ] ) );
-                PdfDocument inputDocument_T = new( new PdfReader( this.FicherosEntrada[ 1 ] ) );
+                using PdfDocument inputDocument_F = new( new PdfReader( this.FicherosEntrada[ 0 ] ) );
+                using PdfDocument inputDocument_T = new( new PdfReader( this.FicherosEntrada[ 1 ] ) );
 
                 int Paginas0 = inputDocument_F.GetNumberOfPages();
                 int Paginas1 = inputDocument_T.GetNumberOfPages();
@@ -177,7 +177,7 @@ namespace ClasesGlobalesPNPTool.Models
                 }
 
                 // No layout metadata is written here, unlike FusionarNormal. The two input
-                // documents are not closed in this method.
+                // documents are closed when this method exits.
                 outputDocument.Close();
                 PdfDestino.Close();
                 PdfDestino.Dispose();
