@@ -32,6 +32,12 @@ namespace ClasesGlobalesPNPTool.Models
             {
                 // Obtener página actual y sus dimensiones
                 PdfArray boxSizes = pdf.GetPage(i).GetPdfObject().GetAsArray(PdfName.MediaBox);
+                if (boxSizes == null)
+                {
+                    // La caja heredada del árbol de páginas se escribe en la propia página.
+                    pdf.GetPage(i).SetMediaBox(pdf.GetPage(i).GetMediaBox());
+                    boxSizes = pdf.GetPage(i).GetPdfObject().GetAsArray(PdfName.MediaBox);
+                }
                 float width = boxSizes.GetAsNumber(0).FloatValue();
                 float height = boxSizes.GetAsNumber(1).FloatValue();
                 // Aplicar desplazamiento
