@@ -146,6 +146,8 @@ namespace ClasesGlobalesPNPTool.Tipos
             // call.
             if (observaciones > 0)
             {
+                NumeroDatosMedia = 0;
+                Inicializada = false;
                 double[] ListadoAnchoCarta = new double[observaciones];
                 double[] ListadoAltoCarta = new double[observaciones];
                 if (ImagenTraserasDiferentes)
@@ -164,8 +166,7 @@ namespace ClasesGlobalesPNPTool.Tipos
                     //Max y min
                     DeterminaMaxMin(LaCarta.CaraFrontal.Tamano);
 
-                    // The mean and extremes accumulate across calls, since counters are not reset
-                    // here, while the median is rebuilt from this deck only.
+                    // The mean, extremes and median are all rebuilt from this deck only.
                     ListadoAnchoCarta[i] = LaCarta.CaraFrontal.Tamano.X.Millimeter;
                     ListadoAltoCarta[i] = LaCarta.CaraFrontal.Tamano.Y.Millimeter;
                     if (ImagenTraserasDiferentes)
