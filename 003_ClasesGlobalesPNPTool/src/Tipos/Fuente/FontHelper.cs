@@ -247,6 +247,8 @@ public static class FontHelper
                 return FontWeights.UltraLight;
             case "Light":
                 return FontWeights.Light;
+            case "Normal":
+                return FontWeights.Normal;
             case "Regular":
                 return FontWeights.Regular;
             case "Medium":
