@@ -130,6 +130,10 @@ namespace ClasesGlobalesPNPTool.Tipos
         {
             bool TodoIgual = true;
             int Indice = 0;
+            if (ListadoCartas.Length == 0)
+            {
+                return false;
+            }
             PuntoXUnit TamanoPrimeraCarta = ListadoCartas[0].Tamano;
             do
             {
@@ -148,9 +152,9 @@ namespace ClasesGlobalesPNPTool.Tipos
                     TamanoPrimeraCarta = Aux2;
                 }
 
-                // A card counts as different only when both its width and its height differ from
+                // A card counts as different when either its width or its height differs from
                 // the first card's.
-                if (Aux.X != TamanoPrimeraCarta.X && Aux.Y != TamanoPrimeraCarta.Y)
+                if (Aux.X != TamanoPrimeraCarta.X || Aux.Y != TamanoPrimeraCarta.Y)
                 {
                     return false;
                 }
