@@ -144,8 +144,10 @@ namespace PNPTool.Ventanas_WPF
 
         private void Trabajador_Fin(object sender, RunWorkerCompletedEventArgs e)
         {
-            // RunWorkerCompleted also fires when DoWork throws, so the window closes whether or
-            // not generation succeeded.
+            // RunWorkerCompleted also fires when DoWork throws; the error is shown and the window
+            // closes whether or not generation succeeded.
+            if (e.Error != null)
+                Dialogos.DialogoError(e.Error.Message, this);
             Close();
         }
 

@@ -53,8 +53,12 @@ namespace PNPTool.Ventanas_WPF.Herramientas
 		private void Trabajador_Fin(object sender, RunWorkerCompletedEventArgs e)
         {
             // HayError is set only inside Trabajador_Trabaja, so this reads the result of the run
-            // that just finished.
-            if (HayError.HayError)
+            // that just finished; if the run threw, its exception is shown instead.
+            if (e.Error != null)
+            {
+                Dialogos.DialogoError(e.Error.Message, this);
+            }
+            else if (HayError.HayError)
             {
                 Dialogos.DialogoError(HayError.Message);
             }
