@@ -75,6 +75,24 @@ public class ModificarPdfPruebas : PruebaConCarpeta
     }
 
     /// <summary>
+    /// La ventana de alineación rechaza un PDF cifrado sólo si sus permisos no dejan modificar el contenido.
+    /// </summary>
+    [Theory]
+    [InlineData(true, false)]
+    [InlineData(false, true)]
+    public void CompruebaPermisos_CifradoSegunPermisoDeModificar(bool PermiteModificar, bool HayError)
+    {
+        PdfSharp.Pdf.PdfDocument Documento = new();
+        Documento.AddPage();
+        Documento.SecuritySettings.OwnerPassword = "propietario";
+        Documento.SecuritySettings.PermitModifyDocument = PermiteModificar;
+        string Ruta = Path.Combine(Carpeta, "cifrado.pdf");
+        Documento.Save(Ruta);
+
+        Assert.Equal(HayError, ClasesGlobalesPNPTool.FuncionesGenerales.CompruebaPermisosPDF(Ruta).HayError);
+    }
+
+    /// <summary>
     /// Páginas A4 con una imagen de 20 x 20 pt en (100, 100) desde la esquina inferior izquierda.
     /// </summary>
     private string CreaPdfConImagen(string Nombre, int Paginas)
