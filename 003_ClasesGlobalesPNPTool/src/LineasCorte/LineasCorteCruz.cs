@@ -71,16 +71,16 @@ public static class LineasCorteCruz
         XUnit Pos_mayor;
 
 
-        // Despite its name this loop walks column lines. Even indices are a card's leading edge
+        // This loop walks column lines. Even indices are a card's leading edge
         // and advance IndiceColumna; odd indices reuse the already advanced index, so they mark
         // the trailing edge of the same card.
-        for (var IndiceFilas = 0; IndiceFilas < NumeroColumnas; IndiceFilas++)
+        for (var ind_columna = 0; ind_columna < NumeroColumnas; ind_columna++)
         {
             indiceFila = 0;
 
             var BaseX = ClaseGeneral.PosicionEnHojaPDFInicial.X + IndiceColumna * ClaseGeneral.Tamano_Marco.X;
 
-            if (IndiceFilas % 2 == 1)
+            if (ind_columna % 2 == 1)
             {
                 // IndiceColumna was advanced on the previous even pass, so (IndiceColumna - 1)
                 // counts the gaps before this card; the bleed is subtracted to move inward from
@@ -110,14 +110,14 @@ public static class LineasCorteCruz
                 // ---------------------------------------
 
                 var PValores = DevuelvePosicion(Pos_mayor, PintarCruzCompleta,
-                    IndiceFilas,
+                    ind_columna,
                     NumeroColumnas,
                     LineaCorte.DisposicionImpresionProyecto.Papel.Tamano.X);
 
 
                 // Horizontal arm: spans around the column line at height Pos_menor, extended to
                 // the sheet edge when full crosses are on.
-                InsertaEnArray(ref ResultadoArray, IndiceFilas, ind_fila, 0,
+                InsertaEnArray(ref ResultadoArray, ind_columna, ind_fila, 0,
                     new PuntosXY.PuntoXYDoble(PValores.X, Pos_menor.Point),
                     new PuntosXY.PuntoXYDoble(PValores.Y, Pos_menor.Point));
 
@@ -125,7 +125,7 @@ public static class LineasCorteCruz
                 PValores = DevuelvePosicion(Pos_menor, PintarCruzCompleta, ind_fila, NumeroFilas,
                     LineaCorte.DisposicionImpresionProyecto.Papel.Tamano.Y);
 
-                InsertaEnArray(ref ResultadoArray, IndiceFilas, ind_fila, 1,
+                InsertaEnArray(ref ResultadoArray, ind_columna, ind_fila, 1,
                     new PuntosXY.PuntoXYDoble(Pos_mayor.Point, PValores.X),
                     new PuntosXY.PuntoXYDoble(Pos_mayor.Point, PValores.Y));
             }
