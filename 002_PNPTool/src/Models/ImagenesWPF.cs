@@ -216,17 +216,17 @@ namespace PNPTool.Models {
                 if (ConfiguracionesActuales.ConfiguracionPrograma.ResolucionPaneles != TiposGenerales.TiposResolucionImagen.Original) {
                     var shellFile = ShellFile.FromFilePath(RutaImagen);
                     var shellObjectThumbnail = shellFile.Thumbnail;
-                    // Despite its name, true here means the thumbnail failed or was null, which
-                    // sends execution to the stream fallback.
-                    var TodoBiend = false;
+                    // True when the thumbnail failed or was null, which sends execution to the
+                    // stream fallback.
+                    var MiniaturaFallida = false;
                     try {
                         if (shellObjectThumbnail.Bitmap == null) {
-                            TodoBiend = true;
+                            MiniaturaFallida = true;
                         }
                     } catch {
-                        TodoBiend = true;
+                        MiniaturaFallida = true;
                     }
-                    if (!TodoBiend) {
+                    if (!MiniaturaFallida) {
                         // Any resolution not matched, including the small setting, takes the small
                         // thumbnail.
                         Bitmap salida = ConfiguracionesActuales.ConfiguracionPrograma.ResolucionPaneles switch {
