@@ -122,16 +122,16 @@ namespace ClasesGlobalesPNPTool.Models
                 FuncionesGenerales.BorrarDirectorio(RutaDestino, false);
             }
             for (int count = 0; count < NombresArchivos.Length; count++) {
-                bool EsProtegido = true;
+                bool PermiteModificar = true;
                 using (PdfReader Leer = new PdfReader(NombresArchivos[count])) {
                     using (PdfDocument pdfDoc = new PdfDocument(Leer)) {
                         // Files whose permissions disallow content modification are reported but
                         // still processed.
-                        EsProtegido = !Leer.IsEncrypted() || PdfEncryptor.IsModifyContentsAllowed((int)Leer.GetPermissions());
+                        PermiteModificar = !Leer.IsEncrypted() || PdfEncryptor.IsModifyContentsAllowed((int)Leer.GetPermissions());
                         pdfDoc.Close();
                     }
                 }
-                if (!EsProtegido) {
+                if (!PermiteModificar) {
                     error.HayError = true;
                     errores.AppendLine(NombresArchivos[count] + " " + FuncionesGenerales.DevuelveCadenaRecurso("pdf_no_extraer"));
                 }
