@@ -41,7 +41,7 @@ namespace PNPTool.Ventanas_WPF.Herramientas
             CargaComboBox(FuncionesGenerales.DevuelveCadenaRecurso("Nuevo"), string.Empty);
 
             // Keys
-            this.PreviewKeyDown += new KeyEventHandler(this.HandleEsc);
+            this.PreviewKeyDown += new KeyEventHandler(this.HandleEspacio);
 
             // Inicio Zoom
             ValorZoom = new PuntoXYDoble(1, 1);
@@ -293,10 +293,10 @@ namespace PNPTool.Ventanas_WPF.Herramientas
         }
 
         /// <summary>
-        /// Despite its name, this handler reacts only to Space. It removes the selected cards when
-        /// a list item has keyboard focus.
+        /// Reacts only to Space. It removes the selected cards when a list item has keyboard
+        /// focus.
         /// </summary>
-        private void HandleEsc(object sender, KeyEventArgs e)
+        private void HandleEspacio(object sender, KeyEventArgs e)
         {
             if (e.Key != Key.Space)
             {
