@@ -224,10 +224,10 @@ namespace PNPTool.Controls
                 VisEntrada = Visibility.Hidden;
             Visibility = VisEntrada;
 
-            bool Bloquea = true;
-            // Only PDF projects get an enabled control; every other type is disabled.
-            if (TipoProyecto == ClasesGlobalesPNPTool.Tipos.TiposGenerales.GruposConfiguracion.PDF) Bloquea = false;
-            IsEnabled = Bloquea;
+            bool Habilita = true;
+            // Only PDF projects get a disabled control; every other type stays enabled.
+            if (TipoProyecto == ClasesGlobalesPNPTool.Tipos.TiposGenerales.GruposConfiguracion.PDF) Habilita = false;
+            IsEnabled = Habilita;
         }
 
         private void Boton_Candado_Click(object sender, RoutedEventArgs e)
