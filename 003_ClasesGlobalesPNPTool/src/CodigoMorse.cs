@@ -37,7 +37,7 @@ public class CodigoMorse
         const int samplesPerSecond = 44100;
         const short bitsPerSample = 16;
         // Bytes per sample frame: 1 track * ((16 + 7) / 8) = 2.
-        const short frameSize = (short)(tracks * ((bitsPerSample + 7) / 8));
+        const short frameSize = tracks * ((bitsPerSample + 7) / 8);
         const int bytesPerSecond = samplesPerSecond * frameSize;
         const int waveSize = 4;
         // The decimal cast keeps the product exact before dividing. A zero or negative duration
@@ -64,7 +64,7 @@ public class CodigoMorse
         BW.Write(0x61746164);
         BW.Write(dataChunkSize);
         // Phase step per sample: 2π * 495 / 44100 radians.
-        double theta = frecuencia * 6.28318530717958647692 / (double)samplesPerSecond;
+        double theta = frecuencia * 6.28318530717958647692 / samplesPerSecond;
 
         // 8000 >> 2 = 2000. This peak stays well inside the short range, so the cast below never
         // overflows.
@@ -73,7 +73,7 @@ public class CodigoMorse
         for (int step = 0; step < samples; step++)
         {
 
-            short s = (short)(amp * Math.Sin(theta * (double)step));
+            short s = (short)(amp * Math.Sin(theta * step));
             BW.Write(s);
         }
         // Rewind so SoundPlayer reads the WAV from its start.

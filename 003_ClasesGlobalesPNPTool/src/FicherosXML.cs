@@ -685,7 +685,7 @@ public static class FicherosXML
         MemoryStream stm;
         (Error, MemoryStream?) Completo = AbrirXML_Generico(FicheroXmlEntrada, configuracion.GetType().Name);
         error = Completo.Item1;
-        stm = (MemoryStream)Completo.Item2;
+        stm = Completo.Item2;
 
         if (error.HayError == false)
         {

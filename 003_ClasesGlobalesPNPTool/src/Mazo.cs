@@ -322,7 +322,7 @@ namespace ClasesGlobalesPNPTool
                 }
                 // Progress is i out of the total, times 100, and is reported after the card is
                 // added. With 10 single files the last report is 90, not 100.
-                OnProgressChanged((((double)i) / (double)sortedrows.Length) * 100d);
+                OnProgressChanged((i / (double)sortedrows.Length) * 100d);
             }
         }
 

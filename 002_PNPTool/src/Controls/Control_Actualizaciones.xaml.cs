@@ -37,7 +37,7 @@ namespace PNPTool.Controls
 		{
 			if (Form_Setup_PnpTool_ComboBoxActualizacion.SelectedIndex >= 0)
 			{
-				ComboboxItemActualizacion Elemento = (ComboboxItemActualizacion)Form_Setup_PnpTool_ComboBoxActualizacion.SelectedItem as ComboboxItemActualizacion;
+				ComboboxItemActualizacion Elemento = (ComboboxItemActualizacion)Form_Setup_PnpTool_ComboBoxActualizacion.SelectedItem;
 				// SelectedIndex below zero happens while Items.Clear runs, so the value is only
 				// read for a real selection.
 				Actualizacion = Elemento.Value;

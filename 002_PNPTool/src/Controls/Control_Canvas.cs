@@ -226,7 +226,7 @@ namespace PNPTool.Controls
             // Rows split the height left after both trims into num_filas plus 1 equal parts, e.g.
             // height 1000, trims 100 and 100, 3 rows gives pitch 200 and lines at 300, 500 and
             // 700.
-            float Pitch_filas = (float)((float)TamanoPanel.Y - (ModeloVista.Corte_Y_inf + ModeloVista.Corte_Y_sup) * ValorZoom) / (float)(num_filas + 1);
+            float Pitch_filas = (float)(TamanoPanel.Y - (ModeloVista.Corte_Y_inf + ModeloVista.Corte_Y_sup) * ValorZoom) / (num_filas + 1);
             // Integer half of the separation, so an odd value such as 5 puts the two lines 4
             // apart, not 5.
             int MitadSeparacion = System.Convert.ToInt32(SeparacionEnPx.Y / 2);
@@ -261,7 +261,7 @@ namespace PNPTool.Controls
 
 
             // Same even split as the rows, across the width left after the left and right trims.
-            float Pitch_columnas = (float)((float)TamanoPanel.X - (ModeloVista.Corte_X_izq + ModeloVista.Corte_X_drch) * ValorZoom) / (float)(num_columnas + 1);
+            float Pitch_columnas = (float)(TamanoPanel.X - (ModeloVista.Corte_X_izq + ModeloVista.Corte_X_drch) * ValorZoom) / (num_columnas + 1);
             int MitadSeparacion = System.Convert.ToInt32(SeparacionEnPx.X / 2);
             double Altura = TamanoPanel.Y - ModeloVista.Corte_Y_inf * ValorZoom;
 

@@ -63,7 +63,7 @@ public partial class Control_MarcasPerforacion : UserControl
     {
         // The cast expects an item to be selected, and every item is a
         // ComboboxItemMarcasPerforacion added by CargaComoboBox.
-        MarcasDePerforacionLocal.Tipo  = ((ComboboxItemMarcasPerforacion)(object)Form_Setup_libro_Combobox_MarcasPerforacion.SelectedItem).Value;
+        MarcasDePerforacionLocal.Tipo  = ((ComboboxItemMarcasPerforacion)Form_Setup_libro_Combobox_MarcasPerforacion.SelectedItem).Value;
 
         //Visibilidad de la configuración
         Visibility visibilidad = Visibility.Visible;

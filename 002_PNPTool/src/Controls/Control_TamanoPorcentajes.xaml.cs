@@ -93,7 +93,7 @@ namespace PNPTool.Controls
                 if(MedidasInternas.Y ==0)
                     Ratio = 1.0;
                 else
-                    Ratio = (double)MedidasInternas.X / (double)MedidasInternas.Y;
+                    Ratio = MedidasInternas.X / (double)MedidasInternas.Y;
                 ImagenCandado.Source = PNPTool.Models.ImagenesWPF.Bitmap2BitmapImage(Properties.Resources.LOCK_CLOSE);
             }
         }

@@ -733,7 +733,7 @@ namespace PNPTool.Controls
                 // selection or the loop will not end correctly.
                 do
                 {
-                    NuevoSeleccionado = (PanelCarta_WPF)DevuelvePanelEnPosicion(i);
+                    NuevoSeleccionado = DevuelvePanelEnPosicion(i);
                     if (NuevoSeleccionado.CartaLocal.Seleccionada)
                     {
                         origen = DevuelvePosicionDePanel(NuevoSeleccionado);

@@ -377,7 +377,7 @@ namespace PNPTool.Models
 
             //Complete earlier operation
             //Dispatcher - Provides services for managing the queue of work items for a thread
-            ((DispatcherObject)Application.Current).Dispatcher.Invoke(DispatcherPriority.Background, new Action(() => { }));
+            Application.Current.Dispatcher.Invoke(DispatcherPriority.Background, new Action(() => { }));
         }
 
     }

@@ -754,7 +754,7 @@ namespace ClasesGlobalesPNPTool.Imagenes
 			ImagenMenor.Crop(DondeCentro.X, ImagenEntrada.Height);
 			ImagenMenor.Flop();
 			MagickGeometry GeometriaImagenMenor = new() { Width = ImagenMenor.Width, Height = ImagenEntrada.Height, X = 0, Y = 0, IgnoreAspectRatio = true };
-			NuevaImagen.CopyPixels((MagickImage)ImagenMenor, GeometriaImagenMenor, 0, Convert.ToInt32(DondeCentro.Y));
+			NuevaImagen.CopyPixels(ImagenMenor, GeometriaImagenMenor, 0, Convert.ToInt32(DondeCentro.Y));
 		}
 
 		private static void EfectoEspejoImageMagick_CMYK_Inferior(ref MagickImage NuevaImagen, uint DondeCentroY,uint ImagenEntradaHeight)

@@ -178,8 +178,8 @@ public static class LineasCorteCruz
 
             // The input position includes bleed; shifting by Sangrado moves to the trimmed card
             // corner.
-            PosArray.X += (XUnit)Sangrado;
-            PosArray.Y += (XUnit)Sangrado;
+            PosArray.X += Sangrado;
+            PosArray.Y += Sangrado;
 
             PI = new PuntosXY.PuntoXUnit((XUnit)(PosArray.X - TamanoLineasCorte), PosArray.Y);
             PF = new PuntosXY.PuntoXUnit((XUnit)(PI.X + TamanoTotalLineasCorte), PI.Y);

@@ -790,8 +790,8 @@ namespace ClasesGlobalesPNPTool.Maquetacion
                 grosor = (float)ConfTrasera.LineaDeCorte.Grosor.Point;
                 // The back offset is applied to the base position only while the lines are drawn,
                 // and is undone after RestoreState. The two adjustments must stay paired.
-                ClaseGeneralPDF.PosicionEnHojaPDFInicial.X += (XUnit)ClaseGeneralPDF.configuracion.DesplazamientoTrasera.X;
-                ClaseGeneralPDF.PosicionEnHojaPDFInicial.Y -= (XUnit)ClaseGeneralPDF.configuracion.DesplazamientoTrasera.Y;
+                ClaseGeneralPDF.PosicionEnHojaPDFInicial.X += ClaseGeneralPDF.configuracion.DesplazamientoTrasera.X;
+                ClaseGeneralPDF.PosicionEnHojaPDFInicial.Y -= ClaseGeneralPDF.configuracion.DesplazamientoTrasera.Y;
                 LineaCorteCruzHastaBorde = ConfTrasera.LineaDeCorte.LineaCorteCruzHastaBorde;
                 SeparacionCarta = ConfTrasera.LineaDeCorte.Separacion;
             }
@@ -827,8 +827,8 @@ namespace ClasesGlobalesPNPTool.Maquetacion
             gfx.RestoreState();
             if (cara is CaraDeCarta.EnumTipoCara.Trasera)
             {
-                ClaseGeneralPDF.PosicionEnHojaPDFInicial.X -= (XUnit)ClaseGeneralPDF.configuracion.DesplazamientoTrasera.X;
-                ClaseGeneralPDF.PosicionEnHojaPDFInicial.Y += (XUnit)ClaseGeneralPDF.configuracion.DesplazamientoTrasera.Y;
+                ClaseGeneralPDF.PosicionEnHojaPDFInicial.X -= ClaseGeneralPDF.configuracion.DesplazamientoTrasera.X;
+                ClaseGeneralPDF.PosicionEnHojaPDFInicial.Y += ClaseGeneralPDF.configuracion.DesplazamientoTrasera.Y;
             }
         }
 

@@ -357,7 +357,7 @@ namespace ClasesGlobalesPNPTool.Maquetacion
             //Calcula el numero de tickets que se necesitan
             CuantosTickets = Configuracion.NumeradorHasta - Configuracion.NumeradorDe + 1;
             //Calcula la cantidad de páginas que va a tener
-            CuentasPaginas = Convert.ToInt32(Math.Ceiling((double) CuantosTickets / (double) (Configuracion.NumeroColumnasFilas.X * Configuracion.NumeroColumnasFilas.Y)));
+            CuentasPaginas = Convert.ToInt32(Math.Ceiling(CuantosTickets / (double) (Configuracion.NumeroColumnasFilas.X * Configuracion.NumeroColumnasFilas.Y)));
 
             OnProgressChanged(0, FuncionesGenerales.DevuelveCadenaRecurso("Crear_PDF_Preparando_PDF"));
 

@@ -183,7 +183,7 @@ namespace ClasesGlobalesPNPTool.Models
                     for (int i = 1; i <= totalPages; i++) {
                         PdfPage page = pdfDoc.GetPage(i);
                         processor.ProcessPageContent(page);
-                        OnProgressChanged(Convert.ToInt32(((float)i / (float)totalPages) * 100f));
+                        OnProgressChanged(Convert.ToInt32((i / (float)totalPages) * 100f));
                     }
                     ListaImagenesExtraccion[] listado = listener.Devuelvelistado();
                     int sumaCopias = 0;

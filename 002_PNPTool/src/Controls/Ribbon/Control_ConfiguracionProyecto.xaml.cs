@@ -532,7 +532,7 @@ namespace PNPTool.Controls.Ribbon
             //Ventana Flotante
             if (ConfiguracionesActuales.ConfiguracionPrograma.AbrirVentanasConfiguracionFlotante == true)
             {
-                Ventana_Setup.Title = FuncionesGenerales.DevuelveCadenaRecurso((string)Boton_Configurar_OtrosParametros.Name);
+                Ventana_Setup.Title = FuncionesGenerales.DevuelveCadenaRecurso(Boton_Configurar_OtrosParametros.Name);
                 Ventana_Setup.WindowStyle = WindowStyle.ToolWindow;
             }
 
@@ -576,7 +576,7 @@ namespace PNPTool.Controls.Ribbon
             //Ventana Flotante
             if (ConfiguracionesActuales.ConfiguracionPrograma.AbrirVentanasConfiguracionFlotante == true)
             {
-                Ventana_Setup.Title = FuncionesGenerales.DevuelveCadenaRecurso((string)Boton_Configurar_Libros.Name);
+                Ventana_Setup.Title = FuncionesGenerales.DevuelveCadenaRecurso(Boton_Configurar_Libros.Name);
                 Ventana_Setup.WindowStyle = WindowStyle.ToolWindow;
             }
 
@@ -620,7 +620,7 @@ namespace PNPTool.Controls.Ribbon
             //Ventana Flotante
             if (ConfiguracionesActuales.ConfiguracionPrograma.AbrirVentanasConfiguracionFlotante == true)
             {
-                Ventana_Setup.Title = FuncionesGenerales.DevuelveCadenaRecurso((string)Boton_Configurar_EncabezadoPie.Name);
+                Ventana_Setup.Title = FuncionesGenerales.DevuelveCadenaRecurso(Boton_Configurar_EncabezadoPie.Name);
                 Ventana_Setup.WindowStyle = WindowStyle.ToolWindow;
                 // WPF does not allow a transparent window with a style other than None, so
                 // transparency is turned off before ToolWindow is applied.

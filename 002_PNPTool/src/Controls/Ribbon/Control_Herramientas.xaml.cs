@@ -232,10 +232,10 @@ public partial class Control_Herramientas : UserControl
 		// gallery items.
 		GaleriaOpcionesModificarPDF.Items.Clear();
 		RibbonGalleryItem GaleriaOpcionesModificarPDF_Tipo0 = new() { Content = DevuelveCadenaRecurso("ShellMenuBarItem_Herramientas_ModificarPDF"), Tag = "0" };
-		_ = GaleriaOpcionesModificarPDF.Items.Add((object)GaleriaOpcionesModificarPDF_Tipo0);
+		_ = GaleriaOpcionesModificarPDF.Items.Add(GaleriaOpcionesModificarPDF_Tipo0);
 		// Option 1 reuses an existing resource string for its label.
 		RibbonGalleryItem GaleriaOpcionesModificarPDF_Tipo1 = new() { Content = DevuelveCadenaRecurso("Form_Setup_Caras_CaraTrasera_GroupBox_Desplazamiento"), Tag = "1" };
-		_ = GaleriaOpcionesModificarPDF.Items.Add((object)GaleriaOpcionesModificarPDF_Tipo1);
+		_ = GaleriaOpcionesModificarPDF.Items.Add(GaleriaOpcionesModificarPDF_Tipo1);
 
 	}
 }
