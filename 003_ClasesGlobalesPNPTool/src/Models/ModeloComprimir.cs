@@ -71,10 +71,10 @@ namespace ClasesGlobalesPNPTool.Models
                     // RutaImagenes must end with a separator, because the file name is appended
                     // directly.
                     string Destino = RutaImagenes+Path.GetFileName( CaraAfectada.RutaOriginal );
-                    int Sufijo = 1;
-                    while( File.Exists( Destino ) && !File.ReadAllBytes( Destino ).SequenceEqual( File.ReadAllBytes( CaraAfectada.RutaOriginal ) ) )
+                    // Otra imagen con el mismo nombre ya copiada no se pisa: ésta toma un nombre libre.
+                    if( File.Exists( Destino ) && !File.ReadAllBytes( Destino ).SequenceEqual( File.ReadAllBytes( CaraAfectada.RutaOriginal ) ) )
                     {
-                        Destino = RutaImagenes + Path.GetFileNameWithoutExtension( CaraAfectada.RutaOriginal ) + "_" + Sufijo++ + Path.GetExtension( CaraAfectada.RutaOriginal );
+                        Destino = FuncionesGenerales.DevuelveNombreUnico( Destino );
                     }
                     FuncionesGenerales.CopiaFichero( CaraAfectada.RutaOriginal, Destino, true );
 
