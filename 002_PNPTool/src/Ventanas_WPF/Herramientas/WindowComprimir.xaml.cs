@@ -119,12 +119,9 @@ namespace PNPTool.Ventanas_WPF.Herramientas
 			// The selected folder is opened before closing only when the work finished; if it
 			// threw, the error is shown instead.
 			if (e.Error != null)
-			{
 				Dialogos.DialogoError(e.Error.Message, this);
-				Close();
-				return;
-			}
-			FuncionesGenerales.EjecutaArchivo(BuscarCarpeta_Local.FicheroSeleccionado);
+			else
+				FuncionesGenerales.EjecutaArchivo(BuscarCarpeta_Local.FicheroSeleccionado);
 			Close();
 		}
 
