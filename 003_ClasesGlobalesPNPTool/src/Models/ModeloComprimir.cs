@@ -71,7 +71,8 @@ namespace ClasesGlobalesPNPTool.Models
                     // RutaImagenes must end with a separator, because the file name is appended
                     // directly.
                     string Destino = RutaImagenes+Path.GetFileName( CaraAfectada.RutaOriginal );
-                    // Otra imagen con el mismo nombre ya copiada no se pisa: ésta toma un nombre libre.
+                    // A different image already copied under this name is not overwritten; this one takes a
+                    // free name instead.
                     if( File.Exists( Destino ) && !File.ReadAllBytes( Destino ).SequenceEqual( File.ReadAllBytes( CaraAfectada.RutaOriginal ) ) )
                     {
                         Destino = FuncionesGenerales.DevuelveNombreUnico( Destino );
