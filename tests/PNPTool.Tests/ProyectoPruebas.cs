@@ -3,6 +3,7 @@ using ClasesGlobalesPNPTool.EspacioCarta;
 using ClasesGlobalesPNPTool.EspacioProyecto;
 using ClasesGlobalesPNPTool.Imagenes;
 using ClasesGlobalesPNPTool.Tipos;
+using ClasesGlobalesPNPTool.Tipos.PuntosXY;
 using Xunit;
 
 namespace PNPTool.Tests;
@@ -44,5 +45,21 @@ public class ProyectoPruebas
         Assert.Equal("#FF0000", ElMazo.Cartas[0].CaraFrontal.Ruta);
         Assert.Equal("/mazo/images/trasera.png", ElMazo.Cartas[0].CaraTrasera.Ruta);
         Assert.Equal("/mazo/images/trasera.png", ElMazo.Cartas[0].CaraTrasera.RutaOriginal);
+    }
+
+    /// <summary>
+    /// Un cuarto de vuelta, también el de 270 grados que da el EXIF al abrir el mazo, cambia el ancho por el alto.
+    /// </summary>
+    [Theory]
+    [InlineData(270, 88, 63)]
+    [InlineData(180, 63, 88)]
+    public void GirarCara_UnCuartoDeVueltaCambiaAnchoPorAlto(int Angulo, double Ancho, double Alto)
+    {
+        CaraDeCarta Cara = new() { TipoImagen = ImagenesGeneral.TiposImagenes.normal, Tamano = new PuntoXUnit(XUnit.FromMillimeter(63), XUnit.FromMillimeter(88)) };
+
+        Cara.CambiaDatosRotacion(new ImagenesGeneral.PropiedadesRotacion(Angulo, false, false));
+
+        Assert.Equal(Ancho, Cara.Tamano.X.Millimeter, 6);
+        Assert.Equal(Alto, Cara.Tamano.Y.Millimeter, 6);
     }
 }

@@ -95,8 +95,8 @@ namespace ClasesGlobalesPNPTool.EspacioCarta
             if (TipoImagen == ImagenesGeneral.TiposImagenes.normal)
             {
                 PropiedadesRotacion.CambiaDatosRotacionSoloAngulo(PropiedadesEntrada.Angulo_Rotacion);
-                // A quarter turn swaps width and height; 180 or 270 leaves the size unchanged.
-                if (PropiedadesEntrada.Angulo_Rotacion == 90 || PropiedadesEntrada.Angulo_Rotacion == -90)
+                // A quarter turn, either way, swaps width and height; 180 leaves the size unchanged.
+                if (PropiedadesEntrada.Angulo_Rotacion == 90 || PropiedadesEntrada.Angulo_Rotacion == -90 || PropiedadesEntrada.Angulo_Rotacion == 270)
                 {
                     (Tamano.Y, Tamano.X) = (Tamano.X, Tamano.Y);
                 }
