@@ -44,6 +44,7 @@ public class ModificarPdfPruebas : PruebaConCarpeta
     [InlineData(2, "", "1,3")]
     [InlineData(3, "1;3-", "1,3,4")]
     [InlineData(3, "-2", "1,2")]
+    [InlineData(3, "", "")]
     public void AlineaPaginas_SoloLasElegidas(int IndiceCombo, string Paginas, string Esperadas)
     {
         string Origen = CreaPdfConImagen("origen.pdf", 4);

@@ -54,8 +54,8 @@ namespace ClasesGlobalesPNPTool.Models
             return paginasSeleccionadas.OrderBy(x => x).ToList();
         }
         /// <summary>
-        /// The index is zero-based, so "Nones" (odd printed page numbers) are the odd indexes:
-        /// index 0 is page 1.
+        /// The index is zero-based, index 0 being page 1, so the window's option 1 (even pages) takes
+        /// the odd indexes and option 2 (odd pages) the even ones.
         /// </summary>
         private static bool DebeModificarseLaPagina(int Combo_Paginas_SelectedIndex, int IndicePaginasOriginal, List<int> PaginasModificadas)
         {
@@ -68,20 +68,19 @@ namespace ClasesGlobalesPNPTool.Models
                         break;
                 case 1:
                     if (IndicePaginasOriginal % 2 == 1)
-                    { // Nones
+                    { // Pares
                         modificarPagina = true;
                     }
                     break;
                 case 2:
                     if (IndicePaginasOriginal % 2 == 0)
-                    { // Pares
+                    { // Nones
                         modificarPagina = true;
                     }
                     break;
                 case 3:
-                    // Option 3 depends on a non-null list, so an empty page field with this option
-                    // throws here.
-                    if (PaginasModificadas.Contains(IndicePaginasOriginal))
+                    // An empty page field gives no list, and then no page is chosen.
+                    if (PaginasModificadas?.Contains(IndicePaginasOriginal) == true)
                     {// Rangos o lista
                         modificarPagina = true;
                     }
