@@ -195,11 +195,10 @@ namespace ClasesGlobalesPNPTool.GenerarListadoImagenes
                 {
                     if (L_Imagenes[i] != null && L_Imagenes[i].Es_Misma_Que_Anterior)
                     {
-                        // The template repeats every ListadoCartas.Length slots.
+                        // The template repeats every ListadoCartas.Length slots, so the slot
+                        // before a cycle's first one is the template's last.
                         LugarActualCiclico = i % ProyectoEntrada.PlantillAvanzada.ListadoCartas.Length;
-                        // When the cyclic index is 0 this reads index -1 and throws, so it relies
-                        // on that slot never being marked as the same as the previous one.
-                        if (ProyectoEntrada.PlantillAvanzada.ListadoCartas[LugarActualCiclico].Rotacion != ProyectoEntrada.PlantillAvanzada.ListadoCartas[LugarActualCiclico - 1].Rotacion)
+                        if (ProyectoEntrada.PlantillAvanzada.ListadoCartas[LugarActualCiclico].Rotacion != ProyectoEntrada.PlantillAvanzada.ListadoCartas[(i - 1) % ProyectoEntrada.PlantillAvanzada.ListadoCartas.Length].Rotacion)
                         {
                             L_Imagenes[i].Es_Misma_Que_Anterior = false;
                         }
@@ -455,7 +454,8 @@ namespace ClasesGlobalesPNPTool.GenerarListadoImagenes
             int IndiceActual, IndiceFilaBase;
             IndiceFilaBase = IndiceFila * 15;
             IndiceActual = IndiceFilaBase + IndiceCaraActual;
-            do
+            // An empty deck gives no die, and the caller's empty-deck fallback fills the list.
+            while (IndiceFila < Base)
             {
                 (L_Imagenes[IndiceActual], bool AumentarCarta) = Listado_Normal_SinTrasera_Dados_Switch(IndiceCaraActual, IndiceCartaActual, ProyectoEntrada);
                 if (AumentarCarta)
@@ -482,7 +482,7 @@ namespace ClasesGlobalesPNPTool.GenerarListadoImagenes
                     IndiceFila++;
                     IndiceFilaBase = IndiceFila * 15;
                 }
-            } while (IndiceFila < Base);
+            }
             FuncionesGenerales.LogExit(null);
         }
         #endregion
