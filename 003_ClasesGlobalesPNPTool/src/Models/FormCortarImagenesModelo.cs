@@ -97,8 +97,9 @@ public class FormCortarImagenesModelo
         // tile starts half a separation after its cell line, where the preview draws the gap.
         Geometria_Avance.X = ((indice_x + 1) * CortarX) - ((indice_x + 1) * Convert.ToInt32(SeparacionEnUnidad(Separacion.X))) + Convert.ToInt32(SeparacionEnUnidad(Separacion.X) / 2d);
 
-        // Cropping is done on a clone, so the source image stays whole for the remaining tiles.
-        MagickImage? imagen_crop = (MagickImage?)Imagen_a_cortar.Clone();
+        // Cropping is done on a clone, so the source image stays whole for the remaining tiles;
+        // the clone is released when the tile is written.
+        using MagickImage? imagen_crop = (MagickImage?)Imagen_a_cortar.Clone();
         // The page offset is cleared so the crop geometry is taken from the image's top-left
         // corner.
         imagen_crop.ResetPage();
