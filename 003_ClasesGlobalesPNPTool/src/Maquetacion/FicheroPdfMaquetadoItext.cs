@@ -1396,7 +1396,8 @@ namespace ClasesGlobalesPNPTool.Maquetacion
             }
             else
             {
-                for (int i = 0; i < ImagenesNecesariasParaUnaCarta; i++)
+                // On the last sheet the cells past the list stay null, which the tabletop leaves empty.
+                for (int i = 0; i < ImagenesNecesariasParaUnaCarta && i + IndiceFor < TotalImagenes; i++)
                 {
                     ListadoImagenesParaMarco[i] = ClaseGeneralPDF.ListadoImagenes[i + IndiceFor];
                 }
@@ -1512,8 +1513,9 @@ namespace ClasesGlobalesPNPTool.Maquetacion
             for (int i = 0; i < ClaseGeneralPDF.configuracionPlantillaAvanzada.ListadoCartas.Length; i++)
             {
                 // Empty slots get a frame only when OverrideVacia is set, which is the case for
-                // the shared back template.
-                if (OverrideVacia || (ClaseGeneralPDF.ListadoImagenes[i].TipoImagen != ClasesGlobalesPNPTool.Imagenes.ImagenesGeneral.TiposImagenes.Vacia))
+                // the shared back template. The image is the one of this sheet, as in the normal version.
+                int valor_real = i + (ClaseGeneralPDF.hoja_actual * ClaseGeneralPDF.configuracionPlantillaAvanzada.ListadoCartas.Length);
+                if (OverrideVacia || (valor_real < TotalImagenes && ClaseGeneralPDF.ListadoImagenes[valor_real] != null && ClaseGeneralPDF.ListadoImagenes[valor_real].TipoImagen != ClasesGlobalesPNPTool.Imagenes.ImagenesGeneral.TiposImagenes.Vacia))
                 {
                     PuntoCartaMarco.X = (float)(ClaseGeneralPDF.configuracionPlantillaAvanzada.ListadoCartas[i].Tamano.X.Point + 2 * (double)TamanoMarco);
                     PuntoCartaMarco.Y = (float)(ClaseGeneralPDF.configuracionPlantillaAvanzada.ListadoCartas[i].Tamano.Y.Point + 2 * (double)TamanoMarco);
