@@ -81,14 +81,13 @@ namespace ClasesGlobalesPNPTool.Tipos
 
         public void BorraElemento(int Indice)
         {
-            // Later paths move up one slot and slot 9 is cleared. Every slot must be non-null, as
-            // GrabarFichero leaves them.
+            // Later entries move up one slot and slot 9 gets an empty one. The entries themselves
+            // move, so the empty slots LeeFichero leaves null move too.
             for (int i = Indice; i < 9; i++)
             {
-                ListadoUltimosFicheros[i].RutaFichero = ListadoUltimosFicheros[i + 1].RutaFichero;
+                ListadoUltimosFicheros[i] = ListadoUltimosFicheros[i + 1];
             }
-            ListadoUltimosFicheros[9].RutaFichero = string.Empty;
-            ListadoUltimosFicheros[9].RutaMostrar = string.Empty;
+            ListadoUltimosFicheros[9] = new UltimoElemento();
             Cuantos--;
             GrabarFichero();
         }
