@@ -281,8 +281,8 @@ public class Form_Principal_Modelo_Local
 		// An empty path means the save dialog was cancelled; nothing is generated in that case.
 		if (RutaGenerada != string.Empty)
 		{
-			// For this project type, 10 mm is taken off each side of the front size on every
-			// export that gets a path. Repeated exports therefore keep shrinking the stored size.
+			// For this project type, 10 mm is taken off the front width and height for the output
+			// only; the stored size is given back once the PDF is done.
 			if (ProyectoActual.Configuracion.GrupoProyectoGeneral.TipoProyecto == TiposGenerales.TiposProyectos.board_size_inch)
 			{
 				ProyectoActual.Configuracion.ConfiguracionCaraFrontal.Tamano.X -= XUnit.FromMillimeter(10.0);
@@ -299,6 +299,11 @@ public class Form_Principal_Modelo_Local
 			ConfiguracionesActuales.ConfiguracionPrograma.AbrirPDFAlTerminar |= preview;
 			_ = BarraProgreso.ShowDialog();
 			ConfiguracionesActuales.ConfiguracionPrograma.AbrirPDFAlTerminar = AbrirPDF;
+			if (ProyectoActual.Configuracion.GrupoProyectoGeneral.TipoProyecto == TiposGenerales.TiposProyectos.board_size_inch)
+			{
+				ProyectoActual.Configuracion.ConfiguracionCaraFrontal.Tamano.X += XUnit.FromMillimeter(10.0);
+				ProyectoActual.Configuracion.ConfiguracionCaraFrontal.Tamano.Y += XUnit.FromMillimeter(10.0);
+			}
 		}
 
 
@@ -483,10 +488,10 @@ public class Form_Principal_Modelo_Local
 			}
 		}
 		Array.Resize(ref ImagenesFrontales, Contador);
-		// Both halves are sorted on their own after splitting, so a front and its back stay paired
-		// only while both sort into the same relative order.
-		Array.Sort(ImagenesFrontales);
-		Array.Sort(ImagenesTraseras);
+		// Both halves are sorted with the same numeric order as the whole list, which they already
+		// follow, so each front keeps its back ("10" stays after "9" in both).
+		Array.Sort(ImagenesFrontales, new NumericComparer());
+		Array.Sort(ImagenesTraseras, new NumericComparer());
 		return ErrorDevuelto;
 	}
 	public static (string[] ImagenesFrontales, string[] ImagenesTraseras, bool AppError) Subir_imagenes_WPF_SepararRutas(string[] ImagenesASubir, bool PanelDoble, int cuantas_imagenes)
