@@ -531,14 +531,14 @@ namespace PNPTool.Ventanas_WPF.Herramientas
                 return;
                 }
 
-            // Here positions are absolute screen coordinates, not canvas fractions as in Procesar.
-            // AbreProyecto turns them back into canvas offsets by subtracting the canvas origin,
-            // so it must read the same kind of value that is written here.
-            Point Posicion = this.TextBox_NombreEquipo_Flotante.PointToScreen(new Point(0.0, 0.0));
+            // Here positions are offsets from the canvas corner, not canvas fractions as in
+            // Procesar, so they do not depend on where the window is. AbreProyecto puts them back
+            // as Canvas.Left/Top, so it must read the same kind of value that is written here.
+            Point Posicion = this.TextBox_NombreEquipo_Flotante.TranslatePoint(new Point(0.0, 0.0), this.CanvaCarta);
             this.ModeloVista.ElMazo.DatosEquipo.Posicion.X = Posicion.X;
             this.ModeloVista.ElMazo.DatosEquipo.Posicion.Y = Posicion.Y;
 
-            Posicion = this.TextBox_NombreJugador_Flotante.PointToScreen(new Point(0.0, 0.0));
+            Posicion = this.TextBox_NombreJugador_Flotante.TranslatePoint(new Point(0.0, 0.0), this.CanvaCarta);
             this.ModeloVista.ElMazo.DatosJugador.Posicion.X = Posicion.X;
             this.ModeloVista.ElMazo.DatosJugador.Posicion.Y = Posicion.Y;
 
@@ -594,15 +594,12 @@ namespace PNPTool.Ventanas_WPF.Herramientas
             this.BuscarCarpeta_LocalTrasera.FicheroSeleccionado = this.ModeloVista.ElMazo.RutaTrasera;
             ActualizaImagen(ImagenCarta, BuscarCarpeta_Local.FicheroSeleccionado);
 
-            // The stored screen coordinates minus the canvas's current screen origin give
-            // Canvas.Left/Top. For example, a stored X of 600 with the canvas at screen X 450 puts
-            // the label at Left = 150.
-            Point Ubicacion = this.CanvaCarta.PointToScreen(new Point(0.0, 0.0));
-            Canvas.SetLeft(TextBox_NombreJugador_Flotante, this.ModeloVista.ElMazo.DatosJugador.Posicion.X - Ubicacion.X);
-            Canvas.SetTop(TextBox_NombreJugador_Flotante, this.ModeloVista.ElMazo.DatosJugador.Posicion.Y - Ubicacion.Y);
+            // The stored offsets from the canvas corner are the labels' Canvas.Left/Top.
+            Canvas.SetLeft(TextBox_NombreJugador_Flotante, this.ModeloVista.ElMazo.DatosJugador.Posicion.X);
+            Canvas.SetTop(TextBox_NombreJugador_Flotante, this.ModeloVista.ElMazo.DatosJugador.Posicion.Y);
 
-            Canvas.SetLeft(TextBox_NombreEquipo_Flotante, this.ModeloVista.ElMazo.DatosEquipo.Posicion.X - Ubicacion.X);
-            Canvas.SetTop(TextBox_NombreEquipo_Flotante, this.ModeloVista.ElMazo.DatosEquipo.Posicion.Y - Ubicacion.Y);
+            Canvas.SetLeft(TextBox_NombreEquipo_Flotante, this.ModeloVista.ElMazo.DatosEquipo.Posicion.X);
+            Canvas.SetTop(TextBox_NombreEquipo_Flotante, this.ModeloVista.ElMazo.DatosEquipo.Posicion.Y);
             foreach (CartaPersonalizada CartaCarga in this.ModeloVista.ElMazo.ListadoCartas)
                 {
                 string Nombre = CartaCarga.NombreCartaEsp;
