@@ -280,14 +280,15 @@ public partial class Window_Principal_v2 : RibbonWindow
     private void AbrirFicheroEstiloPersonalizado()
     {
         string Ruta = FuncionesGenerales.RutasEstilosDefecto(GruposConfiguracion.Personalizado, ComboboxItemSubGrupoConfiguracion.DevuelveFicheroConfiguracion(0));
-        AbrirFicheroEstilo(Ruta);
+        if (!AbrirFicheroEstilo(Ruta)) return;
         ModeloVista.ProyectoActual.Configuracion.GrupoProyectoGeneral.IndiceComboGrupo = GruposConfiguracion.Personalizado;
         Control_ConfiguracionProyecto_Local.CargaProyecto(ModeloVista.ProyectoActual, this);
     }
 
-    private void AbrirFicheroEstilo(string cadena)
+    private bool AbrirFicheroEstilo(string cadena)
     {
-        NuevoToolStripMenuItem_ClickFunction();
+        // A cancel at the save prompt keeps the current project, its deck and its style.
+        if (NuevoToolStripMenuItem_ClickFunction()) return false;
         ModeloVista.ProyectoActual.ElMazo.QuitarTodasLasCartas();
         ModeloVista.AbrirFicheroEstilo(cadena);
         Control_ConfiguracionProyecto_Local.CargaProyecto(ModeloVista.ProyectoActual, this);
@@ -295,6 +296,7 @@ public partial class Window_Principal_v2 : RibbonWindow
         Control_ImagenTrasera_Local.ActualizaCartaTraseraIgual(ModeloVista.ProyectoActual.Configuracion.CaraTraseraIgual);
         Mostrar_TraseraIgual();
         ActualizaBarraNombrePrograma(false);
+        return true;
     }
 
     private async Task<bool> AbrirProyectoPNP(string cadena)
