@@ -19,8 +19,8 @@ namespace PNPTool.Ventanas_WPF
     public partial class Window_Tabletop : Window
     {
         /// <summary>
-        /// Median card width multiplied by the number of images; the size label multiplies it again
-        /// by the column count. For example, a median of 2.5 with 10 images gives 25.
+        /// Median card width in pixels at the target DPI; the size label and the limit check
+        /// multiply it by the column count. For example, a median of 2.5 in at 300 DPI gives 750.
         /// </summary>
         private readonly double HorizontalImg;//asumiendo que todas las cartas son iguales me sirve para el calculo de tamaño recomendado.
         private readonly double VerticalImg;//asumiendo que todas las cartas son iguales me sirve para el calculo de tamaño recomendado.
