@@ -350,9 +350,9 @@ namespace ClasesGlobalesPNPTool.Maquetacion
         {
             int imagenonna = ClaseGeneralPDF.configuracion.DisposicionImpresionProyecto.Columnas * ClaseGeneralPDF.configuracion.DisposicionImpresionProyecto.Filas;
 
-            // This is the first index of the last full sheet. With 20 images and 9 per sheet it is
-            // (2 - 1) * 9 = 9.
-            int IndiceFor = (TotalImagenes / imagenonna - 1) * imagenonna;   //Es el por el q tengo que empezar a coger el nuevo Array
+            // This is the first index of the last sheet, full or not. With 18 images and 9 per
+            // sheet it is 9, and with a list not padded to whole sheets, such as 20, it is 18.
+            int IndiceFor = ((TotalImagenes - 1) / imagenonna) * imagenonna;   //Es el por el q tengo que empezar a coger el nuevo Array
 
             int ColumnaActual;
             if (ClaseGeneralPDF.configuracion.GrupoProyectoGeneral.TipoProyecto == Tipos.TiposGenerales.TiposProyectos.EstilosAvanzados)
