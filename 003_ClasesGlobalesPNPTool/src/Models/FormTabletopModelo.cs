@@ -446,7 +446,10 @@ namespace ClasesGlobalesPNPTool.Models
             MemoryStream ms = ImagenesGeneral.CargarImagenAMemoryStream(ImagenEntrada, TamanoCarta, ConfiguracionPrograma.DPIObjetivo);
 
             // Dibujar la imagen correspondiente
-            gEntrada.DrawImage(Image.FromStream(ms), Donde);
+            using (Image ImagenCargada = Image.FromStream(ms))
+            {
+                gEntrada.DrawImage(ImagenCargada, Donde);
+            }
 
             // Liberar los recursos de la imagen
             ms.Dispose();
