@@ -717,7 +717,7 @@ namespace PNPTool.Controls
             if (CarasSeleccionadasPantalla.ContadorPanelesSeleccionados == 0)
             {
                 // This keeps the "Cara index" entries in CarasSeleccionadas pointing at the moved
-                // panel's new index, so that a later swap hits the right card.
+                // panel and at the panels it shifts, so that a later swap hits the right cards.
                 CompruebaCaraSeleccionada(origen, where_to_drop);
                 MuevePanel(where_to_drop, DevuelvePanelEnPosicion(origen));
                 NotificaEntradaPila(PilaOperaciones.AccionMuevePanel(origen, where_to_drop));
@@ -737,6 +737,7 @@ namespace PNPTool.Controls
                     if (NuevoSeleccionado.CartaLocal.Seleccionada)
                     {
                         origen = DevuelvePosicionDePanel(NuevoSeleccionado);
+                        CompruebaCaraSeleccionada(origen, where_to_drop);
                         MuevePanel(where_to_drop, NuevoSeleccionado);
                         cuantas++;
                         Array.Resize(ref Origenes, cuantas);
@@ -795,10 +796,21 @@ namespace PNPTool.Controls
             for (var i = 0; i < CarasSeleccionadasPantalla.CarasSeleccionadas.Length; i++)
             {
                 string[] Saux = (CarasSeleccionadasPantalla.CarasSeleccionadas[i]).Split(' ');
-                if (Convert.ToInt32(Saux[1]) == origen)
+                int Indice = Convert.ToInt32(Saux[1]);
+                // The panels between the two indices shift one place towards the origin.
+                if (Indice == origen)
                 {
-                    CarasSeleccionadasPantalla.CarasSeleccionadas[i] = Saux[0] + " " + where_to_drop.ToString();
+                    Indice = where_to_drop;
                 }
+                else if (Indice > origen && Indice <= where_to_drop)
+                {
+                    Indice--;
+                }
+                else if (Indice < origen && Indice >= where_to_drop)
+                {
+                    Indice++;
+                }
+                CarasSeleccionadasPantalla.CarasSeleccionadas[i] = Saux[0] + " " + Indice.ToString();
             }
         }
 
